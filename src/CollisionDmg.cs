@@ -1,0 +1,19 @@
+using UnityEngine;
+
+public class CollisionDmg : BaseDealDmg {
+
+    private void OnTriggerEnter2D(Collider2D other)
+    {
+        int layer = other.gameObject.layer;
+        
+        // Layer bit test: damage is dealt only to layers included in layermask.
+        if ((layermask & (1 << layer)) != 0)
+        {
+            BaseHp br = other.gameObject.GetComponent<BaseHp>();
+            if (br != null)
+            {
+                br.TakeDmg(this, true);
+            }            
+        }
+    }
+}

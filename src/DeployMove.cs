@@ -1,0 +1,41 @@
+using UnityEngine;
+using DG.Tweening;
+
+
+public class DeployMove : MonoBehaviour {
+
+    public GameObject spawnAfterDeployPrefab;
+    public float offSetX;
+    public float offSetY;
+
+	// Use this for initialization
+	void Start ()
+    {
+        Vector3 vt = transform.position;
+        // Reads the quaternion's z part, not an angle; a positive value makes the offset go to the
+        // left.
+        if (transform.rotation.z > 0)
+        {
+            vt.x -= offSetX;
+        }
+        else
+        {
+            vt.x += offSetX;
+        }
+        transform.rotation = Quaternion.identity;
+        vt.y += offSetY;
+        // One hop of height 1 over 0.5 s. The follow-up prefab spawns at the landing point.
+        transform.DOJump(vt, 1f, 1, 0.5f).SetEase(Ease.Linear).OnComplete(() => {
+            if (spawnAfterDeployPrefab != null)
+            {               
+               Instantiate(spawnAfterDeployPrefab, vt, Quaternion.identity);
+            }
+        });
+    }
+	
+	// Update is called once per frame
+	void Update ()
+    {
+	
+	}
+}

@@ -1,0 +1,53 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+public class EnemyRandomBullet : MonoBehaviour
+{
+    BaseAtk myAtk;
+
+    public List<ThreshHoldBullet> listThreshHold = new List<ThreshHoldBullet>();
+
+    
+
+    private void Start()
+    {
+        myAtk = GetComponent<BaseAtk>();
+        // Runs on every attack event of BaseAtk, so the bullet is re-rolled per attack.
+        myAtk.act += ChooseRandomBullet;
+    }
+
+    /// <summary>
+    /// Rolls 0..100 inclusive and walks the list in order; each entry whose threshold the roll
+    /// reaches replaces the pick, so thresholds should rise along the list. Example: thresholds 0,
+    /// 60 and roll 75 picks the second entry.
+    /// </summary>
+    void ChooseRandomBullet()
+    {
+        // Entry 0 is the fallback, so an empty list throws here.
+        GameObject chosenBullet = listThreshHold[0].bullet;
+        int random = UnityEngine.Random.Range(0, 101);
+        for (int i = 0; i < listThreshHold.Count; i++)
+        {
+            // The first threshold above the roll stops the walk and resets the trigger to
+            // "Attack1", keeping the bullet chosen so far.
+            if (random < listThreshHold[i].threshHold)
+            {
+                myAtk.attackStringTrigger = "Attack1";
+                break;
+            }
+            myAtk.attackStringTrigger = listThreshHold[i].animString;
+            
+            chosenBullet = listThreshHold[i].bullet;
+        }
+
+        myAtk.bulletPrefab = chosenBullet;
+        
+    }
+}
+[System.Serializable]
+public class ThreshHoldBullet
+{
+    public GameObject bullet;
+    public int threshHold;
+    public string animString = "Attack1";
+}

@@ -1,0 +1,34 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+[CreateAssetMenu(menuName = "Skill/Heal")]
+
+public class HealSkill : SkillSO
+{
+    public int healAmountPercent;
+    private BaseHp myHp;
+    public override void Active(object obj)
+    {
+        if (castSkillAudio != null)
+        {
+            AutoSingleton<SoundManager>.Instance.Play(castSkillAudio);
+        }
+        // The heal is a share of maxHp: maxHp 200 and healAmountPercent 25 heal 50.
+        var param = myHp.maxHp / 100f * healAmountPercent;
+        myHp.Heal(param);
+    }
+
+    public override void OnStart()
+    {
+        myHp = owner.GetComponent<BaseHp>();
+    }
+
+    /// <summary>
+    /// Healing is instant, so there is nothing to wait for.
+    /// </summary>
+    protected override IEnumerator ActiveIE()
+    {
+        yield break;
+    }
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+[CreateAssetMenu]
+public class HeroDataTransport : ScriptableObject {
+
+	public HeroData data;
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+using Spine.Unity;
+
+/// <summary>
+/// Holds no behaviour.
+/// </summary>
+public class InitDataGun : MonoBehaviour {
+
+
+
+}
