@@ -93,8 +93,8 @@ public class PlayerStages : AssetSingleton<PlayerStages>
         // first zone always unlock
         if (zone == 0)
             return true;
-        var index = _zoneInfos[zone].LevelInfos.Count - 1;
-        return _zoneInfos[zone].LevelInfos[index].IsUnlocked;
+        var index = _zoneInfos[zone - 1].LevelInfos.Count - 1;
+        return _zoneInfos[zone - 1].LevelInfos[index].IsUnlocked;
     }
     public void OpenChest(int chestIndex)
     {

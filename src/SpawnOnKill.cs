@@ -20,8 +20,8 @@ public class SpawnOnKill : BaseGunPassive
     {
         owner.registerListener(EventID.ON_ENEMY_DIE, (sender, param) =>
         {
-            // The event parameter must be a Vector2 death position or this cast throws.
-            OnEnemyKill((Vector2)param);
+            // The event parameter is the enemy's Vector3 death position.
+            OnEnemyKill((Vector3)param);
         });
     }
     void OnEnemyKill(Vector2 enemyDiePosition)

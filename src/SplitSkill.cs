@@ -13,6 +13,6 @@ public class SplitSkill : EnemySkill
 
     public override void Execute(BaseAtk atk)
     {
-        SplitSkillManager.instance.SplitToPart();
+        SplitSkillManager.instance.SplitToPart(this);
     }
 }

@@ -35,8 +35,9 @@ public class SplitSkillManager : MonoBehaviour
         EventDispatcherExtendsion.postEvent(this, EventID.MERGE_PART);
     }
 
-    public void SplitToPart()
+    public void SplitToPart(SplitSkill skill)
     {
+        splitSkill = skill;
         // The boss is removed before its parts spawn. allSpawnPos needs at least numberOfSplit
         // entries.
         Destroy(bossAtk.gameObject);
@@ -84,7 +85,7 @@ public class SplitSkillManager : MonoBehaviour
 
         }
         splitedEnemies.Clear();
-        splitSkill.EndSkill(bossAtk);
+        StartCoroutine(splitSkill.EndSkill(bossAtk));
     }
 
     /// <summary>

@@ -1,0 +1,61 @@
+using UnityEngine;
+
+/// <summary>
+/// Beam held out from the player's attack point along the aim. It spends one ammo every
+/// currAtkRate seconds and ends on release, when ammo runs out, or when the hold stops.
+/// Damage comes from the BaseDealDmg on the beam prefab.
+/// </summary>
+public class BeamMove : MonoBehaviour
+{
+    [HideInInspector]
+    public PlayerAttack playerAtk;
+
+    float nextAmmoTime;
+    bool isReleased;
+
+    void Update()
+    {
+        if (playerAtk == null || isReleased)
+        {
+            return;
+        }
+        if (!playerAtk.isHold)
+        {
+            OnReleaseAttack();
+            return;
+        }
+        transform.position = playerAtk.atkPoint.position;
+        float angle = Mathf.Atan2(playerAtk.direction.y, playerAtk.direction.x) * Mathf.Rad2Deg;
+        transform.rotation = Quaternion.AngleAxis(angle - 90, Vector3.forward);
+
+        nextAmmoTime -= Time.deltaTime;
+        if (nextAmmoTime <= 0)
+        {
+            if (playerAtk.IsNeedReload())
+            {
+                OnReleaseAttack();
+                return;
+            }
+            playerAtk.DecreaseAmmo();
+            nextAmmoTime = playerAtk.currAtkRate;
+        }
+    }
+
+    /// <summary>
+    /// Ends the beam and starts the attack cooldown.
+    /// </summary>
+    public void OnReleaseAttack()
+    {
+        if (isReleased)
+        {
+            return;
+        }
+        isReleased = true;
+        if (playerAtk != null)
+        {
+            playerAtk.reAtkTime = playerAtk.currAtkRate;
+            playerAtk.currWeaponAnimator.SetBool("Fire", false);
+        }
+        Destroy(gameObject);
+    }
+}

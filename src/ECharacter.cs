@@ -1,0 +1,5 @@
+public enum ECharacter
+{
+    PLAYER,
+    ENEMY
+}

@@ -1,0 +1,5 @@
+public enum EGridType
+{
+    NONE,
+    BLOCK
+}

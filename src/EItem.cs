@@ -1,0 +1,6 @@
+public enum EItem
+{
+    Potion,
+    Shield,
+    Freeze
+}

@@ -1,0 +1,11 @@
+public enum EMissionLevel
+{
+    Clear,
+    Skill,
+    Break_Obstacle,
+    Secret,
+    Time,
+    HP,
+    Use_Weapon_Shovel,
+    Gold
+}

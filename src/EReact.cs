@@ -1,0 +1,5 @@
+public enum EReact
+{
+    REGEN,
+    DODGE
+}

@@ -1,0 +1,8 @@
+public enum EResource
+{
+    Gold,
+    Diamond,
+    Exp,
+    GoldTicket,
+    DiamondTicket
+}

@@ -1,0 +1,10 @@
+public enum EStat
+{
+    HP,
+    DMG,
+    SPEED,
+    ARMOR,
+    CRIT,
+    AMMO,
+    RELOADSPEED
+}

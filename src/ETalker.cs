@@ -1,0 +1,5 @@
+public enum ETalker
+{
+    Banana,
+    NpcWeapon
+}

@@ -1,0 +1,11 @@
+public enum RewardType
+{
+    Gold,
+    Diamond,
+    Exp,
+    GoldTicket,
+    DiamondTicket,
+    Item,
+    Weapon,
+    Character
+}

@@ -1,0 +1,5 @@
+public enum UnlockType
+{
+    Gold,
+    Day
+}

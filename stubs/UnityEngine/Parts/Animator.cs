@@ -1,0 +1,230 @@
+// Stand-in for UnityEngine.Animator (Unity engine) with RuntimeAnimatorController, AnimatorStateInfo, AnimatorUpdateMode
+// and StateMachineBehaviour. Keeps parameters; the host gives controllers their clip events and state behaviours.
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using System.Text;
+
+namespace UnityEngine
+{
+    public enum AnimatorUpdateMode { Normal = 0, AnimatePhysics = 1, UnscaledTime = 2 }
+
+    public struct AnimatorStateInfo
+    {
+        public int shortNameHash;
+        public float normalizedTime;
+        public bool IsName(string name) => Animator.StringToHash(name) == shortNameHash;
+    }
+
+    public abstract class StateMachineBehaviour : ScriptableObject
+    {
+        public virtual void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
+    }
+
+    /// <summary>
+    /// An animator controller asset. Clips are not here, so the host tells it what its clips do:
+    /// which method an animation event calls after a parameter fires, and which state behaviours run.
+    /// </summary>
+    public class RuntimeAnimatorController : Object
+    {
+        internal sealed class ClipEvent
+        {
+            public int parameter;
+            public string methodName;
+            public float delay;
+            public object argument;
+        }
+
+        internal sealed class StateEntry
+        {
+            public int parameter;
+            public StateMachineBehaviour behaviour;
+        }
+
+        internal readonly List<ClipEvent> clipEvents = new List<ClipEvent>();
+        internal readonly List<StateEntry> stateBehaviours = new List<StateEntry>();
+
+        /// <summary>
+        /// Host API: after trigger <paramref name="parameter"/> is set (or bool <paramref name="parameter"/> turns true),
+        /// once <paramref name="delay"/> seconds of the Animator's time pass, call <paramref name="methodName"/> (any access,
+        /// no argument or one argument given by <paramref name="argument"/>) on every MonoBehaviour of the Animator's GameObject.
+        /// </summary>
+        public void AddClipEvent(string parameter, string methodName, float delay, object argument = null)
+        {
+            clipEvents.Add(new ClipEvent { parameter = Animator.StringToHash(parameter), methodName = methodName, delay = delay, argument = argument });
+        }
+
+        /// <summary>Host API: the state entered when <paramref name="parameter"/> fires runs <paramref name="behaviour"/>.OnStateEnter.</summary>
+        public void AddStateBehaviour(string parameter, StateMachineBehaviour behaviour)
+        {
+            stateBehaviours.Add(new StateEntry { parameter = Animator.StringToHash(parameter), behaviour = behaviour });
+        }
+    }
+
+    public class Animator : Behaviour
+    {
+        public RuntimeAnimatorController runtimeAnimatorController;
+        public AnimatorUpdateMode updateMode;
+        public float speed = 1f;
+
+        private Dictionary<int, float> floats = new Dictionary<int, float>();
+        private Dictionary<int, int> ints = new Dictionary<int, int>();
+        private Dictionary<int, bool> bools = new Dictionary<int, bool>();
+        private HashSet<int> triggers = new HashSet<int>();
+        private List<Pending> pending = new List<Pending>();
+        private int currentState;
+        private float stateTime;
+
+        private sealed class Pending
+        {
+            public float remaining;
+            public RuntimeAnimatorController.ClipEvent clip;
+            public RuntimeAnimatorController.StateEntry state;
+            public int parameter;
+        }
+
+        // Registry of animators that have work queued (Tick visits only these).
+        private static readonly List<Animator> busy = new List<Animator>();
+
+        /// <summary>Unity hashes names with CRC32; so does this.</summary>
+        public static int StringToHash(string name)
+        {
+            uint crc = 0xFFFFFFFFu;
+            foreach (byte b in Encoding.UTF8.GetBytes(name ?? ""))
+            {
+                crc ^= b;
+                for (int k = 0; k < 8; k++) crc = (crc & 1) != 0 ? (crc >> 1) ^ 0xEDB88320u : crc >> 1;
+            }
+            return (int)~crc;
+        }
+
+        public void SetTrigger(string name) => SetTrigger(StringToHash(name));
+        public void SetTrigger(int id)
+        {
+            triggers.Add(id);
+            Fire(id);
+        }
+
+        public void ResetTrigger(string name) => ResetTrigger(StringToHash(name));
+        public void ResetTrigger(int id) { triggers.Remove(id); }
+
+        public void SetBool(string name, bool value) => SetBool(StringToHash(name), value);
+        public void SetBool(int id, bool value)
+        {
+            bools.TryGetValue(id, out bool old);
+            bools[id] = value;
+            if (value && !old) Fire(id);
+        }
+        public bool GetBool(string name) => GetBool(StringToHash(name));
+        public bool GetBool(int id) => bools.TryGetValue(id, out bool v) && v;
+
+        public void SetInteger(string name, int value) => SetInteger(StringToHash(name), value);
+        public void SetInteger(int id, int value) { ints[id] = value; }
+        public int GetInteger(string name) => GetInteger(StringToHash(name));
+        public int GetInteger(int id) => ints.TryGetValue(id, out int v) ? v : 0;
+
+        public void SetFloat(string name, float value) => SetFloat(StringToHash(name), value);
+        public void SetFloat(int id, float value) { floats[id] = value; }
+        public float GetFloat(string name) => GetFloat(StringToHash(name));
+        public float GetFloat(int id) => floats.TryGetValue(id, out float v) ? v : 0f;
+
+        /// <summary>Host/test query: whether a trigger is set and not yet consumed.</summary>
+        public bool IsTriggerSet(string name) => triggers.Contains(StringToHash(name));
+
+        /// <summary>The "state" is the last fired parameter; normalizedTime counts seconds since then.</summary>
+        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) =>
+            new AnimatorStateInfo { shortNameHash = currentState, normalizedTime = stateTime };
+
+        private void Fire(int id)
+        {
+            currentState = id;
+            stateTime = 0f;
+            var c = runtimeAnimatorController;
+            if (c == null) return;
+            foreach (var s in c.stateBehaviours)
+                if (s.parameter == id) pending.Add(new Pending { remaining = 0f, state = s, parameter = id });
+            foreach (var e in c.clipEvents)
+                if (e.parameter == id) pending.Add(new Pending { remaining = e.delay, clip = e, parameter = id });
+            if (!busy.Contains(this)) busy.Add(this);
+        }
+
+        internal override void OnEngineCloned(Func<Object, Object> remap)
+        {
+            base.OnEngineCloned(remap);
+            floats = new Dictionary<int, float>(floats);
+            ints = new Dictionary<int, int>(ints);
+            bools = new Dictionary<int, bool>(bools);
+            triggers = new HashSet<int>();
+            pending = new List<Pending>();
+        }
+
+        /// <summary>Host hook, once per frame: advances animator time and legacy Animation states, runs due clip events.</summary>
+        internal static void Tick(float dt, float unscaledDt)
+        {
+            var live = new HashSet<Animator>(Object.LiveComponents<Animator>());
+            foreach (var a in busy.ToArray())
+            {
+                if (a == null || !live.Contains(a))
+                {
+                    // A disabled or inactive Animator is reset, as Unity does.
+                    if ((object)a != null) { a.pending.Clear(); a.triggers.Clear(); }
+                    busy.Remove(a);
+                    continue;
+                }
+                a.Advance((a.updateMode == AnimatorUpdateMode.UnscaledTime ? unscaledDt : dt) * a.speed);
+                if (a.pending.Count == 0) busy.Remove(a);
+            }
+            foreach (var a in live) a.triggers.Clear();
+            Animation.TickAll(dt);
+        }
+
+        private void Advance(float step)
+        {
+            stateTime += step;
+            var due = new List<Pending>();
+            foreach (var p in pending)
+            {
+                p.remaining -= step;
+                if (p.remaining <= 0f) due.Add(p);
+            }
+            foreach (var p in due)
+            {
+                pending.Remove(p);
+                if (this == null || !isActiveAndEnabled) return;
+                if (p.state != null)
+                    p.state.behaviour.OnStateEnter(this, new AnimatorStateInfo { shortNameHash = p.parameter }, 0);
+                else
+                    CallEvent(p.clip.methodName, p.clip.argument);
+            }
+        }
+
+        private void CallEvent(string methodName, object argument)
+        {
+            foreach (var mb in gameObject.GetComponents<MonoBehaviour>())
+            {
+                if (mb == null) continue;
+                MethodInfo m = Find(mb.GetType(), methodName);
+                if (m == null) continue;
+                var ps = m.GetParameters();
+                if (ps.Length == 0) m.Invoke(mb, null);
+                else m.Invoke(mb, new[] { Convert(argument, ps[0].ParameterType) });
+            }
+        }
+
+        private static MethodInfo Find(Type type, string name)
+        {
+            for (Type t = type; t != null; t = t.BaseType)
+                foreach (var m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    if (m.Name == name && m.GetParameters().Length <= 1) return m;
+            return null;
+        }
+
+        internal static object Convert(object value, Type type)
+        {
+            if (value == null) return type.IsValueType ? Activator.CreateInstance(type) : null;
+            if (type.IsInstanceOfType(value)) return value;
+            if (type.IsEnum) return Enum.ToObject(type, value);
+            return System.Convert.ChangeType(value, type, System.Globalization.CultureInfo.InvariantCulture);
+        }
+    }
+}

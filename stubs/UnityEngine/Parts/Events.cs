@@ -1,0 +1,140 @@
+// Stand-in for UnityEngine.Events (Unity engine): UnityAction delegates and UnityEvent / UnityEvent<T0> with runtime
+// listeners and serialized (inspector) persistent calls that Instantiate remaps like Unity does.
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+
+namespace UnityEngine.Events
+{
+    public delegate void UnityAction();
+    public delegate void UnityAction<T0>(T0 arg0);
+
+    /// <summary>One inspector-wired call: a target Object, a method name and an optional fixed argument.</summary>
+    [Serializable]
+    public class PersistentCall
+    {
+        public Object target;
+        public string methodName;
+        // The argument, split by kind so that Object arguments are remapped by Instantiate.
+        public int argumentKind; // 0 none, 1 Object, 2 string, 3 int, 4 float, 5 bool
+        public Object objectArgument;
+        public string stringArgument;
+        public int intArgument;
+        public float floatArgument;
+        public bool boolArgument;
+
+        internal object Argument => argumentKind switch
+        {
+            1 => objectArgument,
+            2 => stringArgument,
+            3 => intArgument,
+            4 => floatArgument,
+            5 => boolArgument,
+            _ => null,
+        };
+
+        internal void SetArgument(object argument)
+        {
+            switch (argument)
+            {
+                case null: argumentKind = 0; break;
+                case Object o: argumentKind = 1; objectArgument = o; break;
+                case string s: argumentKind = 2; stringArgument = s; break;
+                case int i: argumentKind = 3; intArgument = i; break;
+                case float f: argumentKind = 4; floatArgument = f; break;
+                case bool b: argumentKind = 5; boolArgument = b; break;
+                default: throw new ArgumentException("Unsupported persistent argument type " + argument.GetType());
+            }
+        }
+
+        // Calls target.methodName (any access; declared in its type or a base) with the fixed argument, else with the
+        // event's own arguments, else with none.
+        internal void Invoke(object[] eventArgs)
+        {
+            if (target == null) return;
+            MethodInfo best = null;
+            for (Type t = target.GetType(); t != null && best == null; t = t.BaseType)
+            {
+                foreach (var m in t.GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    if (m.Name != methodName) continue;
+                    int n = m.GetParameters().Length;
+                    if (argumentKind != 0 ? n == 1 : (n == eventArgs.Length || n == 0))
+                    {
+                        if (best == null || n > best.GetParameters().Length) best = m;
+                    }
+                }
+            }
+            if (best == null)
+                throw new MissingMethodException(target.GetType().Name, methodName);
+            var ps = best.GetParameters();
+            object[] args;
+            if (ps.Length == 0) args = null;
+            else if (argumentKind != 0) args = new[] { Animator.Convert(Argument, ps[0].ParameterType) };
+            else args = eventArgs;
+            best.Invoke(best.IsStatic ? null : target, args);
+        }
+    }
+
+    [Serializable]
+    public abstract class UnityEventBase
+    {
+        public List<PersistentCall> m_PersistentCalls = new List<PersistentCall>();
+
+        /// <summary>Host API: wires a call as the inspector would (kept in serialized data, so Instantiate remaps its target).</summary>
+        public void AddPersistentListener(Object target, string methodName, object argument = null)
+        {
+            var call = new PersistentCall { target = target, methodName = methodName };
+            call.SetArgument(argument);
+            m_PersistentCalls.Add(call);
+        }
+
+        public int GetPersistentEventCount() => m_PersistentCalls.Count;
+        public string GetPersistentMethodName(int index) => m_PersistentCalls[index].methodName;
+        public Object GetPersistentTarget(int index) => m_PersistentCalls[index].target;
+
+        protected void InvokePersistent(object[] args)
+        {
+            foreach (var c in m_PersistentCalls.ToArray()) c.Invoke(args);
+        }
+    }
+
+    [Serializable]
+    public class UnityEvent : UnityEventBase
+    {
+        [NonSerialized] private List<UnityAction> listeners;
+
+        public void AddListener(UnityAction call) { (listeners ??= new List<UnityAction>()).Add(call); }
+        public void RemoveListener(UnityAction call) { listeners?.Remove(call); }
+        public void RemoveAllListeners() { listeners?.Clear(); }
+
+        /// <summary>Persistent calls first, then runtime listeners (Unity's order).</summary>
+        public void Invoke()
+        {
+            InvokePersistent(Array.Empty<object>());
+            if (listeners == null) return;
+            foreach (var l in listeners.ToArray()) l();
+        }
+
+        internal void ClearRuntime() { listeners = null; }
+    }
+
+    [Serializable]
+    public class UnityEvent<T0> : UnityEventBase
+    {
+        [NonSerialized] private List<UnityAction<T0>> listeners;
+
+        public void AddListener(UnityAction<T0> call) { (listeners ??= new List<UnityAction<T0>>()).Add(call); }
+        public void RemoveListener(UnityAction<T0> call) { listeners?.Remove(call); }
+        public void RemoveAllListeners() { listeners?.Clear(); }
+
+        public void Invoke(T0 arg0)
+        {
+            InvokePersistent(new object[] { arg0 });
+            if (listeners == null) return;
+            foreach (var l in listeners.ToArray()) l(arg0);
+        }
+
+        internal void ClearRuntime() { listeners = null; }
+    }
+}

@@ -1,0 +1,36 @@
+// Stand-in for UnityEngine IMGUI and editor-drawing parts (Unity engine): GUI, GUIStyle, GUIStyleState, Gizmos, Event,
+// Rect's companions TextAnchor and FontStyle, and ThreadPriority. Nothing is drawn.
+namespace UnityEngine
+{
+    public enum TextAnchor { UpperLeft = 0, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
+
+    public enum FontStyle { Normal = 0, Bold = 1, Italic = 2, BoldAndItalic = 3 }
+
+    public enum ThreadPriority { Low = 0, BelowNormal = 1, Normal = 2, High = 4 }
+
+    public class GUIStyleState
+    {
+        public Color textColor;
+    }
+
+    public class GUIStyle
+    {
+        public TextAnchor alignment;
+        public int fontSize;
+        public GUIStyleState normal = new GUIStyleState();
+    }
+
+    public static class GUI
+    {
+        public static void Label(Rect position, string text, GUIStyle style) { }
+    }
+
+    public static class Gizmos
+    {
+        public static Color color { get; set; } = Color.white;
+        public static void DrawWireSphere(Vector3 center, float radius) { }
+    }
+
+    /// <summary>An IMGUI event (only declared as a field type by the game).</summary>
+    public sealed class Event { }
+}

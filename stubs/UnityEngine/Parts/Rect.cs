@@ -1,0 +1,16 @@
+// Stand-in for UnityEngine.Rect (Unity engine): x/y/width/height rectangle value (IMGUI labels).
+using System;
+
+namespace UnityEngine
+{
+    [Serializable]
+    public struct Rect
+    {
+        public float x, y, width, height;
+
+        public Rect(float x, float y, float width, float height)
+        {
+            this.x = x; this.y = y; this.width = width; this.height = height;
+        }
+    }
+}

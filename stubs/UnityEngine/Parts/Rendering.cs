@@ -1,0 +1,147 @@
+// Stand-in for UnityEngine rendering parts (Unity engine): Sprite, Material, Renderer, SpriteRenderer, MeshRenderer,
+// LineRenderer, TextMesh, ParticleSystem, Camera, Canvas, CanvasGroup, RenderMode. Nothing is drawn; they hold values.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public enum RenderMode { ScreenSpaceOverlay = 0, ScreenSpaceCamera = 1, WorldSpace = 2 }
+
+    public class Sprite : Object { }
+
+    public class Material : Object
+    {
+        public Color color = Color.white;
+
+        public Material() { }
+        public Material(Material source)
+        {
+            color = source.color;
+            name = source.name;
+        }
+    }
+
+    public class Renderer : Component
+    {
+        public bool enabled = true;
+        public string sortingLayerName = "Default";
+        public int sortingOrder;
+        public Material sharedMaterial;
+        private bool ownsMaterial;
+
+        /// <summary>Reading it gives this renderer its own copy of the shared material, as Unity does.</summary>
+        public Material material
+        {
+            get
+            {
+                if (!ownsMaterial)
+                {
+                    sharedMaterial = sharedMaterial != null ? new Material(sharedMaterial) : new Material();
+                    ownsMaterial = true;
+                }
+                return sharedMaterial;
+            }
+            set
+            {
+                sharedMaterial = value;
+                ownsMaterial = false;
+            }
+        }
+
+        public bool isVisible => enabled && gameObject.activeInHierarchy;
+    }
+
+    public class SpriteRenderer : Renderer
+    {
+        public Sprite sprite;
+        public Color color = Color.white;
+        public bool flipX;
+        public bool flipY;
+    }
+
+    public class MeshRenderer : Renderer { }
+
+    public class LineRenderer : Renderer
+    {
+        private Vector3[] positions = new Vector3[2];
+
+        public int positionCount
+        {
+            get => positions.Length;
+            set => Array.Resize(ref positions, value);
+        }
+
+        public void SetPosition(int index, Vector3 position) { positions[index] = position; }
+        public Vector3 GetPosition(int index) => positions[index];
+    }
+
+    public class TextMesh : Component
+    {
+        public string text = "";
+        public Color color = Color.white;
+    }
+
+    public class ParticleSystem : Component
+    {
+        public bool isPlaying { get; private set; }
+        public void Play() { isPlaying = true; }
+        public void Stop() { isPlaying = false; }
+    }
+
+    public class Camera : Behaviour
+    {
+        public bool orthographic = true;
+        public float orthographicSize = 5f;
+
+        /// <summary>The first live camera tagged "MainCamera", else the first live camera.</summary>
+        public static Camera main
+        {
+            get
+            {
+                Camera first = null;
+                foreach (var c in Object.LiveComponents<Camera>())
+                {
+                    if (c.gameObject.tag == "MainCamera") return c;
+                    if (first == null) first = c;
+                }
+                return first;
+            }
+        }
+
+        public float aspect => Screen.height > 0 ? (float)Screen.width / Screen.height : 1f;
+
+        /// <summary>Viewport (0..1) to world for an orthographic camera looking down +z; z is the distance from the camera.</summary>
+        public Vector3 ViewportToWorldPoint(Vector3 position)
+        {
+            Vector3 p = transform.position;
+            float h = orthographicSize, w = orthographicSize * aspect;
+            return new Vector3(p.x + (position.x * 2f - 1f) * w, p.y + (position.y * 2f - 1f) * h, p.z + position.z);
+        }
+
+        public Vector3 ScreenToWorldPoint(Vector3 position) =>
+            ViewportToWorldPoint(new Vector3(position.x / Screen.width, position.y / Screen.height, position.z));
+
+        public Vector3 WorldToScreenPoint(Vector3 position)
+        {
+            Vector3 p = transform.position;
+            float h = orthographicSize, w = orthographicSize * aspect;
+            return new Vector3(((position.x - p.x) / w + 1f) * 0.5f * Screen.width, ((position.y - p.y) / h + 1f) * 0.5f * Screen.height, position.z - p.z);
+        }
+    }
+
+    public class Canvas : Behaviour
+    {
+        public RenderMode renderMode;
+        public Camera worldCamera;
+        public int sortingOrder;
+        public string sortingLayerName = "Default";
+    }
+
+    public class CanvasGroup : Behaviour
+    {
+        public float alpha = 1f;
+        public bool interactable = true;
+        public bool blocksRaycasts = true;
+        public bool ignoreParentGroups;
+    }
+}

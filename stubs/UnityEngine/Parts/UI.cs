@@ -1,0 +1,136 @@
+// Stand-in for UnityEngine.UI (Unity UI package): Graphic, Image, Text, Selectable, Button (+ButtonClickedEvent), Slider,
+// LayoutElement. They hold their values; Button.OnPointerClick invokes onClick when the button is active and interactable.
+using System;
+using UnityEngine.Events;
+using UnityEngine.EventSystems;
+
+namespace UnityEngine.UI
+{
+    public abstract class Graphic : UIBehaviour
+    {
+        public Color color = Color.white;
+        public bool raycastTarget = true;
+        public Material material;
+
+        public virtual void SetNativeSize() { }
+    }
+
+    public abstract class MaskableGraphic : Graphic { }
+
+    public class Image : MaskableGraphic
+    {
+        public enum Type { Simple, Sliced, Tiled, Filled }
+
+        public Sprite sprite;
+        public Type type;
+        public bool preserveAspect;
+
+        private float m_FillAmount = 1f;
+        public float fillAmount
+        {
+            get => m_FillAmount;
+            set => m_FillAmount = Mathf.Clamp01(value);
+        }
+    }
+
+    public class Text : MaskableGraphic
+    {
+        public string text = "";
+        public int fontSize = 14;
+        public FontStyle fontStyle;
+        public TextAnchor alignment;
+    }
+
+    public class Selectable : UIBehaviour
+    {
+        public bool interactable = true;
+
+        /// <summary>Interactable and not blocked by a non-interactable CanvasGroup above it (as Unity).</summary>
+        public bool IsInteractable()
+        {
+            if (!interactable) return false;
+            for (Transform t = transform; t != null; t = t.parent)
+            {
+                var g = t.GetComponent<CanvasGroup>();
+                if (g != null && g.enabled)
+                {
+                    if (!g.interactable) return false;
+                    if (g.ignoreParentGroups) break;
+                }
+            }
+            return true;
+        }
+    }
+
+    public class Button : Selectable, IPointerClickHandler
+    {
+        [Serializable]
+        public class ButtonClickedEvent : UnityEvent { }
+
+        private ButtonClickedEvent m_OnClick = new ButtonClickedEvent();
+        public ButtonClickedEvent onClick
+        {
+            get => m_OnClick;
+            set => m_OnClick = value;
+        }
+
+        /// <summary>A tap: invokes onClick if the button is active in the hierarchy, enabled and interactable.</summary>
+        public virtual void OnPointerClick(PointerEventData eventData)
+        {
+            if (!isActiveAndEnabled || !IsInteractable()) return;
+            m_OnClick.Invoke();
+        }
+
+        internal override void OnEngineCloned(Func<Object, Object> remap)
+        {
+            base.OnEngineCloned(remap);
+            m_OnClick.ClearRuntime();
+        }
+    }
+
+    public class Slider : Selectable
+    {
+        [Serializable]
+        public class SliderEvent : UnityEvent<float> { }
+
+        public SliderEvent onValueChanged = new SliderEvent();
+        public bool wholeNumbers;
+
+        private float m_MinValue;
+        private float m_MaxValue = 1f;
+        private float m_Value;
+
+        public float minValue { get => m_MinValue; set { m_MinValue = value; Set(m_Value, false); } }
+        public float maxValue { get => m_MaxValue; set { m_MaxValue = value; Set(m_Value, false); } }
+        public float value { get => m_Value; set => Set(value, true); }
+
+        public float normalizedValue
+        {
+            get => Mathf.Approximately(m_MinValue, m_MaxValue) ? 0f : (m_Value - m_MinValue) / (m_MaxValue - m_MinValue);
+            set => this.value = m_MinValue + (m_MaxValue - m_MinValue) * value;
+        }
+
+        private void Set(float input, bool notify)
+        {
+            float v = Mathf.Clamp(input, Math.Min(m_MinValue, m_MaxValue), Math.Max(m_MinValue, m_MaxValue));
+            if (wholeNumbers) v = (float)Math.Round(v);
+            if (m_Value == v) return;
+            m_Value = v;
+            if (notify) onValueChanged.Invoke(v);
+        }
+
+        internal override void OnEngineCloned(Func<Object, Object> remap)
+        {
+            base.OnEngineCloned(remap);
+            onValueChanged.ClearRuntime();
+        }
+    }
+
+    public class LayoutElement : UIBehaviour
+    {
+        public bool ignoreLayout;
+        public float minWidth = -1f, minHeight = -1f;
+        public float preferredWidth = -1f, preferredHeight = -1f;
+        public float flexibleWidth = -1f, flexibleHeight = -1f;
+    }
+}
