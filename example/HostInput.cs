@@ -78,6 +78,7 @@ public static class HostInput
 
     // tap: what the event system sends to the object under a finger that touches and lifts:
     // pointer down, pointer up, click (Button.onClick), each to the first handler up the hierarchy.
+    // The touch also shows as mouse button 0 (Input), as Unity's touch-to-mouse simulation does.
     private static string Tap(string name)
     {
         if (name.Length == 0)
@@ -105,7 +106,9 @@ public static class HostInput
         }
         if (target == null)
             return "no button to tap named '" + name + "'";
+        Input.SetMouseButton(0, true);
         Send<IPointerDownHandler>(target, (h, e) => h.OnPointerDown(e));
+        Input.SetMouseButton(0, false);
         Send<IPointerUpHandler>(target, (h, e) => h.OnPointerUp(e));
         Send<IPointerClickHandler>(target, (h, e) => h.OnPointerClick(e));
         return "tapped " + name;
@@ -121,6 +124,7 @@ public static class HostInput
         {
             if (HostScreen.Touchable(go) && Handles<IPointerDownHandler>(go))
             {
+                Input.SetMouseButton(0, true);
                 Send<IPointerDownHandler>(go, (h, e) => h.OnPointerDown(e));
                 held[name] = go;
                 return "pressed " + name;
@@ -137,6 +141,8 @@ public static class HostInput
         if (!held.TryGetValue(name, out go))
             return "no pressed button named '" + name + "'";
         held.Remove(name);
+        if (held.Count == 0)
+            Input.SetMouseButton(0, false);
         if (go == null)
             return "released " + name + " (it is gone)";
         Send<IPointerUpHandler>(go, (h, e) => h.OnPointerUp(e));

@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Text;
@@ -8,7 +7,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
 /// <summary>
-/// What the screen shows: walks the live objects (scene roots, then objects kept across loads) in
+/// What the screen shows: walks the live objects (scene roots, kept-across-loads ones included) in
 /// hierarchy order and prints, grouped by the open panel they sit in, each visible Text with its
 /// object's name, sliders, filled bars and the buttons that can be tapped.
 /// </summary>
@@ -28,7 +27,7 @@ public static class HostScreen
         var world = new Group { Path = "(world)" };
         groups.Add(world);
         foreach (GameObject root in Roots())
-            Walk(root.transform, world, groups, true);
+            Walk(root.transform, world, groups, true, false);
 
         foreach (Group g in groups)
         {
@@ -50,7 +49,7 @@ public static class HostScreen
         public readonly List<string> Buttons = new List<string>();
     }
 
-    private static void Walk(Transform t, Group group, List<Group> groups, bool visible)
+    private static void Walk(Transform t, Group group, List<Group> groups, bool visible, bool isLabel)
     {
         GameObject go = t.gameObject;
         if (!go.activeSelf)
@@ -73,7 +72,7 @@ public static class HostScreen
         if (visible)
         {
             Text text = go.GetComponent<Text>();
-            if (text != null && text.enabled && !string.IsNullOrEmpty(text.text) && text.color.a > 0f)
+            if (!isLabel && text != null && text.enabled && !string.IsNullOrEmpty(text.text) && text.color.a > 0f)
                 group.Lines.Add(go.name + ": " + OneLine(text.text));
             TextMesh mesh = go.GetComponent<TextMesh>();
             if (mesh != null && !string.IsNullOrEmpty(mesh.text))
@@ -89,22 +88,43 @@ public static class HostScreen
             }
         }
 
+        // A tappable button is listed with its label (the Texts right under it) in quotes.
+        string entry = null;
         Button button = go.GetComponent<Button>();
         if (button != null)
         {
             if (CanTap(button))
-                group.Buttons.Add(go.name);
+                entry = go.name;
         }
         else if (go.GetComponent<EventTrigger>() != null)
         {
             if (Touchable(go))
-                group.Buttons.Add(go.name + " (hold)");
+                entry = go.name + " (hold)";
         }
         else if ((go.GetComponent<IPointerDownHandler>() != null || go.GetComponent<IPointerClickHandler>() != null) && Touchable(go))
-            group.Buttons.Add(go.name + " (touch)");
+            entry = go.name + " (touch)";
+        if (entry != null)
+        {
+            string label = visible ? Label(t) : null;
+            group.Buttons.Add(label != null ? entry + " \"" + label + "\"" : entry);
+        }
 
         foreach (Transform child in t)
-            Walk(child, group, groups, visible);
+            Walk(child, group, groups, visible, entry != null && visible);
+    }
+
+    private static string Label(Transform t)
+    {
+        var parts = new List<string>();
+        foreach (Transform child in t)
+        {
+            if (!child.gameObject.activeSelf)
+                continue;
+            Text text = child.GetComponent<Text>();
+            if (text != null && text.enabled && !string.IsNullOrEmpty(text.text) && text.color.a > 0f)
+                parts.Add(OneLine(text.text));
+        }
+        return parts.Count > 0 ? string.Join(" ", parts) : null;
     }
 
     /// <summary>An open panel: an active object with an enabled Canvas or with PanelActive.</summary>

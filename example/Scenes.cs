@@ -27,6 +27,7 @@ public static partial class Scenes
     /// </summary>
     public static void Register()
     {
+        RegisterPrefabs();
         EngineHost.RegisterScene(StartScene, "StartGame", BuildStart);
         EngineHost.RegisterScene(StoryScene, "StartGameStory", BuildStory);
         EngineHost.RegisterScene(HallScene, "Hall", BuildHall);
@@ -112,7 +113,7 @@ public static partial class Scenes
         Button next = Button(box.transform, "Next");
         var talkers = new GameObject[2];
         talkers[(int)ETalker.Banana] = Portrait(box.transform, "PortraitBanana", "Banana");
-        talkers[(int)ETalker.NpcWeapon] = Portrait(box.transform, "PortraitNpcWeapon", "Weapon Master");
+        talkers[(int)ETalker.NpcWeapon] = Portrait(box.transform, "PortraitNpcWeapon", "NpcWeapon");
         Text content = Text(box.transform, "Content");
         box.SetActive(false);
 

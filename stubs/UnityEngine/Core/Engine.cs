@@ -299,11 +299,16 @@ namespace UnityEngine
         }
 
         // ---- reset ----
+        /// <summary>Marks every object destroyed without sending messages (game code must not run during a reset).</summary>
         internal static void Reset()
         {
-            foreach (var go in gameObjects.ToArray())
-                if (!go.destroyed && go.transform.parent == null) DestroyNow(go);
-            foreach (var so in Scriptables()) DestroyNow(so);
+            foreach (var go in gameObjects)
+            {
+                go.destroyed = go.dying = true;
+                go.liveActive = false;
+                foreach (var c in go.components) c.destroyed = true;
+            }
+            foreach (var so in Scriptables()) so.destroyed = true;
             gameObjects.Clear();
             behaviours.Clear();
             keptScriptables.Clear();

@@ -104,14 +104,16 @@ namespace UnityEngine
             lock (types)
             {
                 if (types.TryGetValue(name, out var t)) return t;
-                try { Assembly.Load("Game"); } catch (Exception) { }
-                foreach (var asm in AppDomain.CurrentDomain.GetAssemblies())
+                var order = new List<Assembly>();
+                try { order.Add(Assembly.Load("Game")); } catch (Exception) { }
+                order.Add(typeof(Object).Assembly);
+                order.AddRange(AppDomain.CurrentDomain.GetAssemblies().Where(a => !order.Contains(a)));
+                foreach (var asm in order)
                 {
                     Type[] all;
                     try { all = asm.GetTypes(); }
                     catch (ReflectionTypeLoadException e) { all = e.Types.Where(x => x != null).ToArray(); }
-                    foreach (var c in all)
-                        if ((c.Name == name || c.FullName == name) && !c.IsGenericTypeDefinition) { t = c; break; }
+                    t = all.FirstOrDefault(c => (c.Name == name || c.FullName == name) && !c.IsGenericTypeDefinition);
                     if (t != null) break;
                 }
                 if (t != null) types[name] = t;

@@ -14,10 +14,7 @@ namespace UnityEngine.SceneManagement
     {
         public static Scene GetActiveScene() => Engine.activeScene;
 
-        public static void LoadScene(int sceneBuildIndex)
-        {
-            if (Check(sceneBuildIndex, sceneBuildIndex.ToString())) Engine.RequestLoad(sceneBuildIndex);
-        }
+        public static void LoadScene(int sceneBuildIndex) => LoadScene(sceneBuildIndex, sceneBuildIndex.ToString());
 
         public static void LoadScene(string sceneName) => LoadScene(Engine.SceneIndex(sceneName), sceneName);
 

@@ -54,6 +54,17 @@ namespace UnityEngine
             clipEvents.Add(new ClipEvent { parameter = Animator.StringToHash(parameter), methodName = methodName, delay = delay, argument = argument });
         }
 
+        /// <summary>
+        /// Host API: a clip event of the entry (default) state: <paramref name="methodName"/> is called
+        /// <paramref name="delay"/> seconds after the Animator becomes active (added to an active object, enabled or re-activated).
+        /// </summary>
+        public void AddEntryEvent(string methodName, float delay, object argument = null)
+        {
+            clipEvents.Add(new ClipEvent { parameter = EntryState, methodName = methodName, delay = delay, argument = argument });
+        }
+
+        internal const int EntryState = int.MinValue;
+
         /// <summary>Host API: the state entered when <paramref name="parameter"/> fires runs <paramref name="behaviour"/>.OnStateEnter.</summary>
         public void AddStateBehaviour(string parameter, StateMachineBehaviour behaviour)
         {
@@ -83,8 +94,9 @@ namespace UnityEngine
             public int parameter;
         }
 
-        // Registry of animators that have work queued (Tick visits only these).
+        // Registry of animators that have work queued (Tick visits only these), and the animators live last frame.
         private static readonly List<Animator> busy = new List<Animator>();
+        private static HashSet<Animator> wasLive = new HashSet<Animator>(ReferenceEqualityComparer.Instance);
 
         /// <summary>Unity hashes names with CRC32; so does this.</summary>
         public static int StringToHash(string name)
@@ -145,7 +157,7 @@ namespace UnityEngine
                 if (s.parameter == id) pending.Add(new Pending { remaining = 0f, state = s, parameter = id });
             foreach (var e in c.clipEvents)
                 if (e.parameter == id) pending.Add(new Pending { remaining = e.delay, clip = e, parameter = id });
-            if (!busy.Contains(this)) busy.Add(this);
+            if (busy.FindIndex(x => ReferenceEquals(x, this)) < 0) busy.Add(this);
         }
 
         internal override void OnEngineCloned(Func<Object, Object> remap)
@@ -161,19 +173,23 @@ namespace UnityEngine
         /// <summary>Host hook, once per frame: advances animator time and legacy Animation states, runs due clip events.</summary>
         internal static void Tick(float dt, float unscaledDt)
         {
-            var live = new HashSet<Animator>(Object.LiveComponents<Animator>());
+            var live = new HashSet<Animator>(Object.LiveComponents<Animator>(), ReferenceEqualityComparer.Instance);
+            foreach (var a in live)
+                if (!wasLive.Contains(a)) a.Fire(RuntimeAnimatorController.EntryState);
+            wasLive = live;
             foreach (var a in busy.ToArray())
             {
-                if (a == null || !live.Contains(a))
+                if (live.Contains(a) && a.isActiveAndEnabled)
+                    a.Advance((a.updateMode == AnimatorUpdateMode.UnscaledTime ? unscaledDt : dt) * a.speed);
+                else
                 {
-                    // A disabled or inactive Animator is reset, as Unity does.
-                    if ((object)a != null) { a.pending.Clear(); a.triggers.Clear(); }
-                    busy.Remove(a);
-                    continue;
+                    // A disabled, inactive or destroyed Animator is reset, as Unity does.
+                    a.pending.Clear();
+                    a.triggers.Clear();
                 }
-                a.Advance((a.updateMode == AnimatorUpdateMode.UnscaledTime ? unscaledDt : dt) * a.speed);
-                if (a.pending.Count == 0) busy.Remove(a);
+                if (a.pending.Count == 0) busy.RemoveAll(x => ReferenceEquals(x, a));
             }
+            // Triggers not consumed by a transition this frame stay set in Unity; here the frame's step consumes them.
             foreach (var a in live) a.triggers.Clear();
             Animation.TickAll(dt);
         }
@@ -192,7 +208,10 @@ namespace UnityEngine
                 pending.Remove(p);
                 if (this == null || !isActiveAndEnabled) return;
                 if (p.state != null)
-                    p.state.behaviour.OnStateEnter(this, new AnimatorStateInfo { shortNameHash = p.parameter }, 0);
+                {
+                    try { p.state.behaviour.OnStateEnter(this, new AnimatorStateInfo { shortNameHash = p.parameter }, 0); }
+                    catch (Exception e) { Engine.Report(e); }
+                }
                 else
                     CallEvent(p.clip.methodName, p.clip.argument);
             }
@@ -206,8 +225,9 @@ namespace UnityEngine
                 MethodInfo m = Find(mb.GetType(), methodName);
                 if (m == null) continue;
                 var ps = m.GetParameters();
-                if (ps.Length == 0) m.Invoke(mb, null);
-                else m.Invoke(mb, new[] { Convert(argument, ps[0].ParameterType) });
+                object[] args = ps.Length == 0 ? null : new[] { Convert(argument, ps[0].ParameterType) };
+                try { m.Invoke(mb, BindingFlags.DoNotWrapExceptions, null, args, null); }
+                catch (Exception e) { Engine.Report(e); }
             }
         }
 

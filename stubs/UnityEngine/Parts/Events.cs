@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 
 namespace UnityEngine.Events
 {
@@ -72,7 +73,7 @@ namespace UnityEngine.Events
             if (ps.Length == 0) args = null;
             else if (argumentKind != 0) args = new[] { Animator.Convert(Argument, ps[0].ParameterType) };
             else args = eventArgs;
-            best.Invoke(best.IsStatic ? null : target, args);
+            best.Invoke(best.IsStatic ? null : target, BindingFlags.DoNotWrapExceptions, null, args, null);
         }
     }
 
@@ -80,6 +81,11 @@ namespace UnityEngine.Events
     public abstract class UnityEventBase
     {
         public List<PersistentCall> m_PersistentCalls = new List<PersistentCall>();
+
+        // Runtime listeners live outside the event's fields, so Instantiate does not copy them (as in Unity).
+        private static readonly ConditionalWeakTable<UnityEventBase, List<Delegate>> runtime = new ConditionalWeakTable<UnityEventBase, List<Delegate>>();
+
+        internal List<Delegate> Listeners => runtime.GetOrCreateValue(this);
 
         /// <summary>Host API: wires a call as the inspector would (kept in serialized data, so Instantiate remaps its target).</summary>
         public void AddPersistentListener(Object target, string methodName, object argument = null)
@@ -102,39 +108,29 @@ namespace UnityEngine.Events
     [Serializable]
     public class UnityEvent : UnityEventBase
     {
-        [NonSerialized] private List<UnityAction> listeners;
-
-        public void AddListener(UnityAction call) { (listeners ??= new List<UnityAction>()).Add(call); }
-        public void RemoveListener(UnityAction call) { listeners?.Remove(call); }
-        public void RemoveAllListeners() { listeners?.Clear(); }
+        public void AddListener(UnityAction call) { Listeners.Add(call); }
+        public void RemoveListener(UnityAction call) { Listeners.Remove(call); }
+        public void RemoveAllListeners() { Listeners.Clear(); }
 
         /// <summary>Persistent calls first, then runtime listeners (Unity's order).</summary>
         public void Invoke()
         {
             InvokePersistent(Array.Empty<object>());
-            if (listeners == null) return;
-            foreach (var l in listeners.ToArray()) l();
+            foreach (var l in Listeners.ToArray()) ((UnityAction)l)();
         }
-
-        internal void ClearRuntime() { listeners = null; }
     }
 
     [Serializable]
     public class UnityEvent<T0> : UnityEventBase
     {
-        [NonSerialized] private List<UnityAction<T0>> listeners;
-
-        public void AddListener(UnityAction<T0> call) { (listeners ??= new List<UnityAction<T0>>()).Add(call); }
-        public void RemoveListener(UnityAction<T0> call) { listeners?.Remove(call); }
-        public void RemoveAllListeners() { listeners?.Clear(); }
+        public void AddListener(UnityAction<T0> call) { Listeners.Add(call); }
+        public void RemoveListener(UnityAction<T0> call) { Listeners.Remove(call); }
+        public void RemoveAllListeners() { Listeners.Clear(); }
 
         public void Invoke(T0 arg0)
         {
             InvokePersistent(new object[] { arg0 });
-            if (listeners == null) return;
-            foreach (var l in listeners.ToArray()) l(arg0);
+            foreach (var l in Listeners.ToArray()) ((UnityAction<T0>)l)(arg0);
         }
-
-        internal void ClearRuntime() { listeners = null; }
     }
 }

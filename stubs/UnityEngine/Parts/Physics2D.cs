@@ -113,10 +113,30 @@ namespace UnityEngine
 
     public static class Physics2D
     {
+        // A collider's world shape for one query or step: an axis-aligned box or a circle.
+        private struct Shape
+        {
+            public Vector2 c, h;
+            public float r;
+            public bool circle;
+
+            public static Shape Of(Collider2D col)
+            {
+                var s = new Shape { c = col.WorldCenter(), circle = col.IsCircle };
+                if (s.circle) { s.r = col.WorldRadius; s.h = new Vector2(s.r, s.r); }
+                else s.h = col.HalfExtents();
+                return s;
+            }
+
+            public static Shape Box(Vector2 c, Vector2 h) => new Shape { c = c, h = h };
+            public static Shape Circle(Vector2 c, float r) => new Shape { c = c, h = new Vector2(r, r), r = r, circle = true };
+        }
+
         // Trigger pairs overlapping after the last step, keyed by instance ids (lower id first).
         private static Dictionary<(int, int), (Collider2D, Collider2D)> touching = new Dictionary<(int, int), (Collider2D, Collider2D)>();
 
-        /// <summary>Host hook, called once per fixed step after FixedUpdate: moves bodies, then sends trigger messages.</summary>
+        /// <summary>Host hook, called once per fixed step after FixedUpdate: moves bodies, then sends trigger
+        /// enter/exit messages for pairs where one collider is a trigger and one has a Rigidbody2D (Unity's rule).</summary>
         internal static void Simulate()
         {
             float dt = Time.fixedDeltaTime;
@@ -126,18 +146,33 @@ namespace UnityEngine
             var cols = new List<Collider2D>(Object.LiveComponents<Collider2D>());
             ResolveSolids(cols);
 
-            var now = new Dictionary<(int, int), (Collider2D, Collider2D)>();
-            var bodyOf = new Rigidbody2D[cols.Count];
-            for (int i = 0; i < cols.Count; i++) bodyOf[i] = cols[i].attachedRigidbody;
-            for (int i = 0; i < cols.Count; i++)
+            int n = cols.Count;
+            var shapes = new Shape[n];
+            var bodies = new Rigidbody2D[n];
+            var order = new int[n];
+            for (int i = 0; i < n; i++)
             {
-                for (int j = i + 1; j < cols.Count; j++)
+                shapes[i] = Shape.Of(cols[i]);
+                bodies[i] = cols[i].attachedRigidbody;
+                order[i] = i;
+            }
+            // Sweep along x: only colliders whose x ranges meet are tested.
+            Array.Sort(order, (p, q) => (shapes[p].c.x - shapes[p].h.x).CompareTo(shapes[q].c.x - shapes[q].h.x));
+
+            var now = new Dictionary<(int, int), (Collider2D, Collider2D)>();
+            for (int oi = 0; oi < n; oi++)
+            {
+                int i = order[oi];
+                float maxX = shapes[i].c.x + shapes[i].h.x;
+                for (int oj = oi + 1; oj < n; oj++)
                 {
+                    int j = order[oj];
+                    if (shapes[j].c.x - shapes[j].h.x > maxX) break;
                     Collider2D a = cols[i], b = cols[j];
                     if (!a.isTrigger && !b.isTrigger) continue;
-                    if ((object)bodyOf[i] == null && (object)bodyOf[j] == null) continue;
-                    if ((object)bodyOf[i] != null && ReferenceEquals(bodyOf[i], bodyOf[j])) continue;
-                    if (!Overlaps(a, b)) continue;
+                    if ((object)bodies[i] == null && (object)bodies[j] == null) continue;
+                    if (ReferenceEquals(bodies[i], bodies[j])) continue;
+                    if (!Overlap(shapes[i], shapes[j])) continue;
                     if (a.GetInstanceID() > b.GetInstanceID()) { var t = a; a = b; b = t; }
                     now[(a.GetInstanceID(), b.GetInstanceID())] = (a, b);
                 }
@@ -167,7 +202,8 @@ namespace UnityEngine
             }
         }
 
-        // Sends the message to the MonoBehaviours of the collider's GameObject and of its Rigidbody2D's GameObject.
+        // Sends the message to the MonoBehaviours of the collider's GameObject and of its Rigidbody2D's GameObject
+        // (disabled behaviours too, as Unity does).
         private static void SendTrigger(Collider2D self, Collider2D other, string message)
         {
             if (self == null) return;
@@ -186,7 +222,9 @@ namespace UnityEngine
             {
                 if (mb == null) continue;
                 MethodInfo m = FindMessage(mb.GetType(), message);
-                if (m != null) m.Invoke(mb, new object[] { other });
+                if (m == null) continue;
+                try { m.Invoke(mb, BindingFlags.DoNotWrapExceptions, null, new object[] { other }, null); }
+                catch (Exception e) { Engine.Report(e); }
             }
         }
 
@@ -205,18 +243,24 @@ namespace UnityEngine
             return m;
         }
 
-        // Pushes non-kinematic bodies' solid colliders out of solid colliders that have no body.
+        // Pushes the solid colliders of non-kinematic bodies out of solid colliders that have no body.
         private static void ResolveSolids(List<Collider2D> cols)
         {
+            List<(Collider2D col, Shape shape)> walls = null;
             foreach (var mover in cols)
             {
                 if (mover.isTrigger) continue;
                 Rigidbody2D rb = mover.attachedRigidbody;
                 if (rb == null || rb.isKinematic) continue;
-                foreach (var wall in cols)
+                if (walls == null)
                 {
-                    if (wall.isTrigger || (object)wall == mover || wall.attachedRigidbody != null) continue;
-                    Vector2 push = Penetration(mover, wall);
+                    walls = new List<(Collider2D, Shape)>();
+                    foreach (var w in cols)
+                        if (!w.isTrigger && w.attachedRigidbody == null) walls.Add((w, Shape.Of(w)));
+                }
+                foreach (var (_, wall) in walls)
+                {
+                    Vector2 push = Penetration(Shape.Of(mover), wall);
                     if (push.x != 0f || push.y != 0f)
                         rb.transform.position = rb.transform.position + (Vector3)push;
                 }
@@ -224,67 +268,46 @@ namespace UnityEngine
         }
 
         // The smallest move of a out of b (zero when apart).
-        private static Vector2 Penetration(Collider2D a, Collider2D b)
+        private static Vector2 Penetration(Shape a, Shape b)
         {
-            Vector2 ca = a.WorldCenter(), cb = b.WorldCenter();
-            if (a.IsCircle && b.IsCircle)
+            if (a.circle && b.circle)
             {
-                Vector2 d = ca - cb;
-                float r = a.WorldRadius + b.WorldRadius, m = d.magnitude;
+                Vector2 d = a.c - b.c;
+                float r = a.r + b.r, m = d.magnitude;
                 if (m >= r) return Vector2.zero;
                 return m > 1e-6f ? d / m * (r - m) : new Vector2(0f, r);
             }
-            if (a.IsCircle)
+            if (a.circle && !b.circle)
             {
-                Vector2 h = b.HalfExtents();
-                float r = a.WorldRadius;
-                Vector2 near = new Vector2(Mathf.Clamp(ca.x, cb.x - h.x, cb.x + h.x), Mathf.Clamp(ca.y, cb.y - h.y, cb.y + h.y));
-                Vector2 d = ca - near;
+                Vector2 near = new Vector2(Mathf.Clamp(a.c.x, b.c.x - b.h.x, b.c.x + b.h.x), Mathf.Clamp(a.c.y, b.c.y - b.h.y, b.c.y + b.h.y));
+                Vector2 d = a.c - near;
                 float m = d.magnitude;
-                if (m > 1e-6f) return m >= r ? Vector2.zero : d / m * (r - m);
-                return BoxPush(ca, new Vector2(r, r), cb, h);
+                if (m > 1e-6f) return m >= a.r ? Vector2.zero : d / m * (a.r - m);
             }
-            return BoxPush(ca, a.HalfExtents(), cb, b.IsCircle ? new Vector2(b.WorldRadius, b.WorldRadius) : b.HalfExtents());
-        }
-
-        private static Vector2 BoxPush(Vector2 ca, Vector2 ha, Vector2 cb, Vector2 hb)
-        {
-            float dx = ca.x - cb.x, dy = ca.y - cb.y;
-            float px = ha.x + hb.x - Math.Abs(dx), py = ha.y + hb.y - Math.Abs(dy);
+            float dx = a.c.x - b.c.x, dy = a.c.y - b.c.y;
+            float px = a.h.x + b.h.x - Math.Abs(dx), py = a.h.y + b.h.y - Math.Abs(dy);
             if (px <= 0f || py <= 0f) return Vector2.zero;
             return px < py ? new Vector2(dx < 0 ? -px : px, 0f) : new Vector2(0f, dy < 0 ? -py : py);
         }
 
-        internal static bool Overlaps(Collider2D a, Collider2D b)
+        private static bool Overlap(Shape a, Shape b)
         {
-            if (a.IsCircle) return OverlapsCircle(b, a.WorldCenter(), a.WorldRadius);
-            return OverlapsBox(b, a.WorldCenter(), a.HalfExtents());
-        }
-
-        private static bool OverlapsCircle(Collider2D c, Vector2 center, float radius)
-        {
-            Vector2 cc = c.WorldCenter();
-            if (c.IsCircle)
+            if (a.circle && b.circle)
             {
-                float r = c.WorldRadius + radius;
-                return (cc - center).sqrMagnitude <= r * r;
+                float r = a.r + b.r;
+                return (a.c - b.c).sqrMagnitude <= r * r;
             }
-            return CircleBox(center, radius, cc, c.HalfExtents());
+            if (a.circle) return CircleBox(a, b);
+            if (b.circle) return CircleBox(b, a);
+            return Math.Abs(a.c.x - b.c.x) <= a.h.x + b.h.x && Math.Abs(a.c.y - b.c.y) <= a.h.y + b.h.y;
         }
 
-        private static bool CircleBox(Vector2 center, float radius, Vector2 boxCenter, Vector2 h)
+        private static bool CircleBox(Shape circle, Shape box)
         {
-            float nx = Mathf.Clamp(center.x, boxCenter.x - h.x, boxCenter.x + h.x);
-            float ny = Mathf.Clamp(center.y, boxCenter.y - h.y, boxCenter.y + h.y);
-            float dx = center.x - nx, dy = center.y - ny;
-            return dx * dx + dy * dy <= radius * radius;
-        }
-
-        private static bool OverlapsBox(Collider2D c, Vector2 center, Vector2 half)
-        {
-            if (c.IsCircle) return CircleBox(c.WorldCenter(), c.WorldRadius, center, half);
-            Vector2 cc = c.WorldCenter(), h = c.HalfExtents();
-            return Math.Abs(cc.x - center.x) <= h.x + half.x && Math.Abs(cc.y - center.y) <= h.y + half.y;
+            float nx = Mathf.Clamp(circle.c.x, box.c.x - box.h.x, box.c.x + box.h.x);
+            float ny = Mathf.Clamp(circle.c.y, box.c.y - box.h.y, box.c.y + box.h.y);
+            float dx = circle.c.x - nx, dy = circle.c.y - ny;
+            return dx * dx + dy * dy <= circle.r * circle.r;
         }
 
         private static IEnumerable<Collider2D> Candidates(int layerMask)
@@ -293,19 +316,25 @@ namespace UnityEngine
                 if ((layerMask & (1 << c.gameObject.layer)) != 0) yield return c;
         }
 
-        public static Collider2D[] OverlapCircleAll(Vector2 point, float radius, int layerMask)
+        private static List<Collider2D> Overlapping(Shape probe, int layerMask, bool firstOnly)
         {
             var result = new List<Collider2D>();
             foreach (var c in Candidates(layerMask))
-                if (OverlapsCircle(c, point, radius)) result.Add(c);
-            return result.ToArray();
+            {
+                if (!Overlap(Shape.Of(c), probe)) continue;
+                result.Add(c);
+                if (firstOnly) break;
+            }
+            return result;
         }
+
+        public static Collider2D[] OverlapCircleAll(Vector2 point, float radius, int layerMask) =>
+            Overlapping(Shape.Circle(point, radius), layerMask, false).ToArray();
 
         public static Collider2D OverlapCircle(Vector2 point, float radius, int layerMask)
         {
-            foreach (var c in Candidates(layerMask))
-                if (OverlapsCircle(c, point, radius)) return c;
-            return null;
+            var l = Overlapping(Shape.Circle(point, radius), layerMask, true);
+            return l.Count > 0 ? l[0] : null;
         }
 
         public static Collider2D OverlapPoint(Vector2 point, int layerMask) => OverlapCircle(point, 0f, layerMask);
@@ -313,10 +342,8 @@ namespace UnityEngine
         /// <summary>The angle is ignored (boxes are axis-aligned).</summary>
         public static Collider2D OverlapBox(Vector2 point, Vector2 size, float angle, int layerMask)
         {
-            Vector2 half = new Vector2(Math.Abs(size.x) * 0.5f, Math.Abs(size.y) * 0.5f);
-            foreach (var c in Candidates(layerMask))
-                if (OverlapsBox(c, point, half)) return c;
-            return null;
+            var l = Overlapping(Shape.Box(point, new Vector2(Math.Abs(size.x) * 0.5f, Math.Abs(size.y) * 0.5f)), layerMask, true);
+            return l.Count > 0 ? l[0] : null;
         }
 
         public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance, int layerMask) =>
@@ -331,7 +358,7 @@ namespace UnityEngine
             float bestT = float.PositiveInfinity;
             foreach (var c in Candidates(layerMask))
             {
-                if (!Sweep(c, origin, half, dir, distance, out float t, out Vector2 normal)) continue;
+                if (!Sweep(Shape.Of(c), origin, half, dir, distance, out float t, out Vector2 normal)) continue;
                 if (t < bestT)
                 {
                     bestT = t;
@@ -341,16 +368,14 @@ namespace UnityEngine
             return best;
         }
 
-        // Ray from origin along dir against c grown by the swept box's half extents (a circle grows as a box).
-        private static bool Sweep(Collider2D c, Vector2 origin, Vector2 half, Vector2 dir, float maxDist, out float t, out Vector2 normal)
+        // Ray from origin along dir against the shape grown by the swept box's half extents (a circle grows as a box).
+        private static bool Sweep(Shape s, Vector2 origin, Vector2 half, Vector2 dir, float maxDist, out float t, out Vector2 normal)
         {
             t = 0f; normal = -dir;
-            Vector2 cc = c.WorldCenter();
-            if (c.IsCircle && half.x == 0f && half.y == 0f)
+            if (s.circle && half.x == 0f && half.y == 0f)
             {
-                float r = c.WorldRadius;
-                Vector2 m = origin - cc;
-                float cq = m.sqrMagnitude - r * r;
+                Vector2 m = origin - s.c;
+                float cq = m.sqrMagnitude - s.r * s.r;
                 if (cq <= 0f) return true;
                 float bq = m.x * dir.x + m.y * dir.y;
                 if (bq > 0f) return false;
@@ -358,23 +383,23 @@ namespace UnityEngine
                 if (disc < 0f) return false;
                 t = -bq - (float)Math.Sqrt(disc);
                 if (t > maxDist) return false;
-                normal = (origin + dir * t - cc).normalized;
+                normal = (origin + dir * t - s.c).normalized;
                 return true;
             }
-            Vector2 h = c.HalfExtents() + half;
+            Vector2 h = s.h + half;
             float tmin = 0f, tmax = maxDist;
             int axis = -1;
             for (int i = 0; i < 2; i++)
             {
                 float o = i == 0 ? origin.x : origin.y, d = i == 0 ? dir.x : dir.y;
-                float lo = (i == 0 ? cc.x : cc.y) - (i == 0 ? h.x : h.y), hi = (i == 0 ? cc.x : cc.y) + (i == 0 ? h.x : h.y);
+                float cc = i == 0 ? s.c.x : s.c.y, hh = i == 0 ? h.x : h.y;
                 if (Math.Abs(d) < 1e-8f)
                 {
-                    if (o < lo || o > hi) return false;
+                    if (o < cc - hh || o > cc + hh) return false;
                     continue;
                 }
-                float t1 = (lo - o) / d, t2 = (hi - o) / d;
-                if (t1 > t2) { float s = t1; t1 = t2; t2 = s; }
+                float t1 = (cc - hh - o) / d, t2 = (cc + hh - o) / d;
+                if (t1 > t2) { float sw = t1; t1 = t2; t2 = sw; }
                 if (t1 > tmin) { tmin = t1; axis = i; }
                 if (t2 < tmax) tmax = t2;
                 if (tmin > tmax) return false;
@@ -385,7 +410,7 @@ namespace UnityEngine
             return true;
         }
 
-        /// <summary>Clears trigger state (host reset).</summary>
+        /// <summary>Forgets trigger contacts (EngineHost.Reset).</summary>
         internal static void Reset() { touching.Clear(); }
     }
 }

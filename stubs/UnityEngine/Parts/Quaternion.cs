@@ -60,7 +60,7 @@ namespace UnityEngine
         {
             deg %= 360f;
             if (deg < 0f) deg += 360f;
-            return deg;
+            return deg == 0f ? 0f : deg;
         }
 
         public static Quaternion operator *(Quaternion a, Quaternion b) => new Quaternion(

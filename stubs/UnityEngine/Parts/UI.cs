@@ -80,12 +80,6 @@ namespace UnityEngine.UI
             if (!isActiveAndEnabled || !IsInteractable()) return;
             m_OnClick.Invoke();
         }
-
-        internal override void OnEngineCloned(Func<Object, Object> remap)
-        {
-            base.OnEngineCloned(remap);
-            m_OnClick.ClearRuntime();
-        }
     }
 
     public class Slider : Selectable
@@ -117,12 +111,6 @@ namespace UnityEngine.UI
             if (m_Value == v) return;
             m_Value = v;
             if (notify) onValueChanged.Invoke(v);
-        }
-
-        internal override void OnEngineCloned(Func<Object, Object> remap)
-        {
-            base.OnEngineCloned(remap);
-            onValueChanged.ClearRuntime();
         }
     }
 
