@@ -9,11 +9,10 @@ namespace UnityEngine
 {
     public enum AnimatorUpdateMode { Normal = 0, AnimatePhysics = 1, UnscaledTime = 2 }
 
+    /// <summary>Given to StateMachineBehaviour.OnStateEnter; the state's hash is that of the parameter that entered it.</summary>
     public struct AnimatorStateInfo
     {
         public int shortNameHash;
-        public float normalizedTime;
-        public bool IsName(string name) => Animator.StringToHash(name) == shortNameHash;
     }
 
     public abstract class StateMachineBehaviour : ScriptableObject
@@ -81,10 +80,7 @@ namespace UnityEngine
         private Dictionary<int, float> floats = new Dictionary<int, float>();
         private Dictionary<int, int> ints = new Dictionary<int, int>();
         private Dictionary<int, bool> bools = new Dictionary<int, bool>();
-        private HashSet<int> triggers = new HashSet<int>();
         private List<Pending> pending = new List<Pending>();
-        private int currentState;
-        private float stateTime;
 
         private sealed class Pending
         {
@@ -92,6 +88,7 @@ namespace UnityEngine
             public RuntimeAnimatorController.ClipEvent clip;
             public RuntimeAnimatorController.StateEntry state;
             public int parameter;
+            public bool fresh = true;   // set this frame, not yet consumed
         }
 
         // Registry of animators that have work queued (Tick visits only these), and the animators live last frame.
@@ -111,14 +108,12 @@ namespace UnityEngine
         }
 
         public void SetTrigger(string name) => SetTrigger(StringToHash(name));
-        public void SetTrigger(int id)
-        {
-            triggers.Add(id);
-            Fire(id);
-        }
+        /// <summary>A trigger already set and not yet consumed this frame stays one trigger, as in Unity.</summary>
+        public void SetTrigger(int id) { if (!pending.Exists(p => p.fresh && p.parameter == id)) Fire(id); }
 
         public void ResetTrigger(string name) => ResetTrigger(StringToHash(name));
-        public void ResetTrigger(int id) { triggers.Remove(id); }
+        /// <summary>Cancels a trigger set this frame (its events and state behaviours do not run).</summary>
+        public void ResetTrigger(int id) { pending.RemoveAll(p => p.fresh && p.parameter == id); }
 
         public void SetBool(string name, bool value) => SetBool(StringToHash(name), value);
         public void SetBool(int id, bool value)
@@ -140,17 +135,8 @@ namespace UnityEngine
         public float GetFloat(string name) => GetFloat(StringToHash(name));
         public float GetFloat(int id) => floats.TryGetValue(id, out float v) ? v : 0f;
 
-        /// <summary>Host/test query: whether a trigger is set and not yet consumed.</summary>
-        public bool IsTriggerSet(string name) => triggers.Contains(StringToHash(name));
-
-        /// <summary>The "state" is the last fired parameter; normalizedTime counts seconds since then.</summary>
-        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) =>
-            new AnimatorStateInfo { shortNameHash = currentState, normalizedTime = stateTime };
-
         private void Fire(int id)
         {
-            currentState = id;
-            stateTime = 0f;
             var c = runtimeAnimatorController;
             if (c == null) return;
             foreach (var s in c.stateBehaviours)
@@ -166,7 +152,6 @@ namespace UnityEngine
             floats = new Dictionary<int, float>(floats);
             ints = new Dictionary<int, int>(ints);
             bools = new Dictionary<int, bool>(bools);
-            triggers = new HashSet<int>();
             pending = new List<Pending>();
         }
 
@@ -185,21 +170,18 @@ namespace UnityEngine
                 {
                     // A disabled, inactive or destroyed Animator is reset, as Unity does.
                     a.pending.Clear();
-                    a.triggers.Clear();
                 }
                 if (a.pending.Count == 0) busy.RemoveAll(x => ReferenceEquals(x, a));
             }
-            // Triggers not consumed by a transition this frame stay set in Unity; here the frame's step consumes them.
-            foreach (var a in live) a.triggers.Clear();
             Animation.TickAll(dt);
         }
 
         private void Advance(float step)
         {
-            stateTime += step;
             var due = new List<Pending>();
             foreach (var p in pending)
             {
+                p.fresh = false;
                 p.remaining -= step;
                 if (p.remaining <= 0f) due.Add(p);
             }
