@@ -1,7 +1,6 @@
 // Stand-in for the Unity engine's object registry and message dispatch (Unity engine): live objects,
 // Awake/OnEnable/OnDisable/OnDestroy, deferred Destroy and scene loading. EngineHost drives it.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine.SceneManagement;

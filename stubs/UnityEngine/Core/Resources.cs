@@ -13,13 +13,28 @@ namespace UnityEngine
 {
     public static class Resources
     {
-        internal static readonly Dictionary<string, Object> registered = new Dictionary<string, Object>();
-        private static readonly Dictionary<string, Object> cache = new Dictionary<string, Object>();
+        // Unity's Resources paths are case-insensitive.
+        internal static readonly Dictionary<string, Object> registered = new Dictionary<string, Object>(StringComparer.OrdinalIgnoreCase);
+        private static readonly Dictionary<string, Object> cache = new Dictionary<string, Object>(StringComparer.OrdinalIgnoreCase);
+        private static Dictionary<string, string> files;   // asset path -> JSON file
         private static readonly HashSet<object> assets = new HashSet<object>(ReferenceEqualityComparer.Instance);
         private static readonly Dictionary<(Type, string), Object> placeholders = new Dictionary<(Type, string), Object>();
 
         private static string Root => Path.Combine(AppContext.BaseDirectory, "Resources");
         private static string Normalize(string path) => path.Replace('\\', '/').Trim('/');
+
+        private static Dictionary<string, string> Files()
+        {
+            if (files != null) return files;
+            files = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+            if (Directory.Exists(Root))
+                foreach (var f in Directory.GetFiles(Root, "*.json", SearchOption.AllDirectories))
+                {
+                    string rel = Path.GetRelativePath(Root, f).Replace('\\', '/');
+                    files[rel.Substring(0, rel.Length - ".json".Length)] = f;
+                }
+            return files;
+        }
 
         internal static bool IsAsset(Object o) => assets.Contains(o);
 
@@ -30,8 +45,7 @@ namespace UnityEngine
             path = Normalize(path);
             if (registered.TryGetValue(path, out var reg) && reg) return reg;
             if (cache.TryGetValue(path, out var hit) && hit) return hit;
-            string file = Path.Combine(Root, path + ".json");
-            if (!File.Exists(file)) return null;
+            if (!Files().TryGetValue(path, out string file)) return null;
             using var doc = JsonDocument.Parse(File.ReadAllText(file));
             if (!doc.RootElement.TryGetProperty("$type", out var typeName))
                 throw new InvalidDataException("Resources/" + path + ".json has no \"$type\"");
@@ -51,15 +65,8 @@ namespace UnityEngine
             path = Normalize(path);
             string prefix = path.Length == 0 ? "" : path + "/";
             var paths = new SortedSet<string>(StringComparer.Ordinal);
-            string dir = Path.Combine(Root, path);
-            if (Directory.Exists(dir))
-                foreach (var f in Directory.GetFiles(dir, "*.json", SearchOption.AllDirectories))
-                {
-                    string rel = Path.GetRelativePath(Root, f).Replace('\\', '/');
-                    paths.Add(rel.Substring(0, rel.Length - ".json".Length));
-                }
-            foreach (var key in registered.Keys)
-                if (key.StartsWith(prefix, StringComparison.Ordinal)) paths.Add(key);
+            foreach (var key in Files().Keys.Concat(registered.Keys))
+                if (key.StartsWith(prefix, StringComparison.OrdinalIgnoreCase)) paths.Add(key);
             return paths.Select(Load).OfType<T>().ToArray();
         }
 
@@ -91,6 +98,7 @@ namespace UnityEngine
             cache.Clear();
             assets.Clear();
             placeholders.Clear();
+            files = null;
         }
     }
 

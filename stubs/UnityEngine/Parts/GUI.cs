@@ -1,10 +1,8 @@
 // Stand-in for UnityEngine IMGUI and editor-drawing parts (Unity engine): GUI, GUIStyle, GUIStyleState, Gizmos, Event,
-// Rect's companions TextAnchor and FontStyle, and ThreadPriority. Nothing is drawn.
+// TextAnchor and ThreadPriority. Nothing is drawn.
 namespace UnityEngine
 {
     public enum TextAnchor { UpperLeft = 0, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
-
-    public enum FontStyle { Normal = 0, Bold = 1, Italic = 2, BoldAndItalic = 3 }
 
     public enum ThreadPriority { Low = 0, BelowNormal = 1, Normal = 2, High = 4 }
 

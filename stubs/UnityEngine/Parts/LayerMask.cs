@@ -6,13 +6,13 @@ namespace UnityEngine
     [Serializable]
     public struct LayerMask
     {
-        private int m_Mask;
+        private int m_Bits;
 
-        public int value { get => m_Mask; set => m_Mask = value; }
+        public int value { get => m_Bits; set => m_Bits = value; }
 
-        public static implicit operator int(LayerMask mask) => mask.m_Mask;
-        public static implicit operator LayerMask(int intVal) => new LayerMask { m_Mask = intVal };
+        public static implicit operator int(LayerMask mask) => mask.m_Bits;
+        public static implicit operator LayerMask(int intVal) => new LayerMask { m_Bits = intVal };
 
-        public override string ToString() => m_Mask.ToString();
+        public override string ToString() => m_Bits.ToString();
     }
 }

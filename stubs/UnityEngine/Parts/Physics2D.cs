@@ -170,6 +170,7 @@ namespace UnityEngine
                     if (shapes[j].c.x - shapes[j].h.x > maxX) break;
                     Collider2D a = cols[i], b = cols[j];
                     if (!a.isTrigger && !b.isTrigger) continue;
+                    if (ignored[a.gameObject.layer, b.gameObject.layer]) continue;
                     if ((object)bodies[i] == null && (object)bodies[j] == null) continue;
                     if (ReferenceEquals(bodies[i], bodies[j])) continue;
                     if (!Overlap(shapes[i], shapes[j])) continue;
@@ -411,6 +412,11 @@ namespace UnityEngine
         }
 
         /// <summary>Forgets trigger contacts (EngineHost.Reset).</summary>
-        internal static void Reset() { touching.Clear(); }
+        // The project's layer collision matrix: pairs of layers that never touch.
+        private static readonly bool[,] ignored = new bool[32, 32];
+
+        public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true) => ignored[layer1, layer2] = ignored[layer2, layer1] = ignore;
+
+        internal static void Reset() { touching.Clear(); Array.Clear(ignored); }
     }
 }

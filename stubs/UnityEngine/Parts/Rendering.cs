@@ -1,7 +1,6 @@
 // Stand-in for UnityEngine rendering parts (Unity engine): Sprite, Material, Renderer, SpriteRenderer, MeshRenderer,
 // LineRenderer, TextMesh, ParticleSystem, Camera, Canvas, CanvasGroup, RenderMode. Nothing is drawn; they hold values.
 using System;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -25,7 +24,6 @@ namespace UnityEngine
     {
         public bool enabled = true;
         public string sortingLayerName = "Default";
-        public int sortingOrder;
         public Material sharedMaterial;
         private bool ownsMaterial;
 
@@ -48,7 +46,12 @@ namespace UnityEngine
             }
         }
 
-        public bool isVisible => enabled && gameObject.activeInHierarchy;
+        // A copy shares the material it was using, and makes its own on its first read of material.
+        internal override void OnEngineCloned(Func<Object, Object> remap)
+        {
+            base.OnEngineCloned(remap);
+            ownsMaterial = false;
+        }
     }
 
     public class SpriteRenderer : Renderer
@@ -56,24 +59,11 @@ namespace UnityEngine
         public Sprite sprite;
         public Color color = Color.white;
         public bool flipX;
-        public bool flipY;
     }
 
     public class MeshRenderer : Renderer { }
 
-    public class LineRenderer : Renderer
-    {
-        private Vector3[] positions = new Vector3[2];
-
-        public int positionCount
-        {
-            get => positions.Length;
-            set => Array.Resize(ref positions, value);
-        }
-
-        public void SetPosition(int index, Vector3 position) { positions[index] = position; }
-        public Vector3 GetPosition(int index) => positions[index];
-    }
+    public class LineRenderer : Renderer { }
 
     public class TextMesh : Component
     {
@@ -90,7 +80,6 @@ namespace UnityEngine
 
     public class Camera : Behaviour
     {
-        public bool orthographic = true;
         public float orthographicSize = 5f;
 
         /// <summary>The first live camera tagged "MainCamera", else the first live camera.</summary>
@@ -120,13 +109,6 @@ namespace UnityEngine
 
         public Vector3 ScreenToWorldPoint(Vector3 position) =>
             ViewportToWorldPoint(new Vector3(position.x / Screen.width, position.y / Screen.height, position.z));
-
-        public Vector3 WorldToScreenPoint(Vector3 position)
-        {
-            Vector3 p = transform.position;
-            float h = orthographicSize, w = orthographicSize * aspect;
-            return new Vector3(((position.x - p.x) / w + 1f) * 0.5f * Screen.width, ((position.y - p.y) / h + 1f) * 0.5f * Screen.height, position.z - p.z);
-        }
     }
 
     public class Canvas : Behaviour
@@ -134,7 +116,6 @@ namespace UnityEngine
         public RenderMode renderMode;
         public Camera worldCamera;
         public int sortingOrder;
-        public string sortingLayerName = "Default";
     }
 
     public class CanvasGroup : Behaviour

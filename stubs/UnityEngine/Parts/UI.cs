@@ -9,8 +9,6 @@ namespace UnityEngine.UI
     public abstract class Graphic : UIBehaviour
     {
         public Color color = Color.white;
-        public bool raycastTarget = true;
-        public Material material;
 
         public virtual void SetNativeSize() { }
     }
@@ -19,11 +17,7 @@ namespace UnityEngine.UI
 
     public class Image : MaskableGraphic
     {
-        public enum Type { Simple, Sliced, Tiled, Filled }
-
         public Sprite sprite;
-        public Type type;
-        public bool preserveAspect;
 
         private float m_FillAmount = 1f;
         public float fillAmount
@@ -36,9 +30,6 @@ namespace UnityEngine.UI
     public class Text : MaskableGraphic
     {
         public string text = "";
-        public int fontSize = 14;
-        public FontStyle fontStyle;
-        public TextAnchor alignment;
     }
 
     public class Selectable : UIBehaviour
@@ -84,41 +75,17 @@ namespace UnityEngine.UI
 
     public class Slider : Selectable
     {
-        [Serializable]
-        public class SliderEvent : UnityEvent<float> { }
-
-        public SliderEvent onValueChanged = new SliderEvent();
-        public bool wholeNumbers;
-
         private float m_MinValue;
         private float m_MaxValue = 1f;
         private float m_Value;
 
-        public float minValue { get => m_MinValue; set { m_MinValue = value; Set(m_Value, false); } }
-        public float maxValue { get => m_MaxValue; set { m_MaxValue = value; Set(m_Value, false); } }
-        public float value { get => m_Value; set => Set(value, true); }
+        public float minValue { get => m_MinValue; set { m_MinValue = value; Set(m_Value); } }
+        public float maxValue { get => m_MaxValue; set { m_MaxValue = value; Set(m_Value); } }
+        public float value { get => m_Value; set => Set(value); }
 
-        public float normalizedValue
-        {
-            get => Mathf.Approximately(m_MinValue, m_MaxValue) ? 0f : (m_Value - m_MinValue) / (m_MaxValue - m_MinValue);
-            set => this.value = m_MinValue + (m_MaxValue - m_MinValue) * value;
-        }
-
-        private void Set(float input, bool notify)
-        {
-            float v = Mathf.Clamp(input, Math.Min(m_MinValue, m_MaxValue), Math.Max(m_MinValue, m_MaxValue));
-            if (wholeNumbers) v = (float)Math.Round(v);
-            if (m_Value == v) return;
-            m_Value = v;
-            if (notify) onValueChanged.Invoke(v);
-        }
+        // Value stays within [minValue, maxValue], as in Unity.
+        private void Set(float input) => m_Value = Mathf.Clamp(input, Math.Min(m_MinValue, m_MaxValue), Math.Max(m_MinValue, m_MaxValue));
     }
 
-    public class LayoutElement : UIBehaviour
-    {
-        public bool ignoreLayout;
-        public float minWidth = -1f, minHeight = -1f;
-        public float preferredWidth = -1f, preferredHeight = -1f;
-        public float flexibleWidth = -1f, flexibleHeight = -1f;
-    }
+    public class LayoutElement : UIBehaviour { }
 }
