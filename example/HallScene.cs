@@ -89,10 +89,11 @@ internal static partial class HallBuilder
         return go;
     }
 
-    // A trigger spot on the ring, with a highlight (a caption) that an InteractableItem shows while the player stands in it.
+    // A trigger spot on the ring (item layer: bullets pass through), with a highlight (a caption) that an InteractableItem shows while the player stands in it.
     private static GameObject Spot(Transform parent, string name, float x, float y, string caption)
     {
         GameObject go = Scenes.Obj(name, parent, typeof(SpriteRenderer), typeof(CircleCollider2D));
+        go.layer = Scenes.ItemLayer;
         go.transform.position = (Vector3)(new Vector2(x, y).normalized * Ring);
         var trigger = go.GetComponent<CircleCollider2D>();
         trigger.isTrigger = true;

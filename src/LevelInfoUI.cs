@@ -1,33 +1,16 @@
 using UnityEngine;
 
 /// <summary>
-/// The selected level's missions on the world map panel, one row each with its star.
+/// The selected level's missions on the world map panel, one row each with its star; it shows
+/// and hides as a panel.
 /// </summary>
-public class LevelInfoUI : MonoBehaviour
+public class LevelInfoUI : LevelMissionUI
 {
-    [SerializeField]
-    private MissionRowUI[] _rows;
-
     private PanelActive _panel;
 
     private void Awake()
     {
         _panel = GetComponent<PanelActive>();
-    }
-
-    public void Init(LevelData data)
-    {
-        MissionInfo[] missions = data.MissionArray;
-        for (int i = 0; i < _rows.Length; i++)
-        {
-            bool hasMission = i < missions.Length;
-            _rows[i].gameObject.SetActive(hasMission);
-            if (hasMission)
-            {
-                _rows[i].Init(missions[i]);
-                _rows[i].SetStar();
-            }
-        }
     }
 
     public void Show()
