@@ -5,6 +5,7 @@ using Assets.SimpleAndroidNotifications;
 using DrabeNex;
 using UnityEngine;
 using UnityEngine.Purchasing;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
@@ -16,12 +17,12 @@ public class CoreJobTests
     [Fact]
     public void FirstStartWritesEverySaveAndTheNextStartLoadsThem()
     {
-        string dir = TestEnv.Fresh();
-        Scenes.Register();
+        string dir = Play.Boot(false);
         HostInput.Start();
         foreach (string file in new[] { "PlayerHeroes", "Choose", "PlayerWeapons", "Carry", "PlayerResources", "PlayerMissions", "PlayerStages", "PlayerItems" })
             Assert.True(File.Exists(Path.Combine(dir, file + ".dat")), file + ".dat missing");
-        int gold = PlayerResources.Instance.Info.Gold;
+        int gold = SaveLoad.LoadClass<ResourceInfo>(Path.Combine(dir, "PlayerResources.dat")).Gold;
+        Assert.Equal(Resources.Load<PlayerResources>("Player Resources").Info.Gold, gold);
         PlayerResources.Instance.AddGold(123);
         PlayerItems.Instance.AddItem(EItem.Potion, 2);
         PlayerWeapons.Instance.AddWeapon("Bazooka", ERare.EPIC);
@@ -37,30 +38,58 @@ public class CoreJobTests
         Assert.Empty(EngineHost.Exceptions);
     }
 
+    // The Hall reached from a fresh save (tutorial done), as the host starts it.
+    private static string Hall()
+    {
+        string dir = Play.Boot(true);
+        SceneManager.LoadScene("Hall");
+        EngineHost.Run(0.5f);
+        return dir;
+    }
+
+    [Fact]
+    public void GoldSpinDrawsFromTheGoldTableSpendsItsTicketAndEveryTwelfthIsARareGlock()
+    {
+        string dir = Hall();
+        var gacha = UnityEngine.Object.FindObjectOfType<GachaControlUI>();
+        PlayerResources wallet = PlayerResources.Instance;
+        var drawn = new System.Collections.Generic.List<WeaponInfo>();
+        PlayerWeapons.Instance.OnWeaponAdded += drawn.Add;
+        int owned = PlayerWeapons.Instance.Infos.Count;
+        gacha.StartGacha();
+        Assert.Contains("Message: Not enough ticket. Buy more.", Play.Do("wait 0.2"));
+
+        wallet.Add(EResource.GoldTicket, 2);
+        gacha.StartGacha();
+        Play.Do("wait 3.6");
+        GachaponData row = Resources.LoadAll<GachaponData>("Gachapon/Gold").Single(d => d.Name == drawn[0].Name);
+        Assert.True(new[] { row.RateCommon, row.RateRare, row.RateEpic, row.RateLegend }[(int)drawn[0].Rarelity] > 0);
+        Assert.Equal((1, 1), (wallet.Info.TicketGold, wallet.GachaGoldCount));
+
+        wallet.GachaGoldCount = 11;
+        gacha.StartGacha();
+        Play.Do("wait 3.6");
+        Assert.Equal(("Glock", ERare.RARE), (drawn[1].Name, drawn[1].Rarelity));
+        Assert.Equal((0, 0), (wallet.Info.TicketGold, wallet.GachaGoldCount));
+        Assert.Equal(owned + 2, SaveLoad.LoadList<WeaponInfo>(Path.Combine(dir, "PlayerWeapons.dat")).Count);
+        Assert.Empty(EngineHost.Exceptions);
+    }
+
     // ---- Job 4: wallet ----------------------------------------------------------------------
 
     [Fact]
-    public void WalletRefusesSpendingBelowZeroAndCountersFollowChanges()
+    public void WalletRefusesSpendingBelowZeroWithTheShopOfferAndCountersFollowChanges()
     {
-        string dir = TestEnv.Fresh();
-        GameObject ui = TestEnv.Inactive("Canvas");
-        var popup = Scenes.Panel(ui.transform, "Popup").AddComponent<PopupMessages>();
-        Text message = Scenes.Text(popup.transform, "Message");
-        Scenes.Set(popup, "_messages", message);
-        Scenes.Set(popup, "_btnYes", Scenes.Button(popup.transform, "Yes"));
-        Scenes.Set(popup, "_btnNo", Scenes.Button(popup.transform, "No"));
-        Text counter = Scenes.Text(ui.transform, "Gold");
-        Scenes.Set(counter.gameObject.AddComponent<ResourceUI>(), "_type", EResource.Gold);
-        ui.SetActive(true);
+        string dir = Hall();
+        Text counter = Play.Named("Gold").GetComponent<Text>();
         PlayerResources wallet = PlayerResources.Instance;
         int gold = wallet.Info.Gold;
         Assert.Equal(gold.ToString(), counter.text);
 
         Assert.False(wallet.Remove(EResource.Gold, gold + 1));
-        EngineHost.Run(0.2f);
-        Assert.Equal("Not enough money. Buy more?", message.text);
-        Assert.Equal(1f, popup.GetComponent<CanvasGroup>().alpha);
+        Assert.Contains("Message: Not enough money. Buy more?", Play.Do("wait 0.2"));
         Assert.Equal(gold, wallet.Info.Gold);
+        Assert.Contains("BuyGold2000", Play.Do("tap Yes"));
         Assert.False(wallet.Remove(EResource.GoldTicket));
 
         Assert.True(wallet.Remove(EResource.Gold, gold));
@@ -181,7 +210,7 @@ public class CoreJobTests
         var split = ScriptableObject.CreateInstance<SplitSkill>();
         split.range = 100f;
         split.durationOfAnimation = 1f;
-        GameObject bossPrefab = Scenes.Prefab("Boss", typeof(BaseMove), typeof(BossAtk), typeof(EnemyAI), typeof(AttachSkill));
+        GameObject bossPrefab = Scenes.Prefab("Boss", typeof(BaseMove), typeof(BossAtk), typeof(EnemyHP), typeof(EnemyInfo), typeof(EnemyAI), typeof(AttachSkill));
         bossPrefab.GetComponent<EnemyAI>().chaseState = bossPrefab.GetComponent<EnemyAI>().patrolState = state;
         bossPrefab.GetComponent<AttachSkill>().listSkill.Add(split);
         GameObject part = Scenes.Prefab("Part", typeof(EnemyInfo), typeof(EnemyHP), typeof(SplitEnemyAI));
@@ -243,19 +272,12 @@ public class CoreJobTests
     // ---- Job 30: notifications ----------------------------------------------------------------
 
     [Fact]
-    public void NotificationsRemindForThreeDaysAndAtTheHourlyGiftWithoutStacking()
+    public void HallSchedulesThreeDaysOfRemindersAndTheHourlyGiftWithoutStackingOnReturn()
     {
-        TestEnv.Fresh();
-        GameObject hall = TestEnv.Inactive("Hall");
-        var gift = hall.AddComponent<HourlyGiftManager>();
-        Scenes.Set(gift, "_highlight", Scenes.Obj("Highlight", hall.transform));
-        Scenes.Set(gift, "_countdown", Scenes.Text(hall.transform, "Countdown"));
-        hall.SetActive(true);
-        for (int start = 0; start < 2; start++)
-        {
-            Scenes.Obj("Notification", null, typeof(Notification));
-            EngineHost.Step();
-        }
+        Hall();
+        var gift = UnityEngine.Object.FindObjectOfType<HourlyGiftManager>();
+        SceneManager.LoadScene("Hall");
+        EngineHost.Run(0.5f);
 
         Assert.Equal(7, NotificationManager.Pending.Count);
         Assert.All(NotificationManager.Pending, n => Assert.Equal("Shooter", n.Title));
@@ -274,68 +296,60 @@ public class CoreJobTests
     // ---- Issue 7: store, ads, pool ------------------------------------------------------------
 
     [Fact]
-    public void FloatingDamageTextIsTakenFromItsPoolAndGoesBack()
+    public void GoldPackIsDeclinedByTheStoreUntilPaidThenGrantedAndSaved()
     {
-        TestEnv.Fresh();
-        GameObject text = Scenes.Prefab("Floating Text", typeof(TextMesh), typeof(DisplayFloatingDmg));
-        text.GetComponent<DisplayFloatingDmg>().txt = text.GetComponent<TextMesh>();
-        GameObject level = TestEnv.Inactive("Level");
-        level.AddComponent<EasyObjectPool>().poolInfo = new[] { new PoolInfo { poolName = "DisplayDmg", prefab = text, poolSize = 1, fixedSize = true } };
-        var display = level.AddComponent<DisplayDamageManager>();
-        level.SetActive(true);
+        string dir = Hall();
+        int gold = PlayerResources.Instance.Info.Gold;
+        Play.Do("tap AddGold", "tap BuyGold2000");
+        Assert.Equal(gold, PlayerResources.Instance.Info.Gold);
 
-        display.Display(35, true, ECharacter.ENEMY, new Vector3(2, 3, 0));
-        var shown = UnityEngine.Object.FindObjectOfType<DisplayFloatingDmg>();
-        Assert.Equal("-35!", shown.txt.text);
-        Assert.Equal(new Vector3(2, 3, 0), shown.transform.position);
-        Assert.Equal(Vector3.one * 1.2f, shown.transform.localScale);
-        display.DisplayHeal(10, Vector3.zero);
-        Assert.Equal("-35!", shown.txt.text);
-
-        shown.Undisplay();
-        Assert.False(shown.gameObject.activeSelf);
-        display.Display(7, false, ECharacter.PLAYER, Vector3.zero);
-        Assert.True(shown.gameObject.activeSelf);
-        Assert.Equal("-7", shown.txt.text);
-        Assert.Equal(Vector3.one, shown.transform.localScale);
+        FakeStore.PayNextPurchase();
+        string shown = Play.Do("tap BuyGold2000");
+        Assert.Equal(gold + 2000, PlayerResources.Instance.Info.Gold);
+        Assert.Equal(gold + 2000, SaveLoad.LoadClass<ResourceInfo>(Path.Combine(dir, "PlayerResources.dat")).Gold);
+        Assert.Contains("Gold x2000", shown);
+        Play.Do("tap BuyGold2000");
+        Assert.Equal(gold + 2000, PlayerResources.Instance.Info.Gold);
         Assert.Empty(EngineHost.Exceptions);
     }
 
     [Fact]
-    public void GoldPackIsDeclinedByTheStoreUntilPaidThenGrantedAndSaved()
+    public void DeathLosesAtOnceWithoutAnAdAndAWatchedAdRevivesThePlayer()
     {
-        string dir = TestEnv.Fresh();
-        new GameObject("Shop", typeof(ShopControlUI), typeof(IAPManager));
-        GameObject ui = TestEnv.Inactive("Canvas");
-        GameObject gifts = TestEnv.Inactive("Gifts");
-        var reward = Scenes.Panel(ui.transform, "RewardPopup").AddComponent<ResourceRewardUI>();
-        Scenes.Set(reward, "_hourlyGift", gifts.AddComponent<HourlyGiftManager>());
-        Scenes.Set(reward, "_dailyGift", gifts.AddComponent<DailyGiftManager>());
-        Scenes.Set(reward, "_levelChest", gifts.AddComponent<LevelPickerUI>());
-        Scenes.Set(reward, "_recieve", Scenes.Button(reward.transform, "Receive"));
-        foreach (string field in new[] { "_name", "_desc" })
-            Scenes.Set(reward, field, Scenes.Text(reward.transform, field));
-        Scenes.Set(reward, "_icon", Scenes.Image(reward.transform, "Icon"));
-        var pack = ui.AddComponent<BuyGoldUI>();
-        Button buy = Scenes.Button(ui.transform, "BuyGold");
-        Scenes.Set(pack, "_buyButton", buy);
-        Scenes.Set(pack, "_amountText", Scenes.Text(buy.transform, "Amount"));
-        Scenes.Set(pack, "_amount", 2000);
-        ui.SetActive(true);
-        EngineHost.Step();
-        int gold = PlayerResources.Instance.Info.Gold;
+        PlayerHp hp = Play.Level("1");
+        hp.TakeDmgCalculate(100000, false);
+        Play.Do("wait 3");
+        Assert.Equal(new[] { false, true, false, false }, PanelEndGame.instance.allPanel.Select(p => p.activeSelf));
 
-        buy.onClick.Invoke();
-        Assert.Equal(gold, PlayerResources.Instance.Info.Gold);
-        FakeStore.PayNextPurchase();
-        buy.onClick.Invoke();
-        Assert.Equal(gold + 2000, PlayerResources.Instance.Info.Gold);
-        Assert.Equal(gold + 2000, SaveLoad.LoadClass<ResourceInfo>(Path.Combine(dir, "PlayerResources.dat")).Gold);
-        EngineHost.Run(0.2f);
-        Assert.Equal("Gold x2000", Scenes.Get<Text>(reward, "_desc").text);
-        Assert.Equal(1f, reward.GetComponent<CanvasGroup>().alpha);
-        buy.onClick.Invoke();
-        Assert.Equal(gold + 2000, PlayerResources.Instance.Info.Gold);
+        hp = Play.Level("1");
+        AdNetwork.RewardedAdNetwork.LoadForTest(true);
+        hp.TakeDmgCalculate(100000, false);
+        Assert.Contains("CountDown: ", Play.Do("wait 3"));
+        Assert.True(PanelEndGame.instance.allPanel[2].activeSelf);
+        Play.Do("tap Yes", "wait 3");
+        Assert.Equal(hp.maxHp / 2, hp.currHp);
+        Assert.True(hp.isInvicible);
+        Assert.Equal(1f, Time.timeScale);
+        Assert.All(PanelEndGame.instance.allPanel, p => Assert.False(p.activeSelf));
+        Assert.Empty(EngineHost.Exceptions);
+    }
+
+    [Fact]
+    public void FloatingDamageTextIsTakenFromItsPoolAndGoesBackAfterItsClip()
+    {
+        Play.Level("1");
+        var at = new Vector3(40, 40, 0);
+        DisplayDamageManager.instance.Display(35, true, ECharacter.ENEMY, at);
+        DisplayFloatingDmg shown = Play.All<DisplayFloatingDmg>().Single(d => d.gameObject.activeSelf && d.transform.position == at);
+        Assert.Equal("-35!", shown.txt.text);
+        Assert.Equal(Vector3.one * 1.2f, shown.transform.localScale);
+        EngineHost.Run(1f);
+        Assert.False(shown.gameObject.activeSelf);
+
+        DisplayDamageManager.instance.Display(7, false, ECharacter.PLAYER, at);
+        Assert.True(shown.gameObject.activeSelf);
+        Assert.Equal("-7", shown.txt.text);
+        Assert.Equal(Vector3.one, shown.transform.localScale);
         Assert.Empty(EngineHost.Exceptions);
     }
 }
