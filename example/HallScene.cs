@@ -190,9 +190,7 @@ internal static partial class HallBuilder
             "_upgrade", Upgrade(t, "RewardStats", false), "_effect", Effects(t, "RewardEffects"),
             "_recieve", Btn(t, "ReceiveWeapon", "Receive"), "_claimSFX", Scenes.Art<AudioClip>("Claim"));
 
-        var popup = Panel<PopupMessages>("PopupMessages", popups);
-        t = popup.transform;
-        S(popup, "_messages", Txt(t, "Message"), "_btnYes", Btn(t, "Yes", "Yes"), "_btnNo", Btn(t, "No", "No"));
+        Scenes.Popup(popups);
     }
 
     // ------------------------------------------------------------------------------------------

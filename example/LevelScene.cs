@@ -216,6 +216,7 @@ public static partial class Scenes
 
         PanelEndGame end = EndPanels(inGame, tracker);
         Button(inGame.transform, "Pause", "II", end, nameof(PanelEndGame.PauseGame), true);
+        Popup(Canvas("CanvasPopup").transform);
 
         play.player = UnityEngine.Object.Instantiate(PlayerPrefab, Vector3.zero, Quaternion.identity);
         play.player.name = "Player";

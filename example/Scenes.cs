@@ -293,6 +293,17 @@ public static partial class Scenes
         return go;
     }
 
+    /// <summary>The game's message box (PopupMessages) with its Yes and No buttons.</summary>
+    public static PopupMessages Popup(Transform parent)
+    {
+        var popup = Panel(parent, "PopupMessages").AddComponent<PopupMessages>();
+        Transform t = popup.transform;
+        Set(popup, "_messages", Text(t, "Message"));
+        Set(popup, "_btnYes", Button(t, "Yes", "Yes"));
+        Set(popup, "_btnNo", Button(t, "No", "No"));
+        return popup;
+    }
+
     /// <summary>
     /// Sets a serialized field (public or [SerializeField], any access, declared in the type or a
     /// base) by name: the scene's saved value. Arrays/lists given as object[] are converted to
