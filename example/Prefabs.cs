@@ -266,7 +266,9 @@ public static partial class Scenes
         go.GetComponent<EnemyAI>().chaseState = Load<BaseState>("States/Boss Chase");
         var split = ScriptableObject.CreateInstance<SplitSkill>();
         split.name = "Split";
-        split.cooldown = 20f;
+        // The boss that comes back from a split is not counted by its room (jobs.md 41), so the
+        // split waits a minute: a boss killed before then wins the level.
+        split.cooldown = 60f;
         split.range = 3f;
         split.durationOfAnimation = 1f;
         var skills = go.GetComponent<AttachSkill>().listSkill;
