@@ -16,34 +16,34 @@ internal static partial class HallBuilder
     {
         var ui = Panel<HeroPickerUI>("HeroPanel");
         Transform t = ui.transform;
-        var view = C<ChooseHeroUI>(Group(t, "HeroView").gameObject);
+        var view = Scenes.UI<ChooseHeroUI>(t, "HeroView");
         Transform v = view.transform;
-        var body = C<SkeletonGraphic>(Group(v, "HeroBody").gameObject);
-        var hand = C<SkeletonGraphic>(Group(v, "HeroHand").gameObject);
+        var body = Scenes.UI<SkeletonGraphic>(v, "HeroBody");
+        var hand = Scenes.UI<SkeletonGraphic>(v, "HeroHand");
         Button buy = Btn(v, "BuyHero", ""), choose = Btn(v, "ChooseHero", "Choose");
-        S(view, "_heroName", Txt(v, "HeroName"), "_icon", body, "_hand", hand,
-            "_bone", C<BoneFollowerGraphic>(Group(hand.transform, "HandBone").gameObject),
+        S(view, "_heroName", Scenes.Text(v, "HeroName"), "_icon", body, "_hand", hand,
+            "_bone", Scenes.UI<BoneFollowerGraphic>(hand.transform, "HandBone"),
             "_chooseButton", choose, "_buyButton", buy, "_buy", buy.gameObject, "_choose", choose.gameObject,
-            "_goldPrice", Label(buy), "_condition", Txt(v, "Condition"));
+            "_goldPrice", Label(buy), "_condition", Scenes.Text(v, "Condition"));
 
         // One icon per hero of Resources "Heroes", in its order: Hero<Name>.
-        var strip = C<SelectHeroUI>(Group(t, "HeroStrip").gameObject);
+        var strip = Scenes.UI<SelectHeroUI>(t, "HeroStrip");
         HeroData[] heroes = Resources.LoadAll<HeroData>("Heroes");
         var icons = new IconPickerUI[heroes.Length];
         for (int i = 0; i < heroes.Length; i++)
         {
             Button icon = Btn(strip.transform, "Hero" + heroes[i].HeroName, null);
             Transform it = icon.transform;
-            icons[i] = C<IconPickerUI>(icon.gameObject);
-            S(icons[i], "_bg", icon.GetComponent<Image>(), "_icon", Img(it, "Icon"), "_level", Txt(it, "Level"),
+            icons[i] = icon.gameObject.AddComponent<IconPickerUI>();
+            S(icons[i], "_bg", icon.GetComponent<Image>(), "_icon", Scenes.Image(it, "Icon"), "_level", Scenes.Text(it, "Level"),
                 "_tick", Hint(it, "Tick", "✓"), "_button", icon);
         }
         S(strip, "_iconPickers", icons);
 
-        var skill = C<SkillUI>(Group(t, "HeroSkill").gameObject);
-        S(skill, "_icon", Img(skill.transform, "SkillIcon"), "_name", Txt(skill.transform, "SkillName"), "_desc", Txt(skill.transform, "SkillDesc"));
+        var skill = Scenes.UI<SkillUI>(t, "HeroSkill");
+        S(skill, "_icon", Scenes.Image(skill.transform, "SkillIcon"), "_name", Scenes.Text(skill.transform, "SkillName"), "_desc", Scenes.Text(skill.transform, "SkillDesc"));
         UpgradeUI upgrade = Upgrade(t, "HeroStats", true, "UpgradeHero");
-        S(upgrade, "_level", Txt(upgrade.transform, "HeroLevel"));
+        S(upgrade, "_level", Scenes.Text(upgrade.transform, "HeroLevel"));
         S(ui, "_chooseHero", view, "_selectHero", strip, "_upgrade", upgrade, "_skill", skill,
             "_tutorial", Hint(t, "HeroTutorial", "Tap UpgradeHero: this first upgrade is free!"),
             "_dialogueData", Scenes.Load<DialogueData>("Dialogues/Hall Hero"));
@@ -63,7 +63,7 @@ internal static partial class HallBuilder
             cellPrefab = Cell(prefab);
         }
         var ui = Panel<InventoryUI>("Inventory");
-        S(ui, "_cellPrefab", cellPrefab, "_container", Group(ui.transform, "Grid"),
+        S(ui, "_cellPrefab", cellPrefab, "_container", Scenes.UI(ui.transform, "Grid").transform,
             "_cellImages", Scenes.Load<WeaponCellData>("Config/Weapon Cells"), "_nullWeaponData", Scenes.Load<WeaponData>("Weapons/Null"),
             "_gridSize", 12);
         return ui;
@@ -75,18 +75,18 @@ internal static partial class HallBuilder
     {
         var ui = Panel<WeaponPickerUI>("WeaponPanel");
         Transform t = ui.transform;
-        var equip = C<WeaponEquipUI>(Group(t, "Slots").gameObject);
+        var equip = Scenes.UI<WeaponEquipUI>(t, "Slots");
         S(equip, "_inventory", inventory, "_cellOne", Cell(Btn(equip.transform, "Slot1", null).gameObject),
             "_cellTwo", Cell(Btn(equip.transform, "Slot2", null).gameObject));
         S(ui, "_inventory", inventory, "_upgrade", Upgrade(t, "WeaponStats", false, "UpgradeWeapon"),
-            "_passive", Effects(t, "WeaponEffects"), "_equip", equip, "_weaponName", Txt(t, "WeaponName"),
+            "_passive", Effects(t, "WeaponEffects"), "_equip", equip, "_weaponName", Scenes.Text(t, "WeaponName"),
             "_buttonEquip", Btn(t, "Equip", "Equip"), "_tutorial", Hint(t, "WeaponTutorial", "Tap UpgradeWeapon: this first upgrade is free!"),
             "_equipClip", Scenes.Art<AudioClip>("Equip"), "_dialogueData", Scenes.Load<DialogueData>("Dialogues/Hall Weapon"));
         Back(t, "WeaponBack");
 
         var info = Panel<WeaponInfoUI>("WeaponInfo");
         Transform i = info.transform;
-        S(info, "_inventory", inventory, "_icon", Img(i, "InfoIcon"), "_border", Img(i, "InfoBorder"),
+        S(info, "_inventory", inventory, "_icon", Scenes.Image(i, "InfoIcon"), "_border", Scenes.Image(i, "InfoBorder"),
             "_upgrade", Upgrade(i, "InfoStats", false), "_effect", Effects(i, "InfoEffects"));
         return ui;
     }
@@ -102,8 +102,8 @@ internal static partial class HallBuilder
             slots[i] = Cell(Btn(t, "FusionSlot" + (i + 1), null).gameObject);
         Button fuse = Btn(t, "Fuse", "");
         S(ui, "_inventory", inventory, "_cellImages", Scenes.Load<WeaponCellData>("Config/Weapon Cells"),
-            "_decs", Txt(t, "FusionRate"), "_price", Label(fuse), "_start", fuse,
-            "_effectAnim", C<Animator>(Group(t, "FusionEffect").gameObject),
+            "_decs", Scenes.Text(t, "FusionRate"), "_price", Label(fuse), "_start", fuse,
+            "_effectAnim", Scenes.UI<Animator>(t, "FusionEffect"),
             "_tutorialSelect", Hint(t, "FusionSelectTutorial", "Pick three weapons from the inventory"),
             "_tutorialFusion", Hint(t, "FusionTutorial", "Tap Fuse: this first fusion is free!"),
             "_backButton", Back(t, "FusionBack"), "_dialogueData", Scenes.Load<DialogueData>("Dialogues/Hall Fusion"),
@@ -119,22 +119,22 @@ internal static partial class HallBuilder
     {
         var ui = Panel<GachaControlUI>("GachaPanel");
         Transform t = ui.transform;
-        var machine = C<SkeletonGraphic>(Group(t, "Machine").gameObject);
+        var machine = Scenes.UI<SkeletonGraphic>(t, "Machine");
         machine.skeletonDataAsset = Scenes.Art<SkeletonDataAsset>("Gacha Machine");
         Button goldOn = Btn(t, "GoldMachine", "Gold machine"), goldOff = Btn(t, "GoldMachineTab", "Gold machine");
         Button gemOn = Btn(t, "DiamondMachine", "Diamond machine"), gemOff = Btn(t, "DiamondMachineTab", "Diamond machine");
         Button buyGold = Btn(t, "BuyGoldTicket", ""), buyGem = Btn(t, "BuyDiamondTicket", "");
-        GameObject gemDesc = Txt(t, "DiamondDesc", "Diamond tickets draw rare to legendary weapons").gameObject;
+        GameObject gemDesc = Scenes.Text(t, "DiamondDesc", "Diamond tickets draw rare to legendary weapons").gameObject;
         foreach (GameObject off in new[] { goldOff.gameObject, gemOn.gameObject, buyGem.gameObject, gemDesc })
             off.SetActive(false);
         S(ui, "_goldPerTicket", 500, "_diamondPerTicket", 100, "_distance", 256f, "_machine", machine,
             "_goldBG", Scenes.Art<Sprite>("Gold BG"), "_diamondBG", Scenes.Art<Sprite>("Diamond BG"),
             "_activeGold", goldOn, "_deactiveGold", goldOff, "_activeDiamond", gemOn, "_deactiveDiamond", gemOff,
             "_buyGoldTicket", buyGold, "_buyDiamondTicket", buyGem,
-            "_goldDesc", Txt(t, "GoldDesc", "Gold tickets draw common to epic weapons").gameObject, "_diamondDesc", gemDesc,
-            "_backButton", Back(t, "GachaBack"), "_goldTicketCount", Txt(t, "GoldTickets"), "_diamondTicketCount", Txt(t, "DiamondTickets"),
+            "_goldDesc", Scenes.Text(t, "GoldDesc", "Gold tickets draw common to epic weapons").gameObject, "_diamondDesc", gemDesc,
+            "_backButton", Back(t, "GachaBack"), "_goldTicketCount", Scenes.Text(t, "GoldTickets"), "_diamondTicketCount", Scenes.Text(t, "DiamondTickets"),
             "_goldTicketPrice", Label(buyGold), "_diamondTicketPrice", Label(buyGem),
-            "_machineAnim", C<Animation>(Group(t, "MachineHand").gameObject),
+            "_machineAnim", Scenes.UI<Animation>(t, "MachineHand"),
             "_tutorialBuy", Hint(t, "TicketTutorial", "Tap BuyGoldTicket: the first ticket is free!"),
             "_tutorialGacha", Hint(t, "GachaTutorial", "Tap Spin to draw a weapon"),
             "_dialogueData", Scenes.Load<DialogueData>("Dialogues/Hall Gacha"),
@@ -152,10 +152,10 @@ internal static partial class HallBuilder
     {
         var ui = Panel<LevelPickerUI>("MapPanel");
         Transform t = ui.transform;
-        var nodes = C<LevelNodeControlUI>(Group(t, "Levels").gameObject);
+        var nodes = Scenes.UI<LevelNodeControlUI>(t, "Levels");
         var maps = new GameObject[3];
         for (int z = 0; z < maps.Length; z++)
-            maps[z] = Txt(nodes.transform, "Zone" + (z + 1) + "Map", "Zone " + (z + 1)).gameObject;
+            maps[z] = Scenes.Text(nodes.transform, "Zone" + (z + 1) + "Map", "Zone " + (z + 1)).gameObject;
         var list = new LevelNodeControlUI.LevelNode[5];
         for (int l = 0; l < list.Length; l++)
         {
@@ -164,7 +164,7 @@ internal static partial class HallBuilder
             list[l] = new LevelNodeControlUI.LevelNode
             {
                 Button = node,
-                Stars = new[] { Img(n, "Star1"), Img(n, "Star2"), Img(n, "Star3") },
+                Stars = new[] { Scenes.Image(n, "Star1"), Scenes.Image(n, "Star2"), Scenes.Image(n, "Star3") },
                 Lock = Hint(n, "Lock", "locked"),
                 Select = Hint(n, "Selected", "selected"),
                 Current = Hint(n, "Current", "next"),
@@ -175,7 +175,7 @@ internal static partial class HallBuilder
         var info = Panel<LevelInfoUI>("LevelInfo", t);
         S(info, "_rows", new object[] { Row(info.transform, "Mission1"), Row(info.transform, "Mission2"), Row(info.transform, "Mission3") });
 
-        var chests = C<LevelChestUI>(Group(t, "ChestBar").gameObject);
+        var chests = Scenes.UI<LevelChestUI>(t, "ChestBar");
         var buttons = new Button[5];
         var ready = new GameObject[5];
         var opened = new GameObject[5];
@@ -185,16 +185,14 @@ internal static partial class HallBuilder
             ready[c] = Hint(buttons[c].transform, "Ready", "ready");
             opened[c] = Hint(buttons[c].transform, "Opened", "opened");
         }
-        Image progress = Img(chests.transform, "StarProgress");
-        progress.gameObject.AddComponent<FilledImage>();
-        S(chests, "_progress", progress, "_starCount", Txt(chests.transform, "Stars"), "_chests", buttons, "_ready", ready, "_opened", opened);
+        S(chests, "_progress", Scenes.Fill(chests.transform, "StarProgress"), "_starCount", Scenes.Text(chests.transform, "Stars"), "_chests", buttons, "_ready", ready, "_opened", opened);
 
         S(ui, "_nodeControl", nodes, "_infoPanel", info, "_chestBar", chests,
             "_playButton", Btn(t, "Play", "Play", ui, nameof(LevelPickerUI.Play)).gameObject,
             "_tutorialNode", Hint(t, "MapTutorialNode", "This is your next level"),
             "_tutorialPlay", Hint(t, "MapTutorialPlay", "Tap Play to start it"));
 
-        var carried = C<LevelWeaponUI>(ui.gameObject);
+        var carried = ui.gameObject.AddComponent<LevelWeaponUI>();
         S(carried, "_weaponOne", Cell(Btn(t, "CarryWeapon1", null).gameObject), "_weaponTwo", Cell(Btn(t, "CarryWeapon2", null).gameObject),
             "_inventory", inventory);
         ui.GetComponent<Animator>().runtimeAnimatorController.AddClipEvent("Show", nameof(LevelWeaponUI.Init), 0f);
@@ -214,15 +212,15 @@ internal static partial class HallBuilder
         var received = new GameObject[7];
         for (int d = 0; d < days.Length; d++)
         {
-            days[d] = C<RewardInfoAva>(Group(t, "GiftDay" + (d + 1)).gameObject);
-            days[d].ava = Img(days[d].transform, "Icon");
-            days[d].amountTxt = Txt(days[d].transform, "Day" + (d + 1));
+            days[d] = Scenes.UI<RewardInfoAva>(t, "GiftDay" + (d + 1));
+            days[d].ava = Scenes.Image(days[d].transform, "Icon");
+            days[d].amountTxt = Scenes.Text(days[d].transform, "Day" + (d + 1));
             received[d] = Hint(days[d].transform, "Received" + (d + 1), "received");
         }
         var resources = new List<object>();
         foreach (RewardType type in new[] { RewardType.Gold, RewardType.Diamond, RewardType.Exp, RewardType.GoldTicket, RewardType.DiamondTicket })
             resources.Add(Scenes.Art<Sprite>(type.ToString()));
-        S(ui, "_days", days, "_received", received, "_claim", Btn(t, "ClaimGift", "Claim"), "_dayText", Txt(t, "Today"),
+        S(ui, "_days", days, "_received", received, "_claim", Btn(t, "ClaimGift", "Claim"), "_dayText", Scenes.Text(t, "Today"),
             "_resourceIcons", resources, "_itemIcons", new object[] { Scenes.Art<Sprite>("Potion"), Scenes.Art<Sprite>("Shield"), Scenes.Art<Sprite>("Freeze") });
         Back(t, "GiftBack");
         return ui;

@@ -2,12 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using Object = UnityEngine.Object;
 
-public static partial class Scenes
-{
-    /// <summary>Scene 2 "Hall": the lobby, built by <see cref="HallBuilder"/>.</summary>
-    private static void BuildHall() => HallBuilder.Build();
-}
-
 /// <summary>
 /// Scene 2 "Hall": the walkable lobby with its player and the objects that open the menu panels,
 /// the HUD (joystick, shoot/interact, counters, offers, hourly gift, sound), every menu panel under
@@ -28,8 +22,8 @@ internal static partial class HallBuilder
         Camera camera = Scenes.Camera();
         GameObject hud = Scenes.Canvas("CanvasHud");
         menu = Scenes.UI(null, "Menu").transform;
-        control = C<PanelControlUI>(menu.gameObject);
-        spawner = Scenes.Obj("PlayerSpawner", null).AddComponent<OnModifyHeroManager>();
+        control = menu.gameObject.AddComponent<PanelControlUI>();
+        spawner = Scenes.Add<OnModifyHeroManager>(null, "PlayerSpawner");
 
         World();
         HourlyGiftManager hourly = Hud(hud, camera);
@@ -113,61 +107,53 @@ internal static partial class HallBuilder
         Transform t = hud.transform;
         foreach (EResource type in new[] { EResource.Gold, EResource.Diamond, EResource.Exp })
         {
-            Text counter = Txt(t, type.ToString());
-            S(C<ResourceUI>(counter.gameObject), "_type", type);
+            var counter = Scenes.Text(t, type.ToString()).gameObject.AddComponent<ResourceUI>();
+            S(counter, "_type", type);
             if (type != EResource.Exp)
-                Btn(t, "Add" + type, "+", counter.GetComponent<ResourceUI>(), nameof(ResourceUI.OpenShop));
+                Btn(t, "Add" + type, "+", counter, nameof(ResourceUI.OpenShop));
         }
 
         // The combat parts of the HUD are there for the player but not shown in the lobby.
-        Transform bars = Scenes.UI(t, "CombatHud", typeof(CanvasGroup)).transform;
-        PanelClips.Apply(bars.GetComponent<CanvasGroup>(), false);
-        var input = C<InputManager>(hud);
-        input.hpSlider = Scenes.UI(bars, "HPBar", typeof(Slider)).GetComponent<Slider>();
-        input.armorSlider = Scenes.UI(bars, "ArmorBar", typeof(Slider)).GetComponent<Slider>();
-        input.hpTxt = Txt(bars, "HP");
-        input.armorTxt = Txt(bars, "Armor");
-        input.ammoTxt = Txt(bars, "Ammo");
-        input.skillIcon = Img(bars, "SkillIcon");
-        input.skillCooldownIcon = Img(bars, "SkillCooldown");
-        input.iconChangeWeapon = Img(bars, "NextWeaponIcon");
+        Transform bars = Hidden(t, "CombatHud");
+        var input = hud.AddComponent<InputManager>();
+        input.hpSlider = Scenes.UI<Slider>(bars, "HPBar");
+        input.armorSlider = Scenes.UI<Slider>(bars, "ArmorBar");
+        input.hpTxt = Scenes.Text(bars, "HP");
+        input.armorTxt = Scenes.Text(bars, "Armor");
+        input.ammoTxt = Scenes.Text(bars, "Ammo");
+        input.skillIcon = Scenes.Image(bars, "SkillIcon");
+        input.skillCooldownIcon = Scenes.Image(bars, "SkillCooldown");
+        input.iconChangeWeapon = Scenes.Image(bars, "NextWeaponIcon");
         input.joystick = Scenes.UI(t, "Joystick", typeof(Image), typeof(Joystick)).GetComponent<Joystick>();
-        var interact = C<InteractBtn>(hud);
+        var interact = hud.AddComponent<InteractBtn>();
         interact.shootBtn = Scenes.Hold(t, "Shoot", input, nameof(InputManager.ShootPress), nameof(InputManager.ShootRelease)).gameObject;
         interact.interactBtn = Btn(t, "Interact", "Interact", interact, nameof(InteractBtn.OnBtnClick)).gameObject;
 
-        var avatar = Img(bars, "Avatar").gameObject.AddComponent<AvatarPlayer>();
-        var canvasPlay = C<CanvasGamePlay>(hud);
+        var avatar = Scenes.Image(bars, "Avatar").gameObject.AddComponent<AvatarPlayer>();
+        var canvasPlay = hud.AddComponent<CanvasGamePlay>();
         canvasPlay.useBtnGroup = new UseItemBtn[0];
-        canvasPlay.warningAnim = C<Animator>(Scenes.UI(bars, "Warning"));
+        canvasPlay.warningAnim = Scenes.UI<Animator>(bars, "Warning");
         canvasPlay.goldDisplayPos = canvasPlay.expDisplayPos = avatar.transform;
 
-        var follow = C<CameraFollow>(camera.gameObject);
-        follow.maxPos = Scenes.Obj("CameraMax", null).transform;
-        follow.maxPos.position = new Vector3(10f, 10f, 0f);
-        follow.minPos = Scenes.Obj("CameraMin", null).transform;
-        follow.minPos.position = new Vector3(-10f, -10f, 0f);
-        follow.focusMask = Scenes.Obj("FocusMask", camera.transform, typeof(SpriteRenderer)).GetComponent<SpriteRenderer>();
+        var follow = camera.gameObject.AddComponent<CameraFollow>();
+        follow.maxPos = Scenes.Point(null, "CameraMax", 10f, 10f);
+        follow.minPos = Scenes.Point(null, "CameraMin", -10f, -10f);
+        follow.focusMask = Scenes.Add<SpriteRenderer>(camera.transform, "FocusMask");
         // The lobby's Preload holds only what the Hall player uses: the status holder ReceiveDebuff puts on it.
-        var preload = Scenes.Obj("Preload", null).AddComponent<Preload>();
-        if (statusPrefab == null)
-            statusPrefab = Scenes.Prefab("StatusContent");
-        preload.contentStatusPrefab = statusPrefab;
+        Scenes.Add<Preload>(null, "Preload").contentStatusPrefab = Scenes.StatusPrefab;
 
         Button hourlyButton = Btn(t, "HourlyGift", null);
-        var hourly = C<HourlyGiftManager>(hourlyButton.gameObject);
+        var hourly = hourlyButton.gameObject.AddComponent<HourlyGiftManager>();
         S(hourly, "_everyHour", 4, "_everyMinute", 0, "_highlight", Hint(hourlyButton.transform, "HourlyReady", "ready!"),
-            "_countdown", Txt(hourlyButton.transform, "HourlyCountdown"));
+            "_countdown", Scenes.Text(hourlyButton.transform, "HourlyCountdown"));
         Scenes.Wire(hourlyButton.onClick, hourly, nameof(HourlyGiftManager.Claim));
 
-        var sound = C<SoundToggleUI>(Scenes.UI(t, "Sound"));
+        var sound = Scenes.UI<SoundToggleUI>(t, "Sound");
         Button music = Btn(sound.transform, "Music", "Music"), sfx = Btn(sound.transform, "Sfx", "Sfx");
-        S(sound, "_musicBtn", music, "_sfxBtn", sfx, "_musicTick", Txt(music.transform, "MusicTick", "on").gameObject,
-            "_sfxTick", Txt(sfx.transform, "SfxTick", "on").gameObject);
+        S(sound, "_musicBtn", music, "_sfxBtn", sfx, "_musicTick", Scenes.Text(music.transform, "MusicTick", "on").gameObject,
+            "_sfxTick", Scenes.Text(sfx.transform, "SfxTick", "on").gameObject);
         return hourly;
     }
-
-    private static GameObject statusPrefab;
 
     // ------------------------------------------------------------------------------------------
     // Reward pop-ups and messages, over the panels.
@@ -177,8 +163,8 @@ internal static partial class HallBuilder
         Transform popups = Scenes.UI(null, "Popups").transform;
         var resource = Panel<ResourceRewardUI>("ResourceReward", popups);
         Transform t = resource.transform;
-        S(resource, "_hourlyGift", hourly, "_dailyGift", gift, "_levelChest", map, "_name", Txt(t, "RewardName"),
-            "_desc", Txt(t, "RewardDesc"), "_icon", Img(t, "RewardIcon"), "_border", Img(t, "RewardBorder"),
+        S(resource, "_hourlyGift", hourly, "_dailyGift", gift, "_levelChest", map, "_name", Scenes.Text(t, "RewardName"),
+            "_desc", Scenes.Text(t, "RewardDesc"), "_icon", Scenes.Image(t, "RewardIcon"), "_border", Scenes.Image(t, "RewardBorder"),
             "_recieve", Btn(t, "ReceiveReward", "Receive"), "_claimSFX", Scenes.Art<AudioClip>("Claim"));
         foreach (string icon in new[] { "Gold", "Diamond", "Exp", "GoldTicket", "DiamondTicket", "Potion", "Shield", "Freeze" })
             S(resource, "_" + char.ToLowerInvariant(icon[0]) + icon.Substring(1) + "Sprite", Scenes.Art<Sprite>(icon));
@@ -186,7 +172,7 @@ internal static partial class HallBuilder
         var weapon = Panel<WeaponRewardUI>("WeaponReward", popups);
         t = weapon.transform;
         S(weapon, "_inventory", inventory, "_levelChest", map, "_dailyGift", gift, "_hourlyGift", hourly,
-            "_name", Txt(t, "RewardWeapon"), "_icon", Img(t, "RewardWeaponIcon"), "_border", Img(t, "RewardWeaponBorder"),
+            "_name", Scenes.Text(t, "RewardWeapon"), "_icon", Scenes.Image(t, "RewardWeaponIcon"), "_border", Scenes.Image(t, "RewardWeaponBorder"),
             "_upgrade", Upgrade(t, "RewardStats", false), "_effect", Effects(t, "RewardEffects"),
             "_recieve", Btn(t, "ReceiveWeapon", "Receive"), "_claimSFX", Scenes.Art<AudioClip>("Claim"));
 
@@ -204,14 +190,6 @@ internal static partial class HallBuilder
             Scenes.Set(target, (string)pairs[i], pairs[i + 1]);
     }
 
-    private static T C<T>(GameObject go) where T : Component => go.AddComponent<T>();
-
-    private static Transform Group(Transform parent, string name) => Scenes.UI(parent, name).transform;
-
-    private static Text Txt(Transform parent, string name, string text = "") => Scenes.Text(parent, name, text);
-
-    private static Image Img(Transform parent, string name) => Scenes.Image(parent, name);
-
     /// <summary>A button; its label Text (if any) is named after it (NAME + "Label"), which the screen shows while the button is off.</summary>
     private static Button Btn(Transform parent, string name, string label, Object target = null, string method = null, object argument = null)
     {
@@ -226,9 +204,17 @@ internal static partial class HallBuilder
     /// <summary>A Text that starts hidden (overlays, marks, hints).</summary>
     private static GameObject Hint(Transform parent, string name, string text)
     {
-        GameObject go = Txt(parent, name, text).gameObject;
+        GameObject go = Scenes.Text(parent, name, text).gameObject;
         go.SetActive(false);
         return go;
+    }
+
+    /// <summary>A group under a CanvasGroup that starts invisible and lets taps through.</summary>
+    private static Transform Hidden(Transform parent, string name)
+    {
+        Transform group = Scenes.UI(parent, name, typeof(CanvasGroup)).transform;
+        PanelClips.Apply(group.GetComponent<CanvasGroup>(), false);
+        return group;
     }
 
     /// <summary>A PanelActive panel (hidden) with the panel's script, under the menu unless given.</summary>
@@ -248,7 +234,7 @@ internal static partial class HallBuilder
     /// <summary>Four StatBarUI rows (hero: HP, Armor, Crit, Speed; weapon: Damage, Reload, Ammo, Rate) with an optional upgrade button.</summary>
     private static UpgradeUI Upgrade(Transform parent, string name, bool hero, string button = null)
     {
-        var upgrade = C<UpgradeUI>(Group(parent, name).gameObject);
+        var upgrade = Scenes.UI<UpgradeUI>(parent, name);
         Transform t = upgrade.transform;
         string[] stats = hero ? new[] { "HP", "Armor", "Crit", "Speed" } : new[] { "Damage", "Reload", "Ammo", "Rate" };
         S(upgrade, "_sliderData", Scenes.Load<UpgradeSliderData>(hero ? "Config/Hero Upgrade Slider" : "Config/Weapon Upgrade Slider"),
@@ -263,26 +249,26 @@ internal static partial class HallBuilder
 
     private static StatBarUI Bar(Transform parent, string name)
     {
-        var bar = C<StatBarUI>(Group(parent, name + "Bar").gameObject);
-        S(bar, "_value", Txt(bar.transform, name), "_fill", Img(bar.transform, name + "Fill"), "_next", Img(bar.transform, name + "Next"));
+        var bar = Scenes.UI<StatBarUI>(parent, name + "Bar");
+        S(bar, "_value", Scenes.Text(bar.transform, name), "_fill", Scenes.Image(bar.transform, name + "Fill"), "_next", Scenes.Image(bar.transform, name + "Next"));
         return bar;
     }
 
     /// <summary>The four passive lines of a weapon, one per rarity.</summary>
     private static WeaponEffectUI Effects(Transform parent, string name)
     {
-        var effects = C<WeaponEffectUI>(Group(parent, name).gameObject);
+        var effects = Scenes.UI<WeaponEffectUI>(parent, name);
         Transform t = effects.transform;
-        S(effects, "_effects", new object[] { Txt(t, "Common"), Txt(t, "Rare"), Txt(t, "Epic"), Txt(t, "Legend") });
+        S(effects, "_effects", new object[] { Scenes.Text(t, "Common"), Scenes.Text(t, "Rare"), Scenes.Text(t, "Epic"), Scenes.Text(t, "Legend") });
         return effects;
     }
 
     /// <summary>A weapon cell on a button object (border = its Image): icon, level, tick, selection and "new" marks.</summary>
     private static CellUI Cell(GameObject go)
     {
-        var cell = C<CellUI>(go);
+        var cell = go.AddComponent<CellUI>();
         Transform t = go.transform;
-        S(cell, "_bg", go.GetComponent<Image>(), "_icon", Img(t, "Icon"), "_level", Txt(t, "Level", "0"),
+        S(cell, "_bg", go.GetComponent<Image>(), "_icon", Scenes.Image(t, "Icon"), "_level", Scenes.Text(t, "Level", "0"),
             "_button", go.GetComponent<Button>(), "_tick", Hint(t, "Tick", "✓"), "_info", Hint(t, "Info", "selected"),
             "_new", Hint(t, "New", "new"));
         return cell;
@@ -291,10 +277,10 @@ internal static partial class HallBuilder
     /// <summary>A mission row: star, description (the row's name) and progress (name + "Progress").</summary>
     private static MissionRowUI Row(Transform parent, string name)
     {
-        var row = C<MissionRowUI>(Group(parent, name + "Row").gameObject);
+        var row = Scenes.UI<MissionRowUI>(parent, name + "Row");
         Transform t = row.transform;
-        S(row, "_star", Img(t, name + "Star"), "_desc", Txt(t, name), "_value", Txt(t, name + "Progress"),
-            "_anim", C<Animation>(row.gameObject), "_spriteData", Scenes.Load<SpriteData>("Config/Mission Star"));
+        S(row, "_star", Scenes.Image(t, name + "Star"), "_desc", Scenes.Text(t, name), "_value", Scenes.Text(t, name + "Progress"),
+            "_anim", row.gameObject.AddComponent<Animation>(), "_spriteData", Scenes.Load<SpriteData>("Config/Mission Star"));
         return row;
     }
 }

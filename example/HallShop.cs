@@ -14,27 +14,27 @@ internal static partial class HallBuilder
     {
         GameObject shop = Scenes.Panel(null, "Shop");
         shop.AddComponent<Canvas>();
-        var control = C<ShopControlUI>(shop);
-        var iap = C<IAPManager>(shop);
+        var control = shop.AddComponent<ShopControlUI>();
+        var iap = shop.AddComponent<IAPManager>();
         Transform t = shop.transform;
         Btn(t, "ItemShopTab", "Items", control, nameof(ShopControlUI.ShowItemCanvas));
         Btn(t, "GoldShopTab", "Gold", control, nameof(ShopControlUI.ShowMoneyCanvas));
         Btn(t, "DiamondShopTab", "Diamonds", control, nameof(ShopControlUI.ShowDiamondCanvas));
         Btn(t, "ShopClose", "Close", control, nameof(ShopControlUI.HideCanvas));
 
-        Transform tabs = Group(t, "ShopTabs");
-        var tabsAnim = C<Animator>(tabs.gameObject);
+        Transform tabs = Scenes.UI(t, "ShopTabs").transform;
+        var tabsAnim = tabs.gameObject.AddComponent<Animator>();
         var controller = Scenes.Art<RuntimeAnimatorController>("Shop Tabs");
         controller.AddClipEvent("Show", nameof(HallShopTabs.OnTabShown), 0f);
         tabsAnim.runtimeAnimatorController = controller;
-        Transform items = Page(tabs, "ItemShop"), gold = Page(tabs, "GoldShop"), diamonds = Page(tabs, "DiamondShop");
-        C<HallShopTabs>(tabs.gameObject).Pages = new[] { items.GetComponent<CanvasGroup>(), gold.GetComponent<CanvasGroup>(), diamonds.GetComponent<CanvasGroup>() };
+        Transform items = Hidden(tabs, "ItemShop"), gold = Hidden(tabs, "GoldShop"), diamonds = Hidden(tabs, "DiamondShop");
+        tabs.gameObject.AddComponent<HallShopTabs>().Pages = new[] { items.GetComponent<CanvasGroup>(), gold.GetComponent<CanvasGroup>(), diamonds.GetComponent<CanvasGroup>() };
 
         foreach (EItem item in new[] { EItem.Potion, EItem.Shield, EItem.Freeze })
         {
-            var row = C<BuyItemUI>(Group(items, item + "Row").gameObject);
+            var row = Scenes.UI<BuyItemUI>(items, item + "Row");
             Button forGold = Btn(row.transform, item + "ForGold", ""), forDiamond = Btn(row.transform, item + "ForDiamond", "");
-            S(row, "_goldButton", forGold, "_diamondButton", forDiamond, "_amountText", Txt(row.transform, item.ToString()),
+            S(row, "_goldButton", forGold, "_diamondButton", forDiamond, "_amountText", Scenes.Text(row.transform, item.ToString()),
                 "_goldText", Label(forGold), "_diamondText", Label(forDiamond), "_itemType", item, "_amount", 1,
                 "_goldPrice", 500, "_diamondPrice", 100);
         }
@@ -50,18 +50,11 @@ internal static partial class HallBuilder
         S(control, "_animator", shop.GetComponent<Animator>(), "_tabs", tabsAnim, "_button", Scenes.Art<AudioClip>("Button"));
     }
 
-    private static Transform Page(Transform tabs, string name)
-    {
-        Transform page = Scenes.UI(tabs, name, typeof(CanvasGroup)).transform;
-        PanelClips.Apply(page.GetComponent<CanvasGroup>(), false);
-        return page;
-    }
-
     // A real-money pack button (BuyGold2000, BuyDiamond500 ...): its label is amount + resource.
     private static void Pack(Transform page, EResource type, int amount)
     {
         Button buy = Btn(page, "Buy" + type + amount, "");
-        S(C<BuyGoldUI>(buy.gameObject), "_amountText", Label(buy), "_buyButton", buy, "_resourceType", type, "_amount", amount);
+        S(buy.gameObject.AddComponent<BuyGoldUI>(), "_amountText", Label(buy), "_buyButton", buy, "_resourceType", type, "_amount", amount);
     }
 
     // ------------------------------------------------------------------------------------------
@@ -77,29 +70,29 @@ internal static partial class HallBuilder
 
         GameObject Variant(string name, bool carousel, params string[] offers)
         {
-            Transform variant = Group(ui.transform, name);
-            Transform pages = carousel ? Group(variant, "Pages") : variant;
+            Transform variant = Scenes.UI(ui.transform, name).transform;
+            Transform pages = carousel ? Scenes.UI(variant, "Pages").transform : variant;
             var dots = new List<Image>();
             foreach (string offer in offers)
             {
-                Transform page = Group(pages, offer + "Offer");
+                Transform page = Scenes.UI(pages, offer + "Offer").transform;
                 if (carousel)
                 {
                     page.gameObject.AddComponent<LayoutElement>();
-                    dots.Add(Img(variant, "Dot" + (dots.Count + 1)));
+                    dots.Add(Scenes.Image(variant, "Dot" + (dots.Count + 1)));
                 }
-                Txt(page, offer + "Content", offer == "Starter" ? "Carrot + Galting gun (epic) + 10000 gold"
+                Scenes.Text(page, offer + "Content", offer == "Starter" ? "Carrot + Galting gun (epic) + 10000 gold"
                     : offer == "Explosion" ? "Bazooka (epic) + 2000 gold" : "5 gold tickets + 5 diamond tickets");
                 if (offer != "Starter")
-                    (offer == "Explosion" ? explosionTimes : ticketTimes).Add(Txt(page, offer + "Time"));
+                    (offer == "Explosion" ? explosionTimes : ticketTimes).Add(Scenes.Text(page, offer + "Time"));
                 Btn(page, "Buy" + offer + "Pack", "Buy", ui, "Buy" + offer + "Pack");
             }
             Btn(variant, "BundleClose", "Close", ui, nameof(BundleManager.SetActive), false);
             if (carousel)
             {
-                var snap = C<ScrollSnap>(variant.gameObject);
+                var snap = variant.gameObject.AddComponent<ScrollSnap>();
                 snap.content = pages;
-                S(C<ScrollSnapUI>(variant.gameObject), "_scrollSnap", snap, "_nodes", dots, "_doubleIndex", false, "_autoSnap", true, "_timeSnap", 3f);
+                S(variant.gameObject.AddComponent<ScrollSnapUI>(), "_scrollSnap", snap, "_nodes", dots, "_doubleIndex", false, "_autoSnap", true, "_timeSnap", 3f);
             }
             variant.gameObject.SetActive(false);
             return variant.gameObject;

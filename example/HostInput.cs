@@ -28,11 +28,6 @@ public static class HostInput
         return HostScreen.Show();
     }
 
-    public static bool IsQuit(string line)
-    {
-        return line != null && line.Trim().Equals("quit", StringComparison.OrdinalIgnoreCase);
-    }
-
     /// <summary>Runs one typed line and returns what the host prints after it.</summary>
     public static string Do(string line)
     {
@@ -42,6 +37,8 @@ public static class HostInput
         string verb = parts[0].ToLowerInvariant();
         string arg = parts.Length > 1 ? parts[1].Trim() : string.Empty;
 
+        if (arg.Length == 0 && (verb == "tap" || verb == "press" || verb == "release"))
+            return "no name given: " + verb + " NAME";
         string said;
         switch (verb)
         {
@@ -59,7 +56,7 @@ public static class HostInput
                 break;
             case "wait":
                 float seconds;
-                if (!float.TryParse(arg, NumberStyles.Float, CultureInfo.InvariantCulture, out seconds) || seconds < 0f)
+                if (!Parse(arg, out seconds) || seconds < 0f)
                     return "no wait: wait SECONDS";
                 EngineHost.Run(seconds);
                 return HostScreen.Show();
@@ -81,8 +78,6 @@ public static class HostInput
     // The touch also shows as mouse button 0 (Input), as Unity's touch-to-mouse simulation does.
     private static string Tap(string name)
     {
-        if (name.Length == 0)
-            return "no name given: tap NAME";
         GameObject target = null;
         foreach (GameObject go in HostScreen.ActiveObjectsNamed(name))
         {
@@ -118,11 +113,9 @@ public static class HostInput
     // EventTrigger (shoot: PointerDown → InputManager.ShootPress, PointerUp → ShootRelease) gets it.
     private static string Press(string name)
     {
-        if (name.Length == 0)
-            return "no name given: press NAME";
         foreach (GameObject go in HostScreen.ActiveObjectsNamed(name))
         {
-            if (HostScreen.Touchable(go) && Handles<IPointerDownHandler>(go))
+            if (HostScreen.Touchable(go) && Handler<IPointerDownHandler>(go) != null)
             {
                 Input.SetMouseButton(0, true);
                 Send<IPointerDownHandler>(go, (h, e) => h.OnPointerDown(e));
@@ -135,8 +128,6 @@ public static class HostInput
 
     private static string Release(string name)
     {
-        if (name.Length == 0)
-            return "no name given: release NAME";
         GameObject go;
         if (!held.TryGetValue(name, out go))
             return "no pressed button named '" + name + "'";
@@ -155,9 +146,7 @@ public static class HostInput
     {
         string[] xy = arg.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
         float x, y;
-        if (xy.Length != 2
-            || !float.TryParse(xy[0], NumberStyles.Float, CultureInfo.InvariantCulture, out x)
-            || !float.TryParse(xy[1], NumberStyles.Float, CultureInfo.InvariantCulture, out y))
+        if (xy.Length != 2 || !Parse(xy[0], out x) || !Parse(xy[1], out y))
             return "no stick values: stick X Y (each -1..1)";
         Joystick joystick = null;
         foreach (GameObject go in EngineHost.AllGameObjects())
@@ -172,12 +161,12 @@ public static class HostInput
         if (joystick == null)
             return "no joystick on screen";
         joystick.SetAxes(x, y);
-        return "stick " + Num(joystick.Horizontal) + " " + Num(joystick.Vertical);
+        return "stick " + HostScreen.Num(joystick.Horizontal) + " " + HostScreen.Num(joystick.Vertical);
     }
 
-    private static bool Handles<T>(GameObject go) where T : class
+    private static bool Parse(string s, out float v)
     {
-        return Handler<T>(go) != null;
+        return float.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out v);
     }
 
     // Unity's ExecuteEvents.ExecuteHierarchy: the first object from go up its parents with an
@@ -217,10 +206,5 @@ public static class HostInput
                 Debug.LogException(e);
             }
         }
-    }
-
-    private static string Num(float v)
-    {
-        return v.ToString("0.##", CultureInfo.InvariantCulture);
     }
 }

@@ -20,13 +20,13 @@ public static class HostScreen
         sb.Append("-- scene ").Append(scene.buildIndex).Append(' ').Append(scene.name)
           .Append(", ").Append(Time.unscaledTime.ToString("0.00", CultureInfo.InvariantCulture)).Append(" s");
         if (Time.timeScale != 1f)
-            sb.Append(", timeScale ").Append(Time.timeScale.ToString("0.##", CultureInfo.InvariantCulture));
+            sb.Append(", timeScale ").Append(Num(Time.timeScale));
         sb.Append('\n');
 
         var groups = new List<Group>();
         var world = new Group { Path = "(world)" };
         groups.Add(world);
-        foreach (GameObject root in Roots())
+        foreach (GameObject root in EngineHost.SceneRoots())
             Walk(root.transform, world, groups, true, false);
 
         foreach (Group g in groups)
@@ -72,7 +72,7 @@ public static class HostScreen
         if (visible)
         {
             Text text = go.GetComponent<Text>();
-            if (!isLabel && text != null && text.enabled && !string.IsNullOrEmpty(text.text) && text.color.a > 0f)
+            if (!isLabel && Shows(text))
                 group.Lines.Add(go.name + ": " + OneLine(text.text));
             TextMesh mesh = go.GetComponent<TextMesh>();
             if (mesh != null && !string.IsNullOrEmpty(mesh.text))
@@ -121,10 +121,15 @@ public static class HostScreen
             if (!child.gameObject.activeSelf)
                 continue;
             Text text = child.GetComponent<Text>();
-            if (text != null && text.enabled && !string.IsNullOrEmpty(text.text) && text.color.a > 0f)
+            if (Shows(text))
                 parts.Add(OneLine(text.text));
         }
         return parts.Count > 0 ? string.Join(" ", parts) : null;
+    }
+
+    private static bool Shows(Text text)
+    {
+        return text != null && text.enabled && !string.IsNullOrEmpty(text.text) && text.color.a > 0f;
     }
 
     /// <summary>An open panel: an active object with an enabled Canvas or with PanelActive.</summary>
@@ -187,7 +192,7 @@ public static class HostScreen
     public static List<GameObject> ActiveObjectsNamed(string name)
     {
         var found = new List<GameObject>();
-        foreach (GameObject root in Roots())
+        foreach (GameObject root in EngineHost.SceneRoots())
             Collect(root.transform, name, found);
         return found;
     }
@@ -202,18 +207,12 @@ public static class HostScreen
             Collect(child, name, found);
     }
 
-    /// <summary>The root objects of the running game: the active scene's, then those kept across loads.</summary>
-    public static IEnumerable<GameObject> Roots()
-    {
-        return EngineHost.SceneRoots();
-    }
-
     private static string OneLine(string s)
     {
         return s.Replace("\r", string.Empty).Replace("\n", " / ").Trim();
     }
 
-    private static string Num(float v)
+    internal static string Num(float v)
     {
         return v.ToString("0.##", CultureInfo.InvariantCulture);
     }

@@ -48,7 +48,7 @@ public static partial class Scenes
             hint[i] = Text(canvas.transform, "Hint" + hints[2 * i], hints[2 * i + 1]).gameObject;
             hint[i].SetActive(false);
         }
-        var tutorial = Obj("Tutorial", null, typeof(Tutorial)).GetComponent<Tutorial>();
+        var tutorial = Add<Tutorial>(null, "Tutorial");
         Set(tutorial, "_move", hint[0]);
         Set(tutorial, "_fire", hint[1]);
         Set(tutorial, "_skill", hint[2]);
@@ -74,7 +74,7 @@ public static partial class Scenes
         int roomCount = int.Parse(rows[rows.Length - 1].Split(',')[0]);
         PlayScene(roomCount, true);
 
-        var map = Obj("MapManager", null, typeof(MapManager)).GetComponent<MapManager>();
+        var map = Add<MapManager>(null, "MapManager");
         map.mapId = level;
         map.dataInMap = waves;
         map.rooms = new RoomManager[roomCount];
@@ -83,7 +83,7 @@ public static partial class Scenes
         for (int k = 0; k < roomCount; k++)
         {
             float x0 = RoomWidth * k;
-            var room = Obj("Room " + (k + 1), null, typeof(RoomManager)).GetComponent<RoomManager>();
+            var room = Add<RoomManager>(null, "Room " + (k + 1));
             room.transform.position = new Vector3(x0 + 9f, 0f, 0f);
             GameObject trigger = Zone("Trigger " + (k + 1), x0 + 4f, new Vector2(1f, 10f), typeof(TriggerRoom));
             trigger.GetComponent<TriggerRoom>().myRoom = room;
@@ -104,7 +104,7 @@ public static partial class Scenes
         if (level % 5 == 0)
         {
             // The zone's boss splits into parts that merge back (SplitSkill on the boss).
-            var split = Obj("SplitSkillManager", null, typeof(SplitSkillManager)).GetComponent<SplitSkillManager>();
+            var split = Add<SplitSkillManager>(null, "SplitSkillManager");
             float cx = RoomWidth * (roomCount - 1) + 9f;
             split.transform.position = new Vector3(cx, 0f, 0f);
             split.numberOfSplit = 3;
@@ -147,14 +147,14 @@ public static partial class Scenes
         follow.maxPos = Point(null, "CameraMax", RoomWidth * rooms + 10f, 10f);
         Obj("AstarPath", null, typeof(AstarPath));
         Preload();
-        var play = Obj("GamePlayManager", null, typeof(GamePlayManager)).GetComponent<GamePlayManager>();
+        var play = Add<GamePlayManager>(null, "GamePlayManager");
         Obj("UseItemManager", null, typeof(UseItemManager));
         DamageNumbers();
         DialogueBox();
         var arrow = Obj("StoryArrow", null, typeof(SpriteRenderer), typeof(ArrowToStory)).GetComponent<ArrowToStory>();
         arrow.spRen = arrow.GetComponent<SpriteRenderer>();
 
-        // Ground: walls round the strip; the end teleporter after the last gate.
+        // Ground: walls round the strip.
         float length = RoomWidth * rooms + 6f;
         Wall("WallTop", length / 2f - 2f, 5.5f, length + 6f, 1f);
         Wall("WallBottom", length / 2f - 2f, -5.5f, length + 6f, 1f);
@@ -167,8 +167,8 @@ public static partial class Scenes
         GameObject inGame = UI(canvas.transform, "InGame");
         var input = inGame.AddComponent<InputManager>();
         Image(inGame.transform, "Avatar").gameObject.AddComponent<AvatarPlayer>();
-        input.hpSlider = UI(inGame.transform, "HpBar", typeof(Slider)).GetComponent<Slider>();
-        input.armorSlider = UI(inGame.transform, "ArmorBar", typeof(Slider)).GetComponent<Slider>();
+        input.hpSlider = UI<Slider>(inGame.transform, "HpBar");
+        input.armorSlider = UI<Slider>(inGame.transform, "ArmorBar");
         input.hpTxt = Text(inGame.transform, "HpTxt");
         input.armorTxt = Text(inGame.transform, "ArmorTxt");
         input.ammoTxt = Text(inGame.transform, "AmmoTxt");
@@ -200,13 +200,13 @@ public static partial class Scenes
         gamePlay.goldDisplayPos = Counter(inGame.transform, "GoldTxt", EResource.Gold, 100f);
         gamePlay.expDisplayPos = Counter(inGame.transform, "ExpTxt", EResource.Exp, 250f);
         gamePlay.warningAnim = Add<Animator>(canvas.transform, "Warning");
-        var interact = Obj("InteractBtn", inGame.transform, typeof(InteractBtn)).GetComponent<InteractBtn>();
+        var interact = Add<InteractBtn>(inGame.transform, "InteractBtn");
         interact.shootBtn = hud.shoot.gameObject;
         interact.interactBtn = Button(inGame.transform, "Interact", "Talk", interact, nameof(InteractBtn.OnBtnClick)).gameObject;
-        var tracker = Obj("TrackerManager", inGame.transform, typeof(TrackerManager)).GetComponent<TrackerManager>();
+        var tracker = Add<TrackerManager>(inGame.transform, "TrackerManager");
         for (int i = 0; i < 3; i++)
         {
-            var row = Obj("Quest" + (i + 1), tracker.transform, typeof(TrackEntity)).GetComponent<TrackEntity>();
+            var row = Add<TrackEntity>(tracker.transform, "Quest" + (i + 1));
             row.trackTxt = Text(row.transform, "QuestTxt");
             row.starImg = Image(row.transform, "QuestStar");
             tracker.trackEntities.Add(row);
@@ -230,7 +230,7 @@ public static partial class Scenes
     /// </summary>
     private static PanelEndGame EndPanels(GameObject inGame, TrackerManager tracker)
     {
-        var end = UI(null, "EndGame", typeof(PanelEndGame)).GetComponent<PanelEndGame>();
+        var end = UI<PanelEndGame>(null, "EndGame");
         end.ingamepanel = inGame;
         end.trackManager = tracker;
         GameObject win = Canvas("PanelWin", end.transform), lose = Canvas("PanelLose", end.transform);
@@ -240,13 +240,13 @@ public static partial class Scenes
         end.allTask = new TaskDisplay[3];
         for (int i = 0; i < 3; i++)
         {
-            var task = UI(win.transform, "Task" + (i + 1), typeof(TaskDisplay)).GetComponent<TaskDisplay>();
+            var task = UI<TaskDisplay>(win.transform, "Task" + (i + 1));
             task.starImg = Image(task.transform, "TaskStar");
             task.trackTxt = Text(task.transform, "TaskTxt");
             end.allTask[i] = task;
         }
         end.diamondTxt = Text(win.transform, "DiamondTxt");
-        var coins = UI(win.transform, "DoubleCoin", typeof(RewardDoubleCoin)).GetComponent<RewardDoubleCoin>();
+        var coins = UI<RewardDoubleCoin>(win.transform, "DoubleCoin");
         coins.coinTxt = new[] { Text(coins.transform, "CoinTxt") };
         coins.activeBtn = Button(coins.transform, "WatchAds", "x2 coins", coins, nameof(RewardDoubleCoin.WatchAdsClick)).gameObject;
         coins.inActive = Button(coins.transform, "AdsInactive", "x2 coins", coins, nameof(RewardDoubleCoin.ClickAdsInActive)).gameObject;
@@ -301,21 +301,6 @@ public static partial class Scenes
         counter.resourceAquireTxt = text;
         counter.resource = resource;
         return text.transform;
-    }
-
-    private static Image Fill(Transform parent, string name)
-    {
-        Image image = Image(parent, name);
-        image.gameObject.AddComponent<FilledImage>();
-        image.fillAmount = 0f;
-        return image;
-    }
-
-    private static Transform Point(Transform parent, string name, float x, float y)
-    {
-        Transform t = Obj(name, parent).transform;
-        t.position = new Vector3(x, y, 0f);
-        return t;
     }
 
     // A trigger strip across the ground at x (rooms, story points, the dummy's zone).

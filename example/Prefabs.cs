@@ -16,25 +16,26 @@ public static partial class Scenes
     public const int PlayerLayer = 8, EnemyLayer = 9, WallLayer = 10, PlayerBulletLayer = 11, EnemyBulletLayer = 12, ItemLayer = 13;
     private const int PlayerMask = 1 << PlayerLayer, EnemyMask = 1 << EnemyLayer, WallMask = 1 << WallLayer;
 
-    private static GameObject playerPrefab;
-
     /// <summary>
     /// The hero prefab (tag "Player", layer PlayerLayer): PlayerInfo, PlayerHp, PlayerMove,
     /// PlayerAttack, PlayerSearch, ActiveSkill, PassiveSkill, ReceiveDebuff, a Rigidbody2D and a
     /// solid circle collider. Its Start binds it to the scene's InputManager (and that one to
     /// CameraFollow); it also reaches AvatarPlayer, CanvasGamePlay, Preload and DisplayDamageManager.
     /// </summary>
-    public static GameObject PlayerPrefab => playerPrefab != null ? playerPrefab : (playerPrefab = BuildPlayer());
+    public static GameObject PlayerPrefab { get; private set; }
 
     /// <summary>Scene-side prefabs: what Preload and the level scenes hold.</summary>
     private static GameObject[] enemyPrefabs;
-    private static GameObject bossPart, teleporter, dummy, smoke, deadBody, gold, exp, floatText, impact, spike, iconPrefab, status, blank;
+    private static GameObject bossPart, teleporter, dummy, smoke, deadBody, gold, exp, floatText, impact, spike, iconPrefab, blank;
     private static GameObject[] itemDrops;
+
+    /// <summary>The status holder ReceiveDebuff puts on a character (Preload.contentStatusPrefab).</summary>
+    internal static GameObject StatusPrefab { get; private set; }
 
     /// <summary>Builds and registers every gameplay prefab (called by Register before any scene or asset loads).</summary>
     public static void RegisterPrefabs()
     {
-        playerPrefab = BuildPlayer();
+        PlayerPrefab = BuildPlayer();
         blank = Prefab("Effect", typeof(SpriteRenderer));
         GameObject boom = Timed(Prefab("Boom", typeof(SpriteRenderer)), 0.5f);
         GameObject enemyShot = EnemyBullet();
@@ -66,7 +67,7 @@ public static partial class Scenes
             itemDrops[(int)item] = Drop(item + " Drop", typeof(ItemDrop)).Also(d => d.GetComponent<ItemDrop>().item = item);
         smoke = Timed(Prefab("Smoke", typeof(SpriteRenderer)), 0.5f);
         deadBody = Timed(Prefab("Dead Body", typeof(SkeletonAnimation)), 3f);
-        status = Prefab("Status");
+        StatusPrefab = Prefab("Status");
         iconPrefab = Prefab("Status Icon", typeof(RectTransform), typeof(Image), typeof(EffectStatus));
         impact = Prefab("Impact", typeof(SpriteRenderer));
         floatText = Prefab("Floating Text", typeof(TextMesh), typeof(Animator), typeof(DisplayFloatingDmg));
@@ -188,18 +189,13 @@ public static partial class Scenes
         return go;
     }
 
-    // A controller whose clips call these methods (animation events) after their trigger fires.
-    private static RuntimeAnimatorController Clips(string name, params (string trigger, string method, float delay)[] events)
+    // The Animator's controller: its clips call these methods (animation events) after their trigger fires.
+    private static void Events(GameObject go, params (string trigger, string method, float delay)[] events)
     {
-        var controller = Art<RuntimeAnimatorController>(name);
+        var controller = Art<RuntimeAnimatorController>(go.name + " Controller");
         foreach (var e in events)
             controller.AddClipEvent(e.trigger, e.method, e.delay);
-        return controller;
-    }
-
-    private static void Events(GameObject go, params (string, string, float)[] events)
-    {
-        go.GetComponent<Animator>().runtimeAnimatorController = Clips(go.name + " Controller", events);
+        go.GetComponent<Animator>().runtimeAnimatorController = controller;
     }
 
     private static T State<T>(float scanRate) where T : BaseState
@@ -340,8 +336,8 @@ public static partial class Scenes
         atk.changeWeaponSound = Art<AudioClip>("Change Weapon");
         atk.reloadSound = Art<AudioClip>("Reload");
         Transform bars = UI(go.transform, "Bars").transform;
-        atk.powerSlider = UI(bars, "PowerSlider", typeof(Slider)).GetComponent<Slider>();
-        atk.reloadSlider = UI(bars, "ReloadSlider", typeof(Slider)).GetComponent<Slider>();
+        atk.powerSlider = UI<Slider>(bars, "PowerSlider");
+        atk.reloadSlider = UI<Slider>(bars, "ReloadSlider");
         atk.powerSlider.gameObject.SetActive(false);
         atk.reloadSlider.gameObject.SetActive(false);
         return go;
@@ -353,7 +349,7 @@ public static partial class Scenes
     /// </summary>
     private static Preload Preload()
     {
-        var preload = Obj("Preload", null, typeof(Preload)).GetComponent<Preload>();
+        var preload = Add<Preload>(null, "Preload");
         preload.enemyPrefab = enemyPrefabs;
         preload.monsterData = Table("Monsters.csv");
         preload.LoadMonsterData();
@@ -370,7 +366,7 @@ public static partial class Scenes
         preload.smokeSpawnPrefab = smoke;
         preload.shadowPrefab = blank;
         preload.statusIconPrefab = iconPrefab;
-        preload.contentStatusPrefab = status;
+        preload.contentStatusPrefab = StatusPrefab;
         preload.addItemEffectprefab = blank;
         preload.countdownSound = Art<AudioClip>("Countdown");
         preload.opacityColor = new Color(1f, 1f, 1f, 0.5f);

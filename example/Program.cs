@@ -25,7 +25,7 @@ public static class Program
             if (line.Length == 0 || line.StartsWith("#"))
                 continue;
             Console.WriteLine("> " + line);
-            if (HostInput.IsQuit(line))
+            if (line.Equals("quit", StringComparison.OrdinalIgnoreCase))
                 break;
             Console.WriteLine(HostInput.Do(line));
         }

@@ -30,7 +30,7 @@ public static partial class Scenes
         RegisterPrefabs();
         EngineHost.RegisterScene(StartScene, "StartGame", BuildStart);
         EngineHost.RegisterScene(StoryScene, "StartGameStory", BuildStory);
-        EngineHost.RegisterScene(HallScene, "Hall", BuildHall);
+        EngineHost.RegisterScene(HallScene, "Hall", HallBuilder.Build);
         EngineHost.RegisterScene(LoadingScene, "Loading", BuildLoading);
         EngineHost.RegisterScene(TutorialScene, "Tutorial", BuildTutorial);
         for (int level = 1; level <= LevelCount; level++)
@@ -55,8 +55,7 @@ public static partial class Scenes
         anim.AddClip(clip, clip.name);
         anim.clip = clip;
 
-        GameObject loader = Obj("LoadingOnStartGame", null, typeof(LoadingOnStartGame));
-        var script = loader.GetComponent<LoadingOnStartGame>();
+        var script = Add<LoadingOnStartGame>(null, "LoadingOnStartGame");
         Set(script, "_loadThreadPriority", ThreadPriority.Low);
         Set(script, "_loadingAnim", anim);
         Set(script, "_loadingClip", clip);
@@ -83,7 +82,7 @@ public static partial class Scenes
         for (int i = 0; i < datas.Length; i++)
             datas[i] = Load<DialogueData>("Dialogues/Intro " + (i + 1));
 
-        var story = Obj("StartGameStory", null, typeof(StartGameStory)).GetComponent<StartGameStory>();
+        var story = Add<StartGameStory>(null, "StartGameStory");
         Set(story, "_startle", startle);
         Set(story, "_what", what);
         Set(story, "_chatNpc", chatNpc);
@@ -106,9 +105,9 @@ public static partial class Scenes
     /// ETalker ("PortraitBanana", "PortraitNpcWeapon", each with a "TalkerName" Text), the line Text "Content" and
     /// the "Next" button that goes to the next line.
     /// </summary>
-    public static DialogueManager DialogueBox(Transform parent = null)
+    public static void DialogueBox()
     {
-        GameObject canvas = Canvas("CanvasDialogue", parent);
+        GameObject canvas = Canvas("CanvasDialogue");
         GameObject box = UI(canvas.transform, "DialogueBox", typeof(Image));
         Button next = Button(box.transform, "Next");
         var talkers = new GameObject[2];
@@ -122,7 +121,6 @@ public static partial class Scenes
         Set(dialogue, "_content", content);
         Set(dialogue, "_next", next);
         Set(dialogue, "_talkers", talkers);
-        return dialogue;
     }
 
     private static GameObject Portrait(Transform parent, string name, string label)
@@ -142,12 +140,10 @@ public static partial class Scenes
         Camera();
         GameObject canvas = Canvas("CanvasLoading");
         Image bg = Image(canvas.transform, "Background");
-        Image bar = Image(canvas.transform, "Progress");
-        bar.gameObject.AddComponent<FilledImage>();
+        Image bar = Fill(canvas.transform, "Progress");
         Text(canvas.transform, "LoadingTxt", "Loading...");
 
-        GameObject loader = Obj("LoadingBetweenScenes", null, typeof(LoadingBetweenScenes));
-        var script = loader.GetComponent<LoadingBetweenScenes>();
+        var script = Add<LoadingBetweenScenes>(null, "LoadingBetweenScenes");
         Set(script, "_loadThreadPriority", ThreadPriority.Low);
         Set(script, "_progress", bar);
         Set(script, "_bgImage", bg);
@@ -161,7 +157,12 @@ public static partial class Scenes
     /// <summary>A scene object named <paramref name="name"/> under <paramref name="parent"/> (null: a root) with these components.</summary>
     public static GameObject Obj(string name, Transform parent, params Type[] components)
     {
-        var go = new GameObject(name);
+        return Place(new GameObject(name), parent, components);
+    }
+
+    // Parents first, so that a prefab's child gets no messages from the components added to it.
+    private static GameObject Place(GameObject go, Transform parent, Type[] components)
+    {
         if (parent != null)
             go.transform.SetParent(parent, false);
         foreach (Type type in components)
@@ -178,12 +179,21 @@ public static partial class Scenes
     /// <summary>A UI object (RectTransform) under parent with these components.</summary>
     public static GameObject UI(Transform parent, string name, params Type[] components)
     {
-        var go = new GameObject(name, typeof(RectTransform));
-        if (parent != null)
-            go.transform.SetParent(parent, false);
-        foreach (Type type in components)
-            go.AddComponent(type);
-        return go;
+        return Place(new GameObject(name, typeof(RectTransform)), parent, components);
+    }
+
+    /// <summary>A UI child with one component, returned.</summary>
+    public static T UI<T>(Transform parent, string name) where T : Component
+    {
+        return UI(parent, name, typeof(T)).GetComponent<T>();
+    }
+
+    /// <summary>An empty object placed at (x, y): a position the game reads (camera bounds, spawn points).</summary>
+    public static Transform Point(Transform parent, string name, float x, float y)
+    {
+        Transform t = Obj(name, parent).transform;
+        t.position = new Vector3(x, y, 0f);
+        return t;
     }
 
     /// <summary>A root (or child) UI Canvas; the screen lists each active Canvas as an open panel.</summary>
@@ -193,9 +203,9 @@ public static partial class Scenes
     }
 
     /// <summary>The main camera (tag MainCamera) that Camera.main finds.</summary>
-    public static Camera Camera(string name = "Main Camera")
+    public static Camera Camera()
     {
-        GameObject go = Obj(name, null, typeof(Camera));
+        GameObject go = Obj("Main Camera", null, typeof(Camera));
         go.tag = "MainCamera";
         return go.GetComponent<Camera>();
     }
@@ -208,29 +218,34 @@ public static partial class Scenes
         return t;
     }
 
-    /// <summary>An Image under parent, with a blank placeholder sprite named like the object unless given.</summary>
-    public static Image Image(Transform parent, string name, Sprite sprite = null)
+    /// <summary>An Image under parent, with a blank placeholder sprite named like the object.</summary>
+    public static Image Image(Transform parent, string name)
     {
         Image image = UI(parent, name, typeof(Image)).GetComponent<Image>();
-        image.sprite = sprite != null ? sprite : Art<Sprite>(name);
+        image.sprite = Art<Sprite>(name);
+        return image;
+    }
+
+    /// <summary>An Image the screen shows as a bar (FilledImage marker), starting empty.</summary>
+    public static Image Fill(Transform parent, string name)
+    {
+        Image image = Image(parent, name);
+        image.gameObject.AddComponent<FilledImage>();
+        image.fillAmount = 0f;
         return image;
     }
 
     /// <summary>
     /// A Button (with its Image) named <paramref name="name"/> under parent, with a child Text "Text"
-    /// holding the label (none if label is null), and an optional click handler wired as the
-    /// scene's OnClick list would be.
+    /// holding the label (none if label is null).
     /// </summary>
-    public static Button Button(Transform parent, string name, string label = null, UnityAction onClick = null)
+    public static Button Button(Transform parent, string name, string label = null)
     {
         GameObject go = UI(parent, name, typeof(Image), typeof(Button));
         go.GetComponent<Image>().sprite = Art<Sprite>(name);
-        Button button = go.GetComponent<Button>();
         if (label != null)
             Text(go.transform, "Text", label);
-        if (onClick != null)
-            button.onClick.AddListener(onClick);
-        return button;
+        return go.GetComponent<Button>();
     }
 
     /// <summary>
@@ -260,10 +275,8 @@ public static partial class Scenes
         GameObject go = UI(parent, name, typeof(Image), typeof(EventTrigger));
         go.GetComponent<Image>().sprite = Art<Sprite>(name);
         EventTrigger trigger = go.GetComponent<EventTrigger>();
-        if (pressMethod != null)
-            Trigger(trigger, EventTriggerType.PointerDown, target, pressMethod);
-        if (releaseMethod != null)
-            Trigger(trigger, EventTriggerType.PointerUp, target, releaseMethod);
+        Trigger(trigger, EventTriggerType.PointerDown, target, pressMethod);
+        Trigger(trigger, EventTriggerType.PointerUp, target, releaseMethod);
         return trigger;
     }
 
@@ -279,17 +292,21 @@ public static partial class Scenes
     /// A panel the game opens and closes with PanelActive (Show/Hide animator triggers): a UI object
     /// with Image, CanvasGroup, an Animator whose Show/Hide clips end with the panel shown or hidden
     /// (PanelClips sets the CanvasGroup as the clips' curves do), and PanelActive. A hidden panel is
-    /// not on screen and takes no taps. Add the panel's own script to the returned object.
+    /// not on screen and takes no taps; every panel starts hidden. Add the panel's own script to the returned object.
     /// </summary>
-    public static GameObject Panel(Transform parent, string name, bool shown = false)
+    public static GameObject Panel(Transform parent, string name)
     {
         GameObject go = UI(parent, name, typeof(Image), typeof(CanvasGroup), typeof(Animator), typeof(PanelClips), typeof(PanelActive));
         go.GetComponent<Image>().sprite = Art<Sprite>(name);
         var controller = Art<RuntimeAnimatorController>("Panel");
         controller.AddClipEvent("Show", nameof(PanelClips.OnPanelShown), 0f);
         controller.AddClipEvent("Hide", nameof(PanelClips.OnPanelHidden), 0f);
+        // The Show state plays the panel's sound (the game's PlaySound state behaviour).
+        var sound = ScriptableObject.CreateInstance<PlaySound>();
+        Set(sound, "_clip", Art<AudioClip>("PanelShow"));
+        controller.AddStateBehaviour("Show", sound);
         go.GetComponent<Animator>().runtimeAnimatorController = controller;
-        PanelClips.Apply(go.GetComponent<CanvasGroup>(), shown);
+        PanelClips.Apply(go.GetComponent<CanvasGroup>(), false);
         return go;
     }
 
@@ -306,76 +323,43 @@ public static partial class Scenes
 
     /// <summary>
     /// Sets a serialized field (public or [SerializeField], any access, declared in the type or a
-    /// base) by name: the scene's saved value. Arrays/lists given as object[] are converted to
-    /// the field's element type.
+    /// base) by name: the scene's saved value. A sequence (object[], a list, a query) given for an
+    /// array or List&lt;T&gt; field becomes one of the field's type.
     /// </summary>
     public static void Set(object target, string field, object value)
     {
-        FieldInfo fi = FindField(target.GetType(), field);
-        if (fi == null)
-            throw new MissingFieldException(target.GetType().Name, field);
-        fi.SetValue(target, Convert(value, fi.FieldType));
-    }
-
-    /// <summary>Reads a field by name (any access, inherited too).</summary>
-    public static T Get<T>(object target, string field)
-    {
-        FieldInfo fi = FindField(target.GetType(), field);
-        if (fi == null)
-            throw new MissingFieldException(target.GetType().Name, field);
-        return (T)fi.GetValue(target);
-    }
-
-    private static FieldInfo FindField(Type type, string field)
-    {
         const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
-        for (Type t = type; t != null; t = t.BaseType)
+        for (Type t = target.GetType(); t != null; t = t.BaseType)
         {
             FieldInfo fi = t.GetField(field, flags);
             if (fi != null)
-                return fi;
+            {
+                fi.SetValue(target, Convert(value, fi.FieldType));
+                return;
+            }
         }
-        return null;
+        throw new MissingFieldException(target.GetType().Name, field);
     }
 
     private static object Convert(object value, Type type)
     {
-        if (value == null || type.IsInstanceOfType(value))
+        if (type.IsInstanceOfType(value) || !(value is System.Collections.IEnumerable items))
             return value;
-        if (value is System.Collections.IEnumerable items && !(value is string))
-        {
-            var list = new List<object>();
-            foreach (object item in items)
-                list.Add(item);
-            if (type.IsArray)
-            {
-                Type element = type.GetElementType();
-                Array array = Array.CreateInstance(element, list.Count);
-                for (int i = 0; i < list.Count; i++)
-                    array.SetValue(Convert(list[i], element), i);
-                return array;
-            }
-            if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
-            {
-                Type element = type.GetGenericArguments()[0];
-                var result = (System.Collections.IList)Activator.CreateInstance(type);
-                foreach (object item in list)
-                    result.Add(Convert(item, element));
-                return result;
-            }
-        }
-        if (type.IsEnum && value is string name)
-            return Enum.Parse(type, name);
-        return System.Convert.ChangeType(value, type, System.Globalization.CultureInfo.InvariantCulture);
+        Type element = type.IsArray ? type.GetElementType() : type.GetGenericArguments()[0];
+        var list = (System.Collections.IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(element));
+        foreach (object item in items)
+            list.Add(item);
+        if (!type.IsArray)
+            return list;
+        Array array = Array.CreateInstance(element, list.Count);
+        list.CopyTo(array, 0);
+        return array;
     }
 
     /// <summary>A prefab asset (not in any scene, gets no messages, survives loads) with these components.</summary>
     public static GameObject Prefab(string name, params Type[] components)
     {
-        GameObject go = EngineHost.NewPrefab(name);
-        foreach (Type type in components)
-            go.AddComponent(type);
-        return go;
+        return Place(EngineHost.NewPrefab(name), null, components);
     }
 
     /// <summary>A child object inside a prefab (or any object) with these components.</summary>

@@ -13,7 +13,6 @@ namespace DG.Tweening
     public enum Ease { Linear, OutQuad, InOutSine }
     public enum LoopType { Restart, Yoyo }
     public enum LogBehaviour { ErrorsOnly }
-    public enum RotateMode { Fast }
 
     public static class DOTween
     {
@@ -25,10 +24,10 @@ namespace DG.Tweening
         public static void Init(bool? recycleAllByDefault = null, bool? useSafeMode = null, LogBehaviour? logBehaviour = null) { }
 
         public static Tweener To(DOGetter<float> getter, DOSetter<float> setter, float endValue, float duration) =>
-            Tweener.Float(null, getter, setter, endValue, duration, false);
+            Tweener.Float(null, getter, setter, endValue, duration);
 
         public static Tweener To(DOGetter<Vector3> getter, DOSetter<Vector3> setter, Vector3 endValue, float duration) =>
-            Tweener.Vector(null, getter, setter, endValue, duration, false);
+            Tweener.Vector(null, getter, setter, endValue, duration);
 
         public static Sequence Sequence() => new Sequence();
 
@@ -141,26 +140,18 @@ namespace DG.Tweening
         internal override void Startup() => apply = startup(this);
         internal override void Apply(float fraction) => apply(DOTween.Evaluate(ease, fraction));
 
-        internal static Tweener Float(UnityEngine.Object target, DOGetter<float> getter, DOSetter<float> setter, float endValue, float duration, bool snapping) =>
+        internal static Tweener Float(UnityEngine.Object target, DOGetter<float> getter, DOSetter<float> setter, float endValue, float duration) =>
             new Tweener(target, duration, t =>
             {
                 float from = getter(), to = t.isRelative ? from + endValue : endValue;
-                return p =>
-                {
-                    float v = from + (to - from) * p;
-                    setter(snapping ? (float)Math.Round(v) : v);
-                };
+                return p => setter(from + (to - from) * p);
             });
 
-        internal static Tweener Vector(UnityEngine.Object target, DOGetter<Vector3> getter, DOSetter<Vector3> setter, Vector3 endValue, float duration, bool snapping) =>
+        internal static Tweener Vector(UnityEngine.Object target, DOGetter<Vector3> getter, DOSetter<Vector3> setter, Vector3 endValue, float duration) =>
             new Tweener(target, duration, t =>
             {
                 Vector3 from = getter(), to = t.isRelative ? from + endValue : endValue;
-                return p =>
-                {
-                    Vector3 v = from + (to - from) * p;
-                    setter(snapping ? new Vector3((float)Math.Round(v.x), (float)Math.Round(v.y), (float)Math.Round(v.z)) : v);
-                };
+                return p => setter(from + (to - from) * p);
             });
     }
 

@@ -6,27 +6,17 @@ namespace DG.Tweening
 {
     public static class ShortcutExtensions
     {
-        public static Tweener DOMove(this Transform target, Vector3 endValue, float duration, bool snapping = false) =>
-            Tweener.Vector(target, () => target.position, v => target.position = v, endValue, duration, snapping);
+        public static Tweener DOMove(this Transform target, Vector3 endValue, float duration) =>
+            Tweener.Vector(target, () => target.position, v => target.position = v, endValue, duration);
 
-        public static Tweener DOMoveX(this Transform target, float endValue, float duration, bool snapping = false) =>
-            Tweener.Float(target, () => target.position.x, x =>
-            {
-                Vector3 p = target.position;
-                p.x = x;
-                target.position = p;
-            }, endValue, duration, snapping);
+        public static Tweener DOMoveX(this Transform target, float endValue, float duration) =>
+            Tweener.Float(target, () => target.position.x, x => target.position = new Vector3(x, target.position.y, target.position.z), endValue, duration);
 
-        public static Tweener DOMoveY(this Transform target, float endValue, float duration, bool snapping = false) =>
-            Tweener.Float(target, () => target.position.y, y =>
-            {
-                Vector3 p = target.position;
-                p.y = y;
-                target.position = p;
-            }, endValue, duration, snapping);
+        public static Tweener DOMoveY(this Transform target, float endValue, float duration) =>
+            Tweener.Float(target, () => target.position.y, y => target.position = new Vector3(target.position.x, y, target.position.z), endValue, duration);
 
-        /// <summary>Fast mode: each Euler angle turns the short way round.</summary>
-        public static Tweener DORotate(this Transform target, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast) =>
+        /// <summary>Each Euler angle turns the short way round (DOTween's RotateMode.Fast).</summary>
+        public static Tweener DORotate(this Transform target, Vector3 endValue, float duration) =>
             new Tweener(target, duration, t =>
             {
                 Vector3 from = target.rotation.eulerAngles;
@@ -36,18 +26,13 @@ namespace DG.Tweening
             });
 
         public static Tweener DOScale(this Transform target, Vector3 endValue, float duration) =>
-            Tweener.Vector(target, () => target.localScale, v => target.localScale = v, endValue, duration, false);
+            Tweener.Vector(target, () => target.localScale, v => target.localScale = v, endValue, duration);
 
         public static Tweener DOScaleY(this Transform target, float endValue, float duration) =>
-            Tweener.Float(target, () => target.localScale.y, y =>
-            {
-                Vector3 s = target.localScale;
-                s.y = y;
-                target.localScale = s;
-            }, endValue, duration, false);
+            Tweener.Float(target, () => target.localScale.y, y => target.localScale = new Vector3(target.localScale.x, y, target.localScale.z), endValue, duration);
 
         /// <summary>Moves straight to endValue while hopping numJumps parabolas of height jumpPower.</summary>
-        public static Tweener DOJump(this Transform target, Vector3 endValue, float jumpPower, int numJumps, float duration, bool snapping = false) =>
+        public static Tweener DOJump(this Transform target, Vector3 endValue, float jumpPower, int numJumps, float duration) =>
             new Tweener(target, duration, t =>
             {
                 Vector3 from = target.position;
@@ -57,8 +42,7 @@ namespace DG.Tweening
                 {
                     float f = p * jumps - (float)Math.Floor(p * jumps);
                     if (p >= 1f) f = 0f;
-                    Vector3 v = from + (to - from) * p + Vector3.up * (jumpPower * 4f * f * (1f - f));
-                    target.position = snapping ? new Vector3((float)Math.Round(v.x), (float)Math.Round(v.y), (float)Math.Round(v.z)) : v;
+                    target.position = from + (to - from) * p + Vector3.up * (jumpPower * 4f * f * (1f - f));
                 };
             });
 
@@ -129,6 +113,6 @@ namespace DG.Tweening
 
     public static class TweenExtensions
     {
-        public static float Duration(this Tween t, bool includeLoops = true) => includeLoops ? t.FullDuration : t.duration;
+        public static float Duration(this Tween t) => t.FullDuration;
     }
 }

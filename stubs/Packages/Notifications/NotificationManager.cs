@@ -16,8 +16,6 @@ namespace Assets.SimpleAndroidNotifications
             public TimeSpan Delay;
             public string Title;
             public string Message;
-            public Color SmallIconColor;
-            public NotificationIcon SmallIcon;
         }
 
         /// <summary>The notifications waiting to be shown, in the order they were sent.</summary>
@@ -27,7 +25,7 @@ namespace Assets.SimpleAndroidNotifications
         /// <summary>Schedules a notification after delay; returns its id.</summary>
         public static int SendWithAppIcon(TimeSpan delay, string title, string message, Color smallIconColor, NotificationIcon smallIcon = NotificationIcon.Bell)
         {
-            var n = new Scheduled { Id = ++lastId, Delay = delay, Title = title, Message = message, SmallIconColor = smallIconColor, SmallIcon = smallIcon };
+            var n = new Scheduled { Id = ++lastId, Delay = delay, Title = title, Message = message };
             Pending.Add(n);
             Debug.Log($"[Notification] #{n.Id} in {delay}: {title}: {message}");
             return n.Id;

@@ -8,7 +8,7 @@ namespace Pathfinding
 {
     public class GraphNode
     {
-        public bool Walkable { get; set; }
+        public bool Walkable { get; }
 
         internal GraphNode(bool walkable) { Walkable = walkable; }
     }

@@ -26,11 +26,11 @@ namespace UnityEngine.Purchasing
 
         private ConfigurationBuilder() { }
 
-        public static ConfigurationBuilder Instance(IPurchasingModule first, params IPurchasingModule[] rest) => new ConfigurationBuilder();
+        public static ConfigurationBuilder Instance(IPurchasingModule first) => new ConfigurationBuilder();
 
         public ConfigurationBuilder AddProduct(string id, ProductType type)
         {
-            products.Add(new ProductDefinition(id, type));
+            products.Add(new ProductDefinition(id));
             return this;
         }
     }
@@ -38,15 +38,9 @@ namespace UnityEngine.Purchasing
     public class ProductDefinition
     {
         public string id { get; }
-        public string storeSpecificId { get; }
-        public ProductType type { get; }
+        public string storeSpecificId => id;
 
-        internal ProductDefinition(string id, ProductType type)
-        {
-            this.id = id;
-            storeSpecificId = id;
-            this.type = type;
-        }
+        internal ProductDefinition(string id) { this.id = id; }
     }
 
     public class Product

@@ -14,17 +14,11 @@ namespace UnityEngine
         public override string name { get => go?.name; set { if (go != null) go.name = value; } }
         public string tag { get => go.tag; set => go.tag = value; }
 
-        public bool CompareTag(string t) => go.tag == t;
-
         public T GetComponent<T>() => go.GetComponent<T>();
-        public Component GetComponent(Type type) => go.GetComponent(type);
         public T[] GetComponents<T>() => go.GetComponents<T>();
-        public T GetComponentInChildren<T>(bool includeInactive = false) => go.GetComponentInChildren<T>(includeInactive);
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false) => go.GetComponentsInChildren<T>(includeInactive);
+        public T GetComponentInChildren<T>() => go.GetComponentInChildren<T>();
+        public T[] GetComponentsInChildren<T>() => go.GetComponentsInChildren<T>();
         public T GetComponentInParent<T>() => go.GetComponentInParent<T>();
-
-        /// <summary>Hook for stand-ins: called right after the component is attached (before Awake).</summary>
-        internal virtual void OnEngineAdded() { }
 
         /// <summary>Hook for stand-ins: called after Instantiate copied the component's fields.</summary>
         internal virtual void OnEngineCloned(Func<Object, Object> remap) { }
@@ -45,6 +39,6 @@ namespace UnityEngine
             }
         }
 
-        public bool isActiveAndEnabled => enabledFlag && go != null && go.activeInHierarchy && !go.IsAsset;
+        public bool isActiveAndEnabled => enabledFlag && go != null && go.Live;
     }
 }

@@ -34,7 +34,6 @@ namespace UnityEngine
         internal bool done;
 
         public float progress => progressValue;
-        public bool isDone => done;
         public bool allowSceneActivation { get; set; } = true;
     }
 

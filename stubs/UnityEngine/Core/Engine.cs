@@ -34,15 +34,13 @@ namespace UnityEngine
         // ---- messages ----
         private static readonly Dictionary<(Type, string), MethodInfo> messages = new Dictionary<(Type, string), MethodInfo>();
 
-        internal static MethodInfo FindMessage(Type type, string name)
+        /// <summary>The message method of a game type (any access, in the type or a base): no parameter, or one of type arg.</summary>
+        internal static MethodInfo FindMessage(Type type, string name, Type arg = null)
         {
             if (messages.TryGetValue((type, name), out var m)) return m;
-            for (Type t = type; t != null && t != typeof(MonoBehaviour) && t != typeof(ScriptableObject) && t != typeof(object); t = t.BaseType)
-            {
-                m = t.GetMethod(name, BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic,
-                    null, Type.EmptyTypes, null);
-                if (m != null) break;
-            }
+            Type[] args = arg == null ? Type.EmptyTypes : new[] { arg };
+            for (Type t = type; m == null && t != null && t != typeof(MonoBehaviour) && t != typeof(ScriptableObject) && t != typeof(object); t = t.BaseType)
+                m = t.GetMethod(name, BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, args, null);
             return messages[(type, name)] = m;
         }
 
@@ -79,7 +77,7 @@ namespace UnityEngine
             if (suspend > 0) return;
             foreach (var g in Subtree(root))
             {
-                bool now = !g.destroyed && !g.IsAsset && g.activeInHierarchy;
+                bool now = g.Live;
                 g.liveActive = now;
                 foreach (var c in g.components.ToArray())
                 {
@@ -109,25 +107,24 @@ namespace UnityEngine
             }
         }
 
+        private static void Disable(Component c)
+        {
+            if (!c.enableSent) return;
+            c.enableSent = false;
+            if (c is MonoBehaviour) Send(c, "OnDisable");
+        }
+
         private static void Sleep(Component c)
         {
-            if (c.enableSent)
-            {
-                c.enableSent = false;
-                if (c is MonoBehaviour) Send(c, "OnDisable");
-            }
+            Disable(c);
             if (c is MonoBehaviour m) Coroutines.StopAll(m);
         }
 
         internal static void EnabledChanged(Behaviour b)
         {
             if (suspend > 0 || b.destroyed) return;
-            if (b.enabledFlag) { if (b.go.liveActive) Wake(b); }
-            else if (b.enableSent)
-            {
-                b.enableSent = false;
-                if (b is MonoBehaviour) Send(b, "OnDisable");
-            }
+            if (!b.enabledFlag) Disable(b);
+            else if (b.go.liveActive) Wake(b);
         }
 
         internal static void MoveToEnd(GameObject go)

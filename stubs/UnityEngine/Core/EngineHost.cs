@@ -89,8 +89,7 @@ namespace UnityEngine
         private static void Call(string message)
         {
             foreach (var b in Engine.behaviours.ToArray())
-                if (b.started && !b.destroyed && b.enableSent && Engine.FindMessage(b.GetType(), message) != null)
-                    Engine.Send(b, message);
+                if (b.started && !b.destroyed && b.enableSent) Engine.Send(b, message);
         }
 
         /// <summary>Destroys every object and forgets scenes, assets, time, prefs cache and Resources cache.</summary>
@@ -115,7 +114,7 @@ namespace UnityEngine
         }
 
         /// <summary>Lets Resources.Load (and asset references in JSON) resolve path to this object.</summary>
-        public static void RegisterAsset(string path, Object asset) => Resources.registered[path.Replace('\\', '/').Trim('/')] = asset;
+        public static void RegisterAsset(string path, Object asset) => Resources.registered[Resources.Normalize(path)] = asset;
 
         /// <summary>Adds a scene to the build list; build creates its objects when the scene loads.</summary>
         public static void RegisterScene(int buildIndex, string name, Action build) => Engine.scenes[buildIndex] = (name, build);

@@ -14,8 +14,6 @@ namespace UnityEngine
         internal bool keepOnLoad;       // DontDestroyOnLoad (root)
         internal bool dying;            // being destroyed: counts as inactive
 
-        public GameObject() : this("New Game Object") { }
-
         public GameObject(string name)
         {
             this.name = name;
@@ -35,9 +33,8 @@ namespace UnityEngine
         public string tag { get; set; } = "Untagged";
         public bool activeSelf => activeFlag;
         public bool activeInHierarchy => activeFlag && !dying && (tr.parent == null || tr.parent.gameObject.activeInHierarchy);
-        internal bool IsAsset => tr.root.gameObject.asset;
-
-        public bool CompareTag(string t) => tag == t;
+        /// <summary>In a scene (not a prefab), active and not destroyed: what gets messages and is found by queries.</summary>
+        internal bool Live => !destroyed && !tr.root.gameObject.asset && activeInHierarchy;
 
         public void SetActive(bool value)
         {
@@ -67,7 +64,6 @@ namespace UnityEngine
                 if (GetComponent(req.m_Type0) == null) AddComponent(req.m_Type0);
             var c = (Component)Activator.CreateInstance(type, true);
             Attach(c);
-            c.OnEngineAdded();
             Engine.Activate(c);
             return c;
         }
@@ -96,10 +92,10 @@ namespace UnityEngine
             return list.ToArray();
         }
 
-        public T GetComponentInChildren<T>(bool includeInactive = false)
+        public T GetComponentInChildren<T>()
         {
             foreach (var go in Engine.Subtree(this))
-                if (includeInactive || go.activeInHierarchy)
+                if (go.activeInHierarchy)
                 {
                     var c = go.GetComponent(typeof(T));
                     if (c != null) return (T)(object)c;
@@ -107,11 +103,11 @@ namespace UnityEngine
             return default;
         }
 
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false)
+        public T[] GetComponentsInChildren<T>()
         {
             var list = new List<T>();
             foreach (var go in Engine.Subtree(this))
-                if (includeInactive || go.activeInHierarchy)
+                if (go.activeInHierarchy)
                     list.AddRange(go.GetComponents<T>());
             return list.ToArray();
         }
@@ -131,10 +127,8 @@ namespace UnityEngine
         public static GameObject FindGameObjectWithTag(string tag)
         {
             foreach (var go in Engine.gameObjects)
-                if (!go.destroyed && !go.IsAsset && go.activeInHierarchy && go.tag == tag) return go;
+                if (go.Live && go.tag == tag) return go;
             return null;
         }
-
-        public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
     }
 }

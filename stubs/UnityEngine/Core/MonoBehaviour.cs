@@ -10,7 +10,7 @@ namespace UnityEngine
         public Coroutine StartCoroutine(IEnumerator routine)
         {
             if (routine == null) return null;
-            if (go == null || !go.activeInHierarchy || go.IsAsset || destroyed)
+            if (go == null || !go.Live || destroyed)
             {
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + name + "' is inactive!");
                 return null;

@@ -8,8 +8,7 @@ namespace UnityEngine
     [Flags]
     public enum HideFlags
     {
-        None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSaveInEditor = 4, NotEditable = 8,
-        DontSaveInBuild = 16, DontUnloadUnusedAsset = 32, DontSave = 52, HideAndDontSave = 61
+        DontUnloadUnusedAsset = 32, HideAndDontSave = 61
     }
 
     public class Object
@@ -79,7 +78,7 @@ namespace UnityEngine
             }
             foreach (var go in Engine.gameObjects)
             {
-                if (go.destroyed || go.IsAsset || !go.activeInHierarchy) continue;
+                if (!go.Live) continue;
                 if (type.IsInstanceOfType(go)) return go;
                 foreach (var c in go.components)
                     if (!c.destroyed && type.IsInstanceOfType(c)) return c;
@@ -92,7 +91,7 @@ namespace UnityEngine
         {
             foreach (var go in Engine.gameObjects.ToArray())
             {
-                if (go.destroyed || go.IsAsset || !go.activeInHierarchy) continue;
+                if (!go.Live) continue;
                 foreach (var c in go.components.ToArray())
                     if (c is T t && !c.destroyed && (!(c is Behaviour b) || b.enabled)) yield return t;
             }

@@ -21,7 +21,7 @@ namespace UnityEngine
         private static readonly Dictionary<(Type, string), Object> placeholders = new Dictionary<(Type, string), Object>();
 
         private static string Root => Path.Combine(AppContext.BaseDirectory, "Resources");
-        private static string Normalize(string path) => path.Replace('\\', '/').Trim('/');
+        internal static string Normalize(string path) => path.Replace('\\', '/').Trim('/');
 
         private static Dictionary<string, string> Files()
         {

@@ -103,9 +103,8 @@ namespace UnityEngine
         {
             if (value == null) return null;
             if (value is Object o) return remap(o);
-            if (value is Delegate d) return RemapDelegate(d, remap);
             Type t = value.GetType();
-            if (t.IsPrimitive || t.IsEnum || value is string) return value;
+            if (t.IsPrimitive || t.IsEnum || value is string || value is Delegate) return value;
             if (t.IsValueType && (IsStub(t) || t.Assembly == typeof(object).Assembly)) return value;
             if (!t.IsValueType && seen.TryGetValue(value, out object done)) return done;
             if (value is Array arr)
@@ -130,23 +129,6 @@ namespace UnityEngine
                 return copy;
             }
             return value;
-        }
-
-        private static Delegate RemapDelegate(Delegate d, Func<Object, Object> remap)
-        {
-            var calls = d.GetInvocationList();
-            if (calls.Length > 1)
-            {
-                Delegate result = null;
-                foreach (var c in calls) result = Delegate.Combine(result, RemapDelegate(c, remap));
-                return result;
-            }
-            if (d.Target is Object target)
-            {
-                Object mapped = remap(target);
-                if (!ReferenceEquals(mapped, target)) return Delegate.CreateDelegate(d.GetType(), mapped, d.Method);
-            }
-            return d;
         }
     }
 
@@ -201,7 +183,6 @@ namespace UnityEngine
                     rt.localRotation = st.rotation;
                 }
                 rt.localScale = st.localScale;
-                foreach (var (_, dst) in pairs) dst.OnEngineAdded();
                 foreach (var (_, dst) in pairs) dst.OnEngineCloned(remap);
             }
             finally { Engine.suspend--; }

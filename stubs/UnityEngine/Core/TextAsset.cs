@@ -3,12 +3,8 @@ namespace UnityEngine
 {
     public class TextAsset : Object
     {
-        private readonly string content;
+        public TextAsset(string text) { this.text = text; }
 
-        public TextAsset() : this("") { }
-        public TextAsset(string text) { content = text; }
-
-        public string text => content;
-        public override string ToString() => content;
+        public string text { get; }
     }
 }

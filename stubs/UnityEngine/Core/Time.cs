@@ -11,8 +11,7 @@ namespace UnityEngine
         public static float timeScale { get => scale; set => scale = value < 0f ? 0f : value; }
         public static float deltaTime => inFixedStep ? fixedDeltaTime : dt;
         public static float unscaledDeltaTime => unscaledDt;
-        public static float fixedDeltaTime { get; set; } = 0.02f;
-        public static float time => (float)timeD;
+        public static float fixedDeltaTime => 0.02f;
         public static float unscaledTime => (float)unscaledTimeD;
         public static float realtimeSinceStartup => (float)unscaledTimeD;
         public static int frameCount { get; internal set; }
@@ -23,7 +22,6 @@ namespace UnityEngine
             dt = unscaledDt = 0f;
             inFixedStep = false;
             scale = 1f;
-            fixedDeltaTime = 0.02f;
             frameCount = 0;
         }
     }

@@ -33,11 +33,7 @@ namespace UnityEngine
 
         public Vector3 lossyScale => parentTr == null ? localScl : Vector3.Scale(parentTr.lossyScale, localScl);
 
-        public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
-
         public Vector3 right => rotation * new Vector3(1f, 0f, 0f);
-        public Vector3 up => rotation * new Vector3(0f, 1f, 0f);
-        public Vector3 forward => rotation * new Vector3(0f, 0f, 1f);
 
         private Vector3 TransformPoint(Vector3 p) => position + rotation * Vector3.Scale(lossyScale, p);
 
@@ -49,7 +45,6 @@ namespace UnityEngine
         }
 
         public void Translate(Vector3 translation) => position += rotation * translation;
-        public void Rotate(Vector3 eulers) => localRot = localRot * Quaternion.Euler(eulers);
 
         // ---- hierarchy ----
         public Transform parent { get => parentTr; set => SetParent(value); }

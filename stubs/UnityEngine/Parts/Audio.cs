@@ -1,49 +1,23 @@
 // Stand-in for UnityEngine audio (Unity engine): AudioClip, AudioSource and UnityEngine.Audio's AudioMixer,
-// AudioMixerSnapshot, AudioMixerGroup. No sound is made; sources remember what they were told to play.
-using System.Collections.Generic;
+// AudioMixerSnapshot, AudioMixerGroup. No sound is made; a mixer remembers the snapshot it last went to.
 using UnityEngine.Audio;
 
 namespace UnityEngine
 {
-    public class AudioClip : Object
-    {
-        public float length = 1f;
-    }
+    public class AudioClip : Object { }
 
     public class AudioSource : Behaviour
     {
-        public AudioClip clip;
-        public float volume = 1f;
-        public bool loop;
-        public bool mute;
         public bool playOnAwake = true;
         public AudioMixerGroup outputAudioMixerGroup;
 
-        /// <summary>The last clip given to PlayOneShot (host/test view).</summary>
-        public AudioClip lastOneShot { get; private set; }
-        /// <summary>How many one-shots were played (host/test view).</summary>
-        public int oneShotCount { get; private set; }
-
-        public bool isPlaying { get; private set; }
-
-        public void Play() { isPlaying = clip != null; }
-        public void Stop() { isPlaying = false; }
-
-        public void PlayOneShot(AudioClip clip) => PlayOneShot(clip, 1f);
-        public void PlayOneShot(AudioClip clip, float volumeScale)
-        {
-            lastOneShot = clip;
-            oneShotCount++;
-        }
+        public void PlayOneShot(AudioClip clip) { }
     }
 }
 
 namespace UnityEngine.Audio
 {
-    public class AudioMixerGroup : Object
-    {
-        public AudioMixer audioMixer { get; internal set; }
-    }
+    public class AudioMixerGroup : Object { }
 
     public class AudioMixerSnapshot : Object
     {
@@ -55,27 +29,14 @@ namespace UnityEngine.Audio
         }
     }
 
-    /// <summary>A mixer asset; snapshots and groups are made on first request by name.</summary>
+    /// <summary>A mixer asset; any snapshot or group name asked for exists.</summary>
     public class AudioMixer : Object
     {
-        private readonly Dictionary<string, AudioMixerSnapshot> snapshots = new Dictionary<string, AudioMixerSnapshot>();
-        private readonly Dictionary<string, AudioMixerGroup> groups = new Dictionary<string, AudioMixerGroup>();
-
         /// <summary>The snapshot last transitioned to (host/test view).</summary>
         public AudioMixerSnapshot activeSnapshot { get; internal set; }
 
-        public AudioMixerSnapshot FindSnapshot(string name)
-        {
-            if (!snapshots.TryGetValue(name, out var s))
-                snapshots[name] = s = new AudioMixerSnapshot { name = name, audioMixer = this };
-            return s;
-        }
+        public AudioMixerSnapshot FindSnapshot(string name) => new AudioMixerSnapshot { name = name, audioMixer = this };
 
-        public AudioMixerGroup[] FindMatchingGroups(string subPath)
-        {
-            if (!groups.TryGetValue(subPath, out var g))
-                groups[subPath] = g = new AudioMixerGroup { name = subPath, audioMixer = this };
-            return new[] { g };
-        }
+        public AudioMixerGroup[] FindMatchingGroups(string subPath) => new[] { new AudioMixerGroup { name = subPath } };
     }
 }

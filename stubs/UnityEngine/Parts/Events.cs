@@ -16,37 +16,7 @@ namespace UnityEngine.Events
     {
         public Object target;
         public string methodName;
-        // The argument, split by kind so that Object arguments are remapped by Instantiate.
-        public int argumentKind; // 0 none, 1 Object, 2 string, 3 int, 4 float, 5 bool
-        public Object objectArgument;
-        public string stringArgument;
-        public int intArgument;
-        public float floatArgument;
-        public bool boolArgument;
-
-        internal object Argument => argumentKind switch
-        {
-            1 => objectArgument,
-            2 => stringArgument,
-            3 => intArgument,
-            4 => floatArgument,
-            5 => boolArgument,
-            _ => null,
-        };
-
-        internal void SetArgument(object argument)
-        {
-            switch (argument)
-            {
-                case null: argumentKind = 0; break;
-                case Object o: argumentKind = 1; objectArgument = o; break;
-                case string s: argumentKind = 2; stringArgument = s; break;
-                case int i: argumentKind = 3; intArgument = i; break;
-                case float f: argumentKind = 4; floatArgument = f; break;
-                case bool b: argumentKind = 5; boolArgument = b; break;
-                default: throw new ArgumentException("Unsupported persistent argument type " + argument.GetType());
-            }
-        }
+        public object argument;     // null: none; an Object argument is remapped by Instantiate like the target
 
         // Calls target.methodName (any access; declared in its type or a base) with the fixed argument, else with the
         // event's own arguments, else with none.
@@ -60,7 +30,7 @@ namespace UnityEngine.Events
                 {
                     if (m.Name != methodName) continue;
                     int n = m.GetParameters().Length;
-                    if (argumentKind != 0 ? n == 1 : (n == eventArgs.Length || n == 0))
+                    if (argument != null ? n == 1 : (n == eventArgs.Length || n == 0))
                     {
                         if (best == null || n > best.GetParameters().Length) best = m;
                     }
@@ -71,7 +41,7 @@ namespace UnityEngine.Events
             var ps = best.GetParameters();
             object[] args;
             if (ps.Length == 0) args = null;
-            else if (argumentKind != 0) args = new[] { Animator.Convert(Argument, ps[0].ParameterType) };
+            else if (argument != null) args = new[] { Animator.Convert(argument, ps[0].ParameterType) };
             else args = eventArgs;
             best.Invoke(best.IsStatic ? null : target, BindingFlags.DoNotWrapExceptions, null, args, null);
         }
@@ -90,14 +60,8 @@ namespace UnityEngine.Events
         /// <summary>Host API: wires a call as the inspector would (kept in serialized data, so Instantiate remaps its target).</summary>
         public void AddPersistentListener(Object target, string methodName, object argument = null)
         {
-            var call = new PersistentCall { target = target, methodName = methodName };
-            call.SetArgument(argument);
-            m_PersistentCalls.Add(call);
+            m_PersistentCalls.Add(new PersistentCall { target = target, methodName = methodName, argument = argument });
         }
-
-        public int GetPersistentEventCount() => m_PersistentCalls.Count;
-        public string GetPersistentMethodName(int index) => m_PersistentCalls[index].methodName;
-        public Object GetPersistentTarget(int index) => m_PersistentCalls[index].target;
 
         protected void InvokePersistent(object[] args)
         {
@@ -109,8 +73,6 @@ namespace UnityEngine.Events
     public class UnityEvent : UnityEventBase
     {
         public void AddListener(UnityAction call) { Listeners.Add(call); }
-        public void RemoveListener(UnityAction call) { Listeners.Remove(call); }
-        public void RemoveAllListeners() { Listeners.Clear(); }
 
         /// <summary>Persistent calls first, then runtime listeners (Unity's order).</summary>
         public void Invoke()
@@ -124,8 +86,6 @@ namespace UnityEngine.Events
     public class UnityEvent<T0> : UnityEventBase
     {
         public void AddListener(UnityAction<T0> call) { Listeners.Add(call); }
-        public void RemoveListener(UnityAction<T0> call) { Listeners.Remove(call); }
-        public void RemoveAllListeners() { Listeners.Clear(); }
 
         public void Invoke(T0 arg0)
         {

@@ -2,9 +2,9 @@
 // TextAnchor and ThreadPriority. Nothing is drawn.
 namespace UnityEngine
 {
-    public enum TextAnchor { UpperLeft = 0, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
+    public enum TextAnchor { UpperLeft = 0 }
 
-    public enum ThreadPriority { Low = 0, BelowNormal = 1, Normal = 2, High = 4 }
+    public enum ThreadPriority { Low = 0, BelowNormal = 1, High = 4 }
 
     public class GUIStyleState
     {

@@ -8,11 +8,9 @@ namespace UnityEngine
     {
         private int m_Bits;
 
-        public int value { get => m_Bits; set => m_Bits = value; }
+        public int value => m_Bits;
 
         public static implicit operator int(LayerMask mask) => mask.m_Bits;
         public static implicit operator LayerMask(int intVal) => new LayerMask { m_Bits = intVal };
-
-        public override string ToString() => m_Bits.ToString();
     }
 }

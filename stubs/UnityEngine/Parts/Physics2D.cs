@@ -9,7 +9,6 @@ namespace UnityEngine
     public abstract class Collider2D : Behaviour
     {
         public bool isTrigger;
-        public Vector2 offset;
 
         /// <summary>The Rigidbody2D on this GameObject or its nearest parent that has one.</summary>
         public Rigidbody2D attachedRigidbody
@@ -23,13 +22,6 @@ namespace UnityEngine
                 }
                 return null;
             }
-        }
-
-        internal Vector2 WorldCenter()
-        {
-            Vector3 s = transform.lossyScale;
-            Vector3 off = transform.rotation * new Vector3(offset.x * s.x, offset.y * s.y, 0f);
-            return (Vector2)(transform.position + off);
         }
 
         // Axis-aligned world half extents (a rotated box uses the box that bounds it).
@@ -74,7 +66,6 @@ namespace UnityEngine
         public float angularVelocity;
         /// <summary>Kinematic bodies move but are not pushed out of solid colliders.</summary>
         public bool isKinematic;
-        private Vector2? pendingMove;
 
         public Vector2 position
         {
@@ -82,19 +73,10 @@ namespace UnityEngine
             set => transform.position = new Vector3(value.x, value.y, transform.position.z);
         }
 
-        public void MovePosition(Vector2 position) { pendingMove = position; }
-
         internal void Step(float dt)
         {
-            if (pendingMove.HasValue)
-            {
-                position = pendingMove.Value;
-                pendingMove = null;
-            }
-            else if (velocity.x != 0f || velocity.y != 0f)
-            {
+            if (velocity.x != 0f || velocity.y != 0f)
                 position = position + velocity * dt;
-            }
             if (angularVelocity != 0f)
                 transform.rotation = Quaternion.AngleAxis(angularVelocity * dt, Vector3.forward) * transform.rotation;
         }
@@ -103,10 +85,8 @@ namespace UnityEngine
     public struct RaycastHit2D
     {
         public Vector2 point { get; set; }
-        public Vector2 normal { get; set; }
         public float distance { get; set; }
         public Collider2D collider { get; set; }
-        public Transform transform => collider != null ? collider.transform : null;
 
         public static implicit operator bool(RaycastHit2D hit) => hit.collider != null;
     }
@@ -122,7 +102,7 @@ namespace UnityEngine
 
             public static Shape Of(Collider2D col)
             {
-                var s = new Shape { c = col.WorldCenter(), circle = col.IsCircle };
+                var s = new Shape { c = col.transform.position, circle = col.IsCircle };
                 if (s.circle) { s.r = col.WorldRadius; s.h = new Vector2(s.r, s.r); }
                 else s.h = col.HalfExtents();
                 return s;
@@ -214,34 +194,17 @@ namespace UnityEngine
             if (rb != null && rb.gameObject != go) Send(rb.gameObject, message, other);
         }
 
-        private static readonly Dictionary<(Type, string), MethodInfo> methodCache = new Dictionary<(Type, string), MethodInfo>();
-
         private static void Send(GameObject go, string message, Collider2D other)
         {
             if (go == null) return;
             foreach (var mb in go.GetComponents<MonoBehaviour>())
             {
                 if (mb == null) continue;
-                MethodInfo m = FindMessage(mb.GetType(), message);
+                MethodInfo m = Engine.FindMessage(mb.GetType(), message, typeof(Collider2D));
                 if (m == null) continue;
                 try { m.Invoke(mb, BindingFlags.DoNotWrapExceptions, null, new object[] { other }, null); }
                 catch (Exception e) { Engine.Report(e); }
             }
-        }
-
-        private static MethodInfo FindMessage(Type type, string name)
-        {
-            if (methodCache.TryGetValue((type, name), out var m)) return m;
-            for (Type t = type; t != null && m == null; t = t.BaseType)
-            {
-                foreach (var c in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                {
-                    var ps = c.GetParameters();
-                    if (c.Name == name && ps.Length == 1 && ps[0].ParameterType == typeof(Collider2D)) { m = c; break; }
-                }
-            }
-            methodCache[(type, name)] = m;
-            return m;
         }
 
         // Pushes the solid colliders of non-kinematic bodies out of solid colliders that have no body.
@@ -332,14 +295,6 @@ namespace UnityEngine
         public static Collider2D[] OverlapCircleAll(Vector2 point, float radius, int layerMask) =>
             Overlapping(Shape.Circle(point, radius), layerMask, false).ToArray();
 
-        public static Collider2D OverlapCircle(Vector2 point, float radius, int layerMask)
-        {
-            var l = Overlapping(Shape.Circle(point, radius), layerMask, true);
-            return l.Count > 0 ? l[0] : null;
-        }
-
-        public static Collider2D OverlapPoint(Vector2 point, int layerMask) => OverlapCircle(point, 0f, layerMask);
-
         /// <summary>The angle is ignored (boxes are axis-aligned).</summary>
         public static Collider2D OverlapBox(Vector2 point, Vector2 size, float angle, int layerMask)
         {
@@ -359,20 +314,20 @@ namespace UnityEngine
             float bestT = float.PositiveInfinity;
             foreach (var c in Candidates(layerMask))
             {
-                if (!Sweep(Shape.Of(c), origin, half, dir, distance, out float t, out Vector2 normal)) continue;
+                if (!Sweep(Shape.Of(c), origin, half, dir, distance, out float t)) continue;
                 if (t < bestT)
                 {
                     bestT = t;
-                    best = new RaycastHit2D { collider = c, distance = t, normal = normal, point = origin + dir * t };
+                    best = new RaycastHit2D { collider = c, distance = t, point = origin + dir * t };
                 }
             }
             return best;
         }
 
         // Ray from origin along dir against the shape grown by the swept box's half extents (a circle grows as a box).
-        private static bool Sweep(Shape s, Vector2 origin, Vector2 half, Vector2 dir, float maxDist, out float t, out Vector2 normal)
+        private static bool Sweep(Shape s, Vector2 origin, Vector2 half, Vector2 dir, float maxDist, out float t)
         {
-            t = 0f; normal = -dir;
+            t = 0f;
             if (s.circle && half.x == 0f && half.y == 0f)
             {
                 Vector2 m = origin - s.c;
@@ -383,13 +338,10 @@ namespace UnityEngine
                 float disc = bq * bq - cq;
                 if (disc < 0f) return false;
                 t = -bq - (float)Math.Sqrt(disc);
-                if (t > maxDist) return false;
-                normal = (origin + dir * t - s.c).normalized;
-                return true;
+                return t <= maxDist;
             }
             Vector2 h = s.h + half;
             float tmin = 0f, tmax = maxDist;
-            int axis = -1;
             for (int i = 0; i < 2; i++)
             {
                 float o = i == 0 ? origin.x : origin.y, d = i == 0 ? dir.x : dir.y;
@@ -401,22 +353,20 @@ namespace UnityEngine
                 }
                 float t1 = (cc - hh - o) / d, t2 = (cc + hh - o) / d;
                 if (t1 > t2) { float sw = t1; t1 = t2; t2 = sw; }
-                if (t1 > tmin) { tmin = t1; axis = i; }
+                if (t1 > tmin) tmin = t1;
                 if (t2 < tmax) tmax = t2;
                 if (tmin > tmax) return false;
             }
             t = tmin;
-            if (axis == 0) normal = new Vector2(dir.x > 0 ? -1f : 1f, 0f);
-            else if (axis == 1) normal = new Vector2(0f, dir.y > 0 ? -1f : 1f);
             return true;
         }
 
-        /// <summary>Forgets trigger contacts (EngineHost.Reset).</summary>
         // The project's layer collision matrix: pairs of layers that never touch.
         private static readonly bool[,] ignored = new bool[32, 32];
 
-        public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true) => ignored[layer1, layer2] = ignored[layer2, layer1] = ignore;
+        public static void IgnoreLayerCollision(int layer1, int layer2) => ignored[layer1, layer2] = ignored[layer2, layer1] = true;
 
+        /// <summary>Forgets trigger contacts and the collision matrix (EngineHost.Reset).</summary>
         internal static void Reset() { touching.Clear(); Array.Clear(ignored); }
     }
 }

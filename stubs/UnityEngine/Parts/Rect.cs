@@ -1,16 +1,8 @@
-// Stand-in for UnityEngine.Rect (Unity engine): x/y/width/height rectangle value (IMGUI labels).
-using System;
-
+// Stand-in for UnityEngine.Rect (Unity engine): the rectangle given to IMGUI labels, which draw nothing here.
 namespace UnityEngine
 {
-    [Serializable]
     public struct Rect
     {
-        public float x, y, width, height;
-
-        public Rect(float x, float y, float width, float height)
-        {
-            this.x = x; this.y = y; this.width = width; this.height = height;
-        }
+        public Rect(float x, float y, float width, float height) { }
     }
 }

@@ -4,7 +4,7 @@ using System;
 
 namespace UnityEngine
 {
-    public enum RenderMode { ScreenSpaceOverlay = 0, ScreenSpaceCamera = 1, WorldSpace = 2 }
+    public enum RenderMode { ScreenSpaceOverlay = 0, ScreenSpaceCamera = 1 }
 
     public class Sprite : Object { }
 
@@ -58,7 +58,6 @@ namespace UnityEngine
     {
         public Sprite sprite;
         public Color color = Color.white;
-        public bool flipX;
     }
 
     public class MeshRenderer : Renderer { }
@@ -73,9 +72,8 @@ namespace UnityEngine
 
     public class ParticleSystem : Component
     {
-        public bool isPlaying { get; private set; }
-        public void Play() { isPlaying = true; }
-        public void Stop() { isPlaying = false; }
+        public void Play() { }
+        public void Stop() { }
     }
 
     public class Camera : Behaviour
@@ -97,13 +95,11 @@ namespace UnityEngine
             }
         }
 
-        public float aspect => Screen.height > 0 ? (float)Screen.width / Screen.height : 1f;
-
         /// <summary>Viewport (0..1) to world for an orthographic camera looking down +z; z is the distance from the camera.</summary>
         public Vector3 ViewportToWorldPoint(Vector3 position)
         {
             Vector3 p = transform.position;
-            float h = orthographicSize, w = orthographicSize * aspect;
+            float h = orthographicSize, w = orthographicSize * ((float)Screen.width / Screen.height);
             return new Vector3(p.x + (position.x * 2f - 1f) * w, p.y + (position.y * 2f - 1f) * h, p.z + position.z);
         }
 
@@ -115,7 +111,6 @@ namespace UnityEngine
     {
         public RenderMode renderMode;
         public Camera worldCamera;
-        public int sortingOrder;
     }
 
     public class CanvasGroup : Behaviour

@@ -59,11 +59,7 @@ namespace UnityEngine.UI
         public class ButtonClickedEvent : UnityEvent { }
 
         private ButtonClickedEvent m_OnClick = new ButtonClickedEvent();
-        public ButtonClickedEvent onClick
-        {
-            get => m_OnClick;
-            set => m_OnClick = value;
-        }
+        public ButtonClickedEvent onClick => m_OnClick;
 
         /// <summary>A tap: invokes onClick if the button is active in the hierarchy, enabled and interactable.</summary>
         public virtual void OnPointerClick(PointerEventData eventData)
@@ -75,16 +71,14 @@ namespace UnityEngine.UI
 
     public class Slider : Selectable
     {
-        private float m_MinValue;
         private float m_MaxValue = 1f;
         private float m_Value;
 
-        public float minValue { get => m_MinValue; set { m_MinValue = value; Set(m_Value); } }
         public float maxValue { get => m_MaxValue; set { m_MaxValue = value; Set(m_Value); } }
         public float value { get => m_Value; set => Set(value); }
 
-        // Value stays within [minValue, maxValue], as in Unity.
-        private void Set(float input) => m_Value = Mathf.Clamp(input, Math.Min(m_MinValue, m_MaxValue), Math.Max(m_MinValue, m_MaxValue));
+        // Value stays within [minValue, maxValue], as in Unity; minValue is 0.
+        private void Set(float input) => m_Value = Mathf.Clamp(input, Math.Min(0f, m_MaxValue), Math.Max(0f, m_MaxValue));
     }
 
     public class LayoutElement : UIBehaviour { }
