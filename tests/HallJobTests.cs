@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.Audio;
 using UnityEngine.SceneManagement;
@@ -15,33 +14,15 @@ public class HallJobTests
 
     private static string Hall(Action<string> before = null)
     {
-        string dir = TestEnv.Fresh();
-        PlayerPrefs.SetInt("Tutorial", 1);
-        foreach (var (type, field, value) in new (Type, string, object)[] {
-            (typeof(LoadingOnStartGame), "_firstLoad", true), (typeof(LoadingOnStartGame), "_isLoaded", false),
-            (typeof(LoadingOnStartGame), "_sceneToLoad", 1), (typeof(LoadingBetweenScenes), "_isLoaded", false),
-            (typeof(BundleManager), "_comebackHall", 0) })
-            type.GetField(field, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, value);
+        string dir = Play.Boot(true);
         before?.Invoke(dir);
-        Scenes.Register();
         HostInput.Start();
         HostInput.Do("wait 5");
         Assert.Equal("Hall", SceneManager.GetActiveScene().name);
         return dir;
     }
 
-    /// <summary>Typed lines, each taken by the host ("walk X Y" = stick, 0.9 s, let go). Returns the last screen.</summary>
-    private static string Do(params string[] lines)
-    {
-        string shown = "";
-        foreach (string line in lines)
-        {
-            string[] typed = line.StartsWith("walk ") ? new[] { "stick " + line.Substring(5), "wait 0.9", "stick 0 0" } : new[] { line };
-            foreach (string one in typed)
-                Assert.False((shown = HostInput.Do(one)).StartsWith("no "), one + ": " + shown);
-        }
-        return shown;
-    }
+    private static string Do(params string[] lines) => Play.Do(lines);
 
     private static void Refused(string line) => Assert.StartsWith("no button", HostInput.Do(line));
 

@@ -18,6 +18,7 @@ internal static class Play
         Static(typeof(LoadingOnStartGame), "_isLoaded", false);
         Static(typeof(LoadingOnStartGame), "_sceneToLoad", 1);
         Static(typeof(LoadingBetweenScenes), "_isLoaded", false);
+        Static(typeof(BundleManager), "_comebackHall", 0);
         Scenes.Register();
         return dir;
     }
@@ -36,14 +37,15 @@ internal static class Play
         return Load(scene);
     }
 
-    /// <summary>Runs typed lines; the host must take each. Returns the last screen.</summary>
+    /// <summary>Runs typed lines ("walk X Y" = stick, 0.9 s, let go); the host must take each. Returns the last screen.</summary>
     public static string Do(params string[] lines)
     {
         string shown = "";
         foreach (string line in lines)
         {
-            shown = HostInput.Do(line);
-            Assert.False(shown.StartsWith("no "), line + ": " + shown);
+            string[] typed = line.StartsWith("walk ") ? new[] { "stick " + line.Substring(5), "wait 0.9", "stick 0 0" } : new[] { line };
+            foreach (string one in typed)
+                Assert.False((shown = HostInput.Do(one)).StartsWith("no "), one + ": " + shown);
         }
         return shown;
     }
