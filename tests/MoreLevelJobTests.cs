@@ -167,4 +167,26 @@ public class MoreLevelJobTests
         Assert.Equal(0, GamePlayManager.instance.goldAquirred);
         Assert.Empty(EngineHost.Exceptions);
     }
+
+    // ---- Job 50: double the run's coins by watching an ad -------------------------------------
+
+    [Fact]
+    public void WinPanelOffersTheRunsCoinsAgainForAnAdAndSaysSoWithoutOne()
+    {
+        Play.Level("1");
+        GamePlayManager.instance.CollectGold(7);
+        var teleporter = Play.Named("Teleporter").GetComponent<TelePortEndGame>();
+        teleporter.postEvent(EventID.END_GAME, true);
+        Assert.Contains("CoinTxt: +7", Play.Do("tap AdsInactive"));
+        Assert.Contains("Message: Not available ads", HostInput.Do("screen"));
+
+        Play.Level("1");
+        GamePlayManager.instance.CollectGold(7);
+        AdNetwork.RewardedAdNetwork.LoadForTest(true);
+        Play.Named("Teleporter").GetComponent<TelePortEndGame>().postEvent(EventID.END_GAME, true);
+        string shown = Play.Do("tap WatchAds");
+        Assert.Equal(14, GamePlayManager.instance.goldAquirred);
+        Assert.DoesNotContain("CoinTxt", shown);
+        Assert.Empty(EngineHost.Exceptions);
+    }
 }
