@@ -17,14 +17,6 @@ public class Admob : AutoSingleton<Admob>
     /// </summary>
     public void ShowReward(Action onRewarded, Action onNotRewarded)
     {
-        if (!RewardedAdNetwork.IsLoaded)
-        {
-            if (onNotRewarded != null)
-            {
-                onNotRewarded();
-            }
-            return;
-        }
         RewardedAdNetwork.Show(onRewarded, onNotRewarded);
     }
 }

@@ -19,9 +19,6 @@ public class BaseAI : BaseCharacter
     [System.NonSerialized]
     public Coroutine IEFinder;
 
-    /// <summary>
-    /// Stops the running state and starts nextState, handing it the state it came from and param.
-    /// </summary>
     public virtual void ChangeState(BaseState nextState, params object[] param)
     {
         BaseState fromState = currState;

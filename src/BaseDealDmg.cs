@@ -47,20 +47,16 @@ public class BaseDealDmg : MonoBehaviour
         {
             foreach (var debuff in listDebuff)
             {
-                this.listDebuff.Add(CopyDebuff(debuff));
+                this.listDebuff.Add(new DebuffInfo
+                {
+                    effectType = debuff.effectType,
+                    effectRate = debuff.effectRate,
+                    effectValue = debuff.effectValue,
+                    maxDuration = debuff.maxDuration,
+                    currDuration = debuff.maxDuration
+                });
             }
         }
-    }
-
-    DebuffInfo CopyDebuff(DebuffInfo debuff)
-    {
-        DebuffInfo copy = new DebuffInfo();
-        copy.effectType = debuff.effectType;
-        copy.effectRate = debuff.effectRate;
-        copy.effectValue = debuff.effectValue;
-        copy.maxDuration = debuff.maxDuration;
-        copy.currDuration = debuff.maxDuration;
-        return copy;
     }
 
     /// <summary>
@@ -81,9 +77,6 @@ public class BaseDealDmg : MonoBehaviour
         }
     }
 
-    /// <summary>
-    /// Multiplies the carried damage: 30 with 3 gives 90.
-    /// </summary>
     public void MultipleDmg(int multiple)
     {
         dmg *= multiple;

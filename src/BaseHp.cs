@@ -141,9 +141,6 @@ public class BaseHp : BaseCharacter
     {
     }
 
-    /// <summary>
-    /// Adds health up to maxHp and shows the heal text.
-    /// </summary>
     public void Heal(float amount)
     {
         currHp += amount;
@@ -155,9 +152,6 @@ public class BaseHp : BaseCharacter
         DisplayDamageManager.instance.DisplayHeal(Mathf.RoundToInt(amount), transform.position);
     }
 
-    /// <summary>
-    /// Heals a percent of maxHp: 30 of 200 heals 60.
-    /// </summary>
     public void HealByPercent(float percent)
     {
         Heal(maxHp * percent / 100f);

@@ -32,10 +32,6 @@ public class BaseMove : BaseCharacter
 
     protected virtual void Awake()
     {
-        if (aiAStar == null)
-        {
-            aiAStar = GetComponent<AIPath>();
-        }
         destination = transform.position;
         ResetSpeed(false);
     }

@@ -32,9 +32,6 @@ public class BaseState : ScriptableObject
         myAI.ChangeState(nextState);
     }
 
-    /// <summary>
-    /// Turns the character toward vt.
-    /// </summary>
     public virtual void Facing(Vector2 vt)
     {
         float dx = vt.x - myAI.transform.position.x;

@@ -41,9 +41,6 @@ public class BeamMove : MonoBehaviour
         }
     }
 
-    /// <summary>
-    /// Ends the beam and starts the attack cooldown.
-    /// </summary>
     public void OnReleaseAttack()
     {
         if (isReleased)

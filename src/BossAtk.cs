@@ -20,7 +20,7 @@ public class BossAtk : BaseAtk
     /// </summary>
     public void DoAttack()
     {
-        if (bulletPrefab == null || currTarget == null)
+        if (currTarget == null)
         {
             return;
         }

@@ -110,21 +110,6 @@ public class DailyGiftManager : MonoBehaviour
     {
         switch (reward.Type)
         {
-            case RewardType.Gold:
-                PlayerResources.Instance.Add(EResource.Gold, reward.Amount);
-                break;
-            case RewardType.Diamond:
-                PlayerResources.Instance.Add(EResource.Diamond, reward.Amount);
-                break;
-            case RewardType.Exp:
-                PlayerResources.Instance.Add(EResource.Exp, reward.Amount);
-                break;
-            case RewardType.GoldTicket:
-                PlayerResources.Instance.Add(EResource.GoldTicket, reward.Amount);
-                break;
-            case RewardType.DiamondTicket:
-                PlayerResources.Instance.Add(EResource.DiamondTicket, reward.Amount);
-                break;
             case RewardType.Item:
                 PlayerItems.Instance.AddItem(reward.Item, reward.Amount);
                 this.postEvent(EventID.UPDATE_ITEM_QUATITY);
@@ -143,6 +128,10 @@ public class DailyGiftManager : MonoBehaviour
                     OnRewardWeapon(info, PlayerWeapons.Instance.GetWeaponData(info));
                 }
                 return;
+            default:
+                // RewardType starts with the five EResource values, in the same order.
+                PlayerResources.Instance.Add((EResource)reward.Type, reward.Amount);
+                break;
         }
         if (OnRewardResource != null)
         {
@@ -155,16 +144,9 @@ public class DailyGiftManager : MonoBehaviour
         int day = Day;
         for (int i = 0; i < _days.Length; i++)
         {
-            if (i < _gifts.Length)
-            {
-                RewardData reward = _gifts[i].RewardData;
-                bool isSingle = reward.Type == RewardType.Weapon || reward.Type == RewardType.Character;
-                _days[i].SetupAva(GetIcon(reward), isSingle ? -1 : reward.Amount);
-            }
-            else
-            {
-                _days[i].SetupAva(null, -1);
-            }
+            RewardData reward = _gifts[i].RewardData;
+            bool isSingle = reward.Type == RewardType.Weapon || reward.Type == RewardType.Character;
+            _days[i].SetupAva(GetIcon(reward), isSingle ? -1 : reward.Amount);
             _received[i].SetActive(i < day || (i == day && !CanClaim));
         }
         _dayText.text = DAY + (day + 1);

@@ -1,5 +1,4 @@
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
@@ -25,7 +24,6 @@ public class DialogueManager : AutoSingleton<DialogueManager>
 
     private readonly Queue<KeyValuePair<ETalker, string>> _lines = new Queue<KeyValuePair<ETalker, string>>();
     private readonly List<Action> _onEnd = new List<Action>();
-    private bool _isShowing;
 
     public Action<ETalker> OnCharacterTalk;
 
@@ -44,30 +42,15 @@ public class DialogueManager : AutoSingleton<DialogueManager>
     {
         for (int i = 0; i < datas.Length; i++)
         {
-            if (datas[i] == null)
-            {
-                continue;
-            }
             for (int j = 0; j < datas[i].Lines.Length; j++)
             {
                 _lines.Enqueue(new KeyValuePair<ETalker, string>(datas[i].Talker, datas[i].Lines[j]));
             }
         }
 
-        if (_isShowing)
-        {
-            return;
-        }
-        _isShowing = true;
-        if (_lines.Count > 0)
+        if (!_box.activeSelf)
         {
             ShowLine();
-        }
-        else
-        {
-            // Nothing to read: ends on the next frame, so callbacks registered right after Show
-            // still run.
-            StartCoroutine(EndNextFrame());
         }
     }
 
@@ -81,10 +64,6 @@ public class DialogueManager : AutoSingleton<DialogueManager>
 
     private void Next()
     {
-        if (!_isShowing)
-        {
-            return;
-        }
         if (_lines.Count > 0)
         {
             ShowLine();
@@ -111,19 +90,12 @@ public class DialogueManager : AutoSingleton<DialogueManager>
         }
     }
 
-    private IEnumerator EndNextFrame()
-    {
-        yield return null;
-        Next();
-    }
-
     /// <summary>
     /// The callbacks are taken off the list before they run, so one that shows a new conversation
     /// can register its own end callbacks.
     /// </summary>
     private void End()
     {
-        _isShowing = false;
         _box.SetActive(false);
 
         Action[] callbacks = _onEnd.ToArray();

@@ -1,4 +1,4 @@
-// Numbers are the effect column (15) of the monster table: BURN=0 ROOT=1 POISON=2 SLOW=3 FREEZE=4 CONFUSE=5 STUN=6.
+// Numbers are the effect column (15) of the monster table.
 public enum EEffectType
 {
     BURN = 0,

@@ -1,4 +1,4 @@
-// Numbers are the gun-type column (15) of the gun table: Gun=0.
+// Numbers are the gun-type column (15) of the gun table.
 public enum EGunType
 {
     Gun = 0

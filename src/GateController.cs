@@ -12,9 +12,6 @@ public class GateController : MonoBehaviour
     [SerializeField] private Collider2D _blocker;
     [SerializeField] private Animator _animator;
 
-    /// <summary>
-    /// bgTag is "white", "blue" or "violet"; any other tag keeps the current look.
-    /// </summary>
     public void SetSkinGate(string bgTag)
     {
         switch (bgTag)

@@ -21,13 +21,16 @@ public class IconPickerUI : MonoBehaviour
 
     private int _index;
     private Action<int> _onClick;
-    private bool _isListening;
 
     public Image BgImage => _bg;
 
+    private void Awake()
+    {
+        _button.onClick.AddListener(() => _onClick(_index));
+    }
+
     /// <summary>
-    /// Can be called again to refresh the icon; the click listener is added only once and calls
-    /// the latest callback.
+    /// Can be called again to refresh the icon; a click calls the latest callback.
     /// </summary>
     public void Init(int index, int level, Sprite icon, Action<int> onClick)
     {
@@ -35,20 +38,6 @@ public class IconPickerUI : MonoBehaviour
         _onClick = onClick;
         _icon.sprite = icon;
         SetLevel(level);
-
-        if (!_isListening)
-        {
-            _isListening = true;
-            _button.onClick.AddListener(OnClick);
-        }
-    }
-
-    private void OnClick()
-    {
-        if (_onClick != null)
-        {
-            _onClick(_index);
-        }
     }
 
     public void SetTick(bool active)

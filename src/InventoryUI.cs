@@ -25,7 +25,6 @@ public class InventoryUI : MonoBehaviour
     private readonly HashSet<int> _ticks = new HashSet<int>();
     private PanelActive _panel;
     private int _selected = -1;
-    private bool _isBuilt;
 
     /// <summary>
     /// A first tap on a cell selects it; a second tap on the selected cell asks for its info.
@@ -38,7 +37,7 @@ public class InventoryUI : MonoBehaviour
     {
         get
         {
-            if (!_isBuilt)
+            if (_cells.Count == 0)
             {
                 Refresh();
             }
@@ -196,7 +195,6 @@ public class InventoryUI : MonoBehaviour
         }
         _cells.Clear();
         _selected = -1;
-        _isBuilt = true;
 
         List<WeaponInfo> infos = PlayerWeapons.Instance.Infos;
         for (int i = 0; i < infos.Count || i < _gridSize; i++)
@@ -210,7 +208,6 @@ public class InventoryUI : MonoBehaviour
             }
             else
             {
-                // An empty cell has no weapon data and no click handler.
                 cell.Id = i;
                 cell.ResetCell(GetBorder(ERare.COMMON), NullCell);
             }

@@ -26,13 +26,7 @@ public class LevelChestUI : MonoBehaviour
         for (int i = 0; i < _chests.Length; i++)
         {
             int chestIndex = i;
-            _chests[i].onClick.AddListener(() =>
-            {
-                if (_onOpenChest != null)
-                {
-                    _onOpenChest(chestIndex);
-                }
-            });
+            _chests[i].onClick.AddListener(() => _onOpenChest(chestIndex));
         }
     }
 

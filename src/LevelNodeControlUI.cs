@@ -35,19 +35,10 @@ public class LevelNodeControlUI : MonoBehaviour
         for (int i = 0; i < _nodes.Length; i++)
         {
             int level = i;
-            _nodes[i].Button.onClick.AddListener(() =>
-            {
-                if (_onSelectLevel != null)
-                {
-                    _onSelectLevel(level);
-                }
-            });
+            _nodes[i].Button.onClick.AddListener(() => _onSelectLevel(level));
         }
     }
 
-    /// <summary>
-    /// Shows the map of the zone; the other zones' maps are hidden.
-    /// </summary>
     public void SetZone(int zone)
     {
         for (int i = 0; i < _zoneMaps.Length; i++)

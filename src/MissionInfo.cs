@@ -13,9 +13,6 @@ public class MissionInfo
     public bool IsClear;
     public bool IsRewared;
 
-    /// <summary>
-    /// Counts one more, up to Target.
-    /// </summary>
     public void Increase()
     {
         if (Current < Target)
