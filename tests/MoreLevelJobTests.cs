@@ -80,7 +80,7 @@ public class MoreLevelJobTests
         GameObject bullet = Play.Named("Boss Bullet(Clone)");
         float before = hp.currHp + hp.currArmor;
         Play.Until(() => bullet == null, 1f);
-        Assert.Equal(40f, before - hp.currHp - hp.currArmor); // (15 + 3 × level 4) × 150 % = 40.5, rounded
+        Assert.Equal(15f, before - hp.currHp - hp.currArmor); // (6 + 1 × level 4) × 150 %
         Play.Do("wait 1");
         Assert.False(shot.isOnSkill);
         Assert.InRange(shot.currCooldown, 2.5f, 3.5f); // restarted at 4 when it fired
