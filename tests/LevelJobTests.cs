@@ -117,11 +117,7 @@ public class LevelJobTests
     public void ShootingSpendsAmmoReloadRefillsItAndTheSecondWeaponSwitchesIn()
     {
         Play.Boot(true);
-        PlayerWeapons weapons = PlayerWeapons.Instance;
-        WeaponInfo bazooka = weapons.AddWeapon("Bazooka", ERare.COMMON);
-        int index = weapons.Infos.IndexOf(bazooka);
-        weapons.CarryWeapon(1, weapons.GetWeaponData(bazooka));
-        weapons.EquipWeapon(1, index);
+        Play.Carry("Bazooka", 1);
         Play.Load("1");
         PlayerAttack atk = PlayerInfo.instance.atk;
         Assert.Contains("AmmoTxt: 11 / 12", Play.Do("tap CloseQuest", "press Shoot"));

@@ -93,10 +93,7 @@ public class MoreLevelJobTests
     public void RocketBlastHurtsEveryEnemyWithinItsRadiusAndNoneBeyond()
     {
         Play.Boot(true);
-        PlayerWeapons weapons = PlayerWeapons.Instance;
-        WeaponInfo bazooka = weapons.AddWeapon("Bazooka", ERare.COMMON);
-        weapons.CarryWeapon(0, weapons.GetWeaponData(bazooka));
-        weapons.EquipWeapon(0, weapons.Infos.IndexOf(bazooka));
+        Play.Carry("Bazooka", 0);
         Play.Load("4");
         Play.Do("tap CloseQuest", "stick 1 0", "wait 1", "stick 0 0");
         Play.Until(() => Play.All<EnemyHP>().Count() == 3, 3f);

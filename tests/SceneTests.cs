@@ -50,6 +50,15 @@ internal static class Play
         return shown;
     }
 
+    /// <summary>Adds a weapon to the inventory and carries it in the slot, as the weapon panel's Equip does.</summary>
+    public static void Carry(string weapon, int slot)
+    {
+        PlayerWeapons weapons = PlayerWeapons.Instance;
+        WeaponInfo info = weapons.AddWeapon(weapon, ERare.COMMON);
+        weapons.CarryWeapon(slot, weapons.GetWeaponData(info));
+        weapons.EquipWeapon(slot, weapons.Infos.IndexOf(info));
+    }
+
     public static string Scene => SceneManager.GetActiveScene().name;
 
     public static IEnumerable<T> All<T>() where T : Component =>
