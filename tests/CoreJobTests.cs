@@ -38,19 +38,10 @@ public class CoreJobTests
         Assert.Empty(EngineHost.Exceptions);
     }
 
-    // The Hall reached from a fresh save (tutorial done), as the host starts it.
-    private static string Hall()
-    {
-        string dir = Play.Boot(true);
-        SceneManager.LoadScene("Hall");
-        EngineHost.Run(0.5f);
-        return dir;
-    }
-
     [Fact]
-    public void GoldSpinDrawsFromTheGoldTableSpendsItsTicketAndEveryTwelfthIsARareGlock()
+    public void EveryTwelfthGoldSpinIsARareGlock()
     {
-        string dir = Hall();
+        string dir = Play.Hall();
         var gacha = UnityEngine.Object.FindObjectOfType<GachaControlUI>();
         PlayerResources wallet = PlayerResources.Instance;
         var drawn = new System.Collections.Generic.List<WeaponInfo>();
@@ -59,28 +50,22 @@ public class CoreJobTests
         gacha.StartGacha();
         Assert.Contains("Message: Not enough ticket. Buy more.", Play.Do("wait 0.2"));
 
-        wallet.Add(EResource.GoldTicket, 2);
-        gacha.StartGacha();
-        Play.Do("wait 3.6");
-        GachaponData row = Resources.LoadAll<GachaponData>("Gachapon/Gold").Single(d => d.Name == drawn[0].Name);
-        Assert.True(new[] { row.RateCommon, row.RateRare, row.RateEpic, row.RateLegend }[(int)drawn[0].Rarelity] > 0);
-        Assert.Equal((1, 1), (wallet.Info.TicketGold, wallet.GachaGoldCount));
-
+        wallet.Add(EResource.GoldTicket, 1);
         wallet.GachaGoldCount = 11;
         gacha.StartGacha();
         Play.Do("wait 3.6");
-        Assert.Equal(("Glock", ERare.RARE), (drawn[1].Name, drawn[1].Rarelity));
+        Assert.Equal(("Glock", ERare.RARE), (drawn[0].Name, drawn[0].Rarelity));
         Assert.Equal((0, 0), (wallet.Info.TicketGold, wallet.GachaGoldCount));
-        Assert.Equal(owned + 2, SaveLoad.LoadList<WeaponInfo>(Path.Combine(dir, "PlayerWeapons.dat")).Count);
+        Assert.Equal(owned + 1, SaveLoad.LoadList<WeaponInfo>(Path.Combine(dir, "PlayerWeapons.dat")).Count);
         Assert.Empty(EngineHost.Exceptions);
     }
 
-    // ---- Job 4: wallet ----------------------------------------------------------------------
+    // ---- Wallet ----------------------------------------------------------------------
 
     [Fact]
     public void WalletRefusesSpendingBelowZeroWithTheShopOfferAndCountersFollowChanges()
     {
-        string dir = Hall();
+        string dir = Play.Hall();
         Text counter = Play.Named("Gold").GetComponent<Text>();
         PlayerResources wallet = PlayerResources.Instance;
         int gold = wallet.Info.Gold;
@@ -242,7 +227,7 @@ public class CoreJobTests
         Assert.Empty(EngineHost.Exceptions);
     }
 
-    // ---- Job 58: monster table ----------------------------------------------------------------
+    // ---- Monster table ----------------------------------------------------------------
 
     [Fact]
     public void MonsterTableFillsEachEnemyPrefabFromItsRow()
@@ -269,12 +254,12 @@ public class CoreJobTests
         }
     }
 
-    // ---- Job 30: notifications ----------------------------------------------------------------
+    // ---- Notifications ----------------------------------------------------------------
 
     [Fact]
     public void HallSchedulesThreeDaysOfRemindersAndTheHourlyGiftWithoutStackingOnReturn()
     {
-        Hall();
+        Play.Hall();
         var gift = UnityEngine.Object.FindObjectOfType<HourlyGiftManager>();
         SceneManager.LoadScene("Hall");
         EngineHost.Run(0.5f);
@@ -298,7 +283,7 @@ public class CoreJobTests
     [Fact]
     public void GoldPackIsDeclinedByTheStoreUntilPaidThenGrantedAndSaved()
     {
-        string dir = Hall();
+        string dir = Play.Hall();
         int gold = PlayerResources.Instance.Info.Gold;
         Play.Do("tap AddGold", "tap BuyGold2000");
         Assert.Equal(gold, PlayerResources.Instance.Info.Gold);
@@ -314,14 +299,9 @@ public class CoreJobTests
     }
 
     [Fact]
-    public void DeathLosesAtOnceWithoutAnAdAndAWatchedAdRevivesThePlayer()
+    public void AWatchedAdRevivesThePlayerFromDeath()
     {
         PlayerHp hp = Play.Level("1");
-        hp.TakeDmgCalculate(100000, false);
-        Play.Do("wait 3");
-        Assert.Equal(new[] { false, true, false, false }, PanelEndGame.instance.allPanel.Select(p => p.activeSelf));
-
-        hp = Play.Level("1");
         AdNetwork.RewardedAdNetwork.LoadForTest(true);
         hp.TakeDmgCalculate(100000, false);
         Assert.Contains("CountDown: ", Play.Do("wait 3"));

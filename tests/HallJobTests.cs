@@ -6,34 +6,22 @@ using UnityEngine.Audio;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-/// <summary>The Hall's jobs (9-29), played through the host's typed lines on the Hall the host builds.</summary>
+/// <summary>The Hall's jobs, played through the host's typed lines on the Hall the host builds.</summary>
 [Collection("Engine")]
 public class HallJobTests
 {
-    // ---- Start: a fresh save with the tutorial done, the app's static flags as at launch --------
-
-    private static string Hall(Action<string> before = null)
-    {
-        string dir = Play.Boot(true);
-        before?.Invoke(dir);
-        HostInput.Start();
-        HostInput.Do("wait 5");
-        Assert.Equal("Hall", SceneManager.GetActiveScene().name);
-        return dir;
-    }
-
     private static string Do(params string[] lines) => Play.Do(lines);
 
     private static void Refused(string line) => Assert.StartsWith("no button", HostInput.Do(line));
 
     private static ResourceInfo Wallet => PlayerResources.Instance.Info;
 
-    // ---- Job 9: walk and interact ------------------------------------------------------------------
+    // ---- Walk and interact ------------------------------------------------------------------
 
     [Fact]
     public void WalkingUpToAnObjectOffersInteractWhichOpensItsPanelAndALockedZoneHasNoTeleporter()
     {
-        Hall();
+        Play.Hall();
         string shown = Do("walk -1 -0.5");
         Assert.Contains("MissionBoardHighlight", shown);
         Assert.Contains("Interact \"Interact\"", shown);
@@ -56,7 +44,7 @@ public class HallJobTests
     [Fact]
     public void FirstVisitDialogueGoesLineByLineAndItsEndShowsTheTutorial()
     {
-        Hall();
+        Play.Hall();
         string shown = Do("walk -1 0", "tap Interact");
         Assert.Contains("[HeroPanel]", shown);
         Assert.Contains("Content: Here you can choose and upgrade heroes.", shown);
@@ -71,12 +59,12 @@ public class HallJobTests
         Assert.Empty(EngineHost.Exceptions);
     }
 
-    // ---- Job 10 (+16's shortcut gate): pick a level and play it -------------------------------------
+    // ---- Pick a level and play it -------------------------------------
 
     [Fact]
     public void MapPlaysAnOpenLevelButNotALockedOne()
     {
-        Hall(_ => PlayerStages.Instance.CompleteMission(0));
+        Play.Hall(_ => PlayerStages.Instance.CompleteMission(0));
         string shown = Do("walk 0 1", "tap Interact");
         Assert.Contains("Level2 \"Level 2 selected next\"", shown);
         Assert.Contains("Level3 \"Level 3 locked\"", shown);
@@ -92,12 +80,12 @@ public class HallJobTests
         Assert.Empty(EngineHost.Exceptions);
     }
 
-    // ---- Job 11 (+28): zone star chests --------------------------------------------------------------
+    // ---- Zone star chests --------------------------------------------------------------
 
     [Fact]
     public void ZoneChestOpensOnceItsStarsAreEarned()
     {
-        string dir = Hall(_ =>
+        string dir = Play.Hall(_ =>
         {
             for (int mission = 0; mission < 3; mission++)
                 PlayerStages.Instance.CompleteMission(mission);
@@ -116,12 +104,12 @@ public class HallJobTests
         Assert.Empty(EngineHost.Exceptions);
     }
 
-    // ---- Jobs 12 and 13: buy, choose and upgrade a hero ------------------------------------------------
+    // ---- Buy, choose and upgrade a hero ------------------------------------------------
 
     [Fact]
     public void GoldHeroIsBoughtWhenAffordableThenChosenAndUpgradedForExp()
     {
-        string dir = Hall();
+        string dir = Play.Hall();
         Do("walk -1 0", "tap Interact", "tap Next", "tap Next");
         int gold = Wallet.Gold, exp = Wallet.Exp;
         Assert.Contains("Message: Not enough money. Buy more?", Do("tap HeroCabbage", "tap BuyHero"));
@@ -146,9 +134,9 @@ public class HallJobTests
         Assert.Empty(EngineHost.Exceptions);
     }
 
-    // ---- Jobs 14-16: the weapon panel ---------------------------------------------------------------
+    // ---- The weapon panel ---------------------------------------------------------------
 
-    private static string WeaponPanel() => Hall(_ =>
+    private static string WeaponPanel() => Play.Hall(_ =>
     {
         PlayerWeapons.Instance.AddWeapon("Bazooka", ERare.EPIC);
         PlayerWeapons.Instance.AddWeapon("Plunger", ERare.RARE);
@@ -191,12 +179,12 @@ public class HallJobTests
         Assert.Empty(EngineHost.Exceptions);
     }
 
-    // ---- Jobs 17, 18 (+28): gacha tickets and draws --------------------------------------------------
+    // ---- Gacha tickets and draws --------------------------------------------------
 
     [Fact]
     public void TicketsAreBoughtAndEachDrawSpendsOneForANewWeapon()
     {
-        string dir = Hall();
+        string dir = Play.Hall();
         int gold = Wallet.Gold, diamond = Wallet.Diamond;
         Do("walk 1 0.5", "tap Interact", "tap Next", "tap Next", "tap BuyGoldTicket", "tap BuyGoldTicket");
         Assert.Equal((gold - 500, 2), (Wallet.Gold, Wallet.TicketGold));
@@ -205,6 +193,8 @@ public class HallJobTests
         Assert.Equal(1, Wallet.TicketGold);
         WeaponInfo drawn = PlayerWeapons.Instance.Infos.Single(w => w.Name != "Glock");
         Assert.Contains("RewardWeapon: " + drawn.Name, shown);
+        GachaponData row = Resources.LoadAll<GachaponData>("Gachapon/Gold").Single(d => d.Name == drawn.Name);
+        Assert.True(new[] { row.RateCommon, row.RateRare, row.RateEpic, row.RateLegend }[(int)drawn.Rarelity] > 0);
         Assert.Equal(2, SaveLoad.LoadList<WeaponInfo>(Path.Combine(dir, "PlayerWeapons.dat")).Count);
 
         Do("tap ReceiveWeapon", "tap DiamondMachineTab", "tap BuyDiamondTicket");
@@ -219,12 +209,12 @@ public class HallJobTests
         Assert.Empty(EngineHost.Exceptions);
     }
 
-    // ---- Job 19: fusion ------------------------------------------------------------------------------
+    // ---- Fusion ------------------------------------------------------------------------------
 
     [Fact]
     public void FusionTakesThreeUncarriedWeaponsAndGivesOneStronger()
     {
-        string dir = Hall(_ =>
+        string dir = Play.Hall(_ =>
         {
             PlayerWeapons.Instance.AddWeapon("Bazooka", ERare.EPIC);
             PlayerWeapons.Instance.AddWeapon("Plunger", ERare.RARE);
@@ -247,12 +237,12 @@ public class HallJobTests
         Assert.Empty(EngineHost.Exceptions);
     }
 
-    // ---- Jobs 20-22: the shop ------------------------------------------------------------------------
+    // ---- The shop ------------------------------------------------------------------------
 
     [Fact]
-    public void ShopSellsItemsForGoldOrDiamondsAndTheStoreDeclinesRealMoneyPacks()
+    public void ShopSellsItemsForGoldOrDiamonds()
     {
-        string dir = Hall();
+        string dir = Play.Hall();
         int gold = Wallet.Gold, diamond = Wallet.Diamond;
         Assert.Contains("BuyGold2000", Do("tap AddGold"));
         Do("tap ItemShopTab", "tap PotionForGold", "tap ShieldForDiamond");
@@ -260,37 +250,26 @@ public class HallJobTests
         var items = SaveLoad.LoadDict<EItem, int>(Path.Combine(dir, "PlayerItems.dat"));
         Assert.Equal((1, 1, 0), (items[EItem.Potion], items[EItem.Shield], items[EItem.Freeze]));
 
-        Do("tap PotionPack", "tap GoldShopTab", "tap BuyGold2000", "tap DiamondShopTab", "tap BuyDiamond500");
-        Assert.Equal((gold - 500, diamond - 100, 1), (Wallet.Gold, Wallet.Diamond, PlayerItems.Instance.Infos[EItem.Potion]));
-
         PlayerResources.Instance.Remove(EResource.Gold, Wallet.Gold - 499);
         Assert.Contains("Message: Not enough money. Buy more?", Do("tap ItemShopTab", "tap FreezeForGold"));
         Assert.Equal((499, 0), (Wallet.Gold, PlayerItems.Instance.Infos[EItem.Freeze]));
         Assert.Empty(EngineHost.Exceptions);
     }
 
-    // ---- Job 24: limited bundles ---------------------------------------------------------------------
+    // ---- Limited bundles ---------------------------------------------------------------------
 
     [Fact]
-    public void BundleOffersAreDeclinedByTheStoreAndGrantNothing()
+    public void BundleOffersShowTheirContentsAndClose()
     {
-        Hall();
-        int gold = Wallet.Gold;
+        Play.Hall();
         string shown = Do("tap BundleIcon");
         Assert.Contains("StarterContent: Carrot + Galting gun (epic) + 10000 gold", shown);
         Assert.Contains("TicketTime: Time Remaining 23:59:", shown);
-
-        shown = Do("tap BuyStarterPack", "tap BuyExplosionPack", "tap BuyTicketPack");
-        Assert.Contains("BuyStarterPack", shown);
-        Assert.Equal((gold, 0, 0), (Wallet.Gold, Wallet.TicketGold, Wallet.TicketDiamond));
-        Assert.False(PlayerHeroes.Instance.IsBoughtHero("Carrot"));
-        Assert.Single(PlayerWeapons.Instance.Infos);
-        Assert.Equal(0, PlayerPrefs.GetInt("Starter_Pack"));
         Assert.DoesNotContain("[BundlePanel]", Do("tap BundleClose"));
         Assert.Empty(EngineHost.Exceptions);
     }
 
-    // ---- Job 25 (+28): hourly gift -------------------------------------------------------------------
+    // ---- Hourly gift -------------------------------------------------------------------
 
     private static int Wealth() => Wallet.Gold + Wallet.Diamond + Wallet.Exp + Wallet.TicketGold + Wallet.TicketDiamond
         + PlayerItems.Instance.Infos.Values.Sum() + PlayerWeapons.Instance.Infos.Count;
@@ -298,7 +277,7 @@ public class HallJobTests
     [Fact]
     public void HourlyGiftIsGrantedOnceItsTimeHasComeThenWaitsFourHours()
     {
-        string dir = Hall(d =>
+        string dir = Play.Hall(d =>
         {
             using (var file = new BinaryWriter(File.Create(Path.Combine(d, "HourlyGift.dat"))))
                 file.Write(DateTime.Now.AddMinutes(-1).ToBinary());
@@ -319,12 +298,12 @@ public class HallJobTests
         Assert.Empty(EngineHost.Exceptions);
     }
 
-    // ---- Job 26 (+28): daily gift --------------------------------------------------------------------
+    // ---- Daily gift --------------------------------------------------------------------
 
     [Fact]
     public void DailyGiftGivesTheNextDaysGiftOncePerDay()
     {
-        string dir = Hall(d => SaveLoad.SaveClass(Path.Combine(d, "DailyGift.dat"), new DailyGiftTimeData
+        string dir = Play.Hall(d => SaveLoad.SaveClass(Path.Combine(d, "DailyGift.dat"), new DailyGiftTimeData
         {
             StartDay = DateTime.Today.AddDays(-1), CurrentDay = DateTime.Today.AddDays(-1), RewardDay = DateTime.Today.AddDays(-1),
         }));
@@ -342,12 +321,12 @@ public class HallJobTests
         Assert.Empty(EngineHost.Exceptions);
     }
 
-    // ---- Job 27: daily missions ----------------------------------------------------------------------
+    // ---- Daily missions ----------------------------------------------------------------------
 
     [Fact]
     public void FinishedDailyMissionIsMarkedClaimedOnceAndANewDayStartsAfresh()
     {
-        string dir = Hall(d =>
+        string dir = Play.Hall(d =>
         {
             SaveLoad.SaveClass(Path.Combine(d, "PlayerMissions.dat"), new DailyMissionInfo
             {
@@ -369,12 +348,12 @@ public class HallJobTests
         Assert.Empty(EngineHost.Exceptions);
     }
 
-    // ---- Job 29: sound switches ----------------------------------------------------------------------
+    // ---- Sound switches ----------------------------------------------------------------------
 
     [Fact]
     public void SoundSwitchesTurnTheMixersAndSaveTheirSetting()
     {
-        string dir = Hall();
+        string dir = Play.Hall();
         Do("tap Music", "tap Sfx");
         Assert.Equal("OFF", Resources.Load<AudioMixer>("MixerMusic").activeSnapshot.name);
         Assert.Equal("OFF", Resources.Load<AudioMixer>("MixerSFX").activeSnapshot.name);

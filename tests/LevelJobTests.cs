@@ -10,7 +10,7 @@ public class LevelJobTests
     // Level 1: past the story point into room 1, where two melee enemies spawn; the stick let go.
     private static readonly string[] IntoRoom = { "tap CloseQuest", "stick 1 0", "wait 0.5", "tap Next", "wait 1.5", "stick 0 0" };
 
-    // ---- Job 32 (+48, 49 win): Hall → level 1 → win ----------------------------------------------
+    // ---- Hall → level 1 → win ----------------------------------------------
 
     [Fact]
     public void LevelIsWonByClearingItsRoomAndReachingTheTeleporter()
@@ -42,7 +42,7 @@ public class LevelJobTests
         Assert.Empty(EngineHost.Exceptions);
     }
 
-    // ---- Issue 5 + jobs 44/45: a player bullet kills an enemy, its drops reach the counters -----
+    // ---- Issue 5: a player bullet kills an enemy, its drops reach the counters -----
 
     [Fact]
     public void ShotEnemiesDieAndTheirExpFliesToTheCounter()
@@ -67,7 +67,7 @@ public class LevelJobTests
         Assert.Empty(EngineHost.Exceptions);
     }
 
-    // ---- Issue 5 + job 49: enemies chase and hit, armour first; the loss and Replay -----------
+    // ---- Issue 5: enemies chase and hit, armour first; the loss and Replay -----------
 
     [Fact]
     public void EnemiesWearTheArmourDownBeforeHealthUntilThePlayerLosesAndReplays()
@@ -111,7 +111,7 @@ public class LevelJobTests
         Assert.Empty(EngineHost.Exceptions);
     }
 
-    // ---- Job 35: shoot, reload, switch weapons -------------------------------------------------
+    // ---- Shoot, reload, switch weapons -------------------------------------------------
 
     [Fact]
     public void ShootingSpendsAmmoReloadRefillsItAndTheSecondWeaponSwitchesIn()
@@ -135,7 +135,7 @@ public class LevelJobTests
         Assert.Empty(EngineHost.Exceptions);
     }
 
-    // ---- Job 36: hero active skill -----------------------------------------------------------
+    // ---- Hero active skill -----------------------------------------------------------
 
     [Fact]
     public void DodgeSkillMakesTheHeroInvincibleThenWaitsOutItsCooldown()
@@ -155,7 +155,7 @@ public class LevelJobTests
         Assert.Empty(EngineHost.Exceptions);
     }
 
-    // ---- Job 42: freeze stops the enemies, then they go on -------------------------------------
+    // ---- Freeze stops the enemies, then they go on -------------------------------------
 
     [Fact]
     public void FreezeItemStopsTheEnemiesForThreeSeconds()
@@ -180,7 +180,7 @@ public class LevelJobTests
         Assert.Empty(EngineHost.Exceptions);
     }
 
-    // ---- Job 46: potion ---------------------------------------------------------------------
+    // ---- Potion ---------------------------------------------------------------------
 
     [Fact]
     public void PotionHealsThirtyPercentOncePerCooldownAndAnEmptyItemDoesNothing()
@@ -201,7 +201,7 @@ public class LevelJobTests
         Assert.Empty(EngineHost.Exceptions);
     }
 
-    // ---- Job 6: the in-level tutorial --------------------------------------------------------
+    // ---- The in-level tutorial --------------------------------------------------------
 
     [Fact]
     public void TutorialStepsAdvanceInOrderAndTheDummysDeathCompletesIt()
@@ -209,7 +209,11 @@ public class LevelJobTests
         Play.Boot(false);
         SceneManager.LoadScene("Tutorial");
         Assert.Contains("HintMove", Play.Do("wait 0.5", "tap Next"));
-        Assert.Contains("HintFire", Play.Do("tap Joystick", "stick 1 0", "wait 3", "tap Next"));
+        GameObject dummy = Play.Named("Dummy");
+        Assert.False(dummy.activeSelf);
+        Assert.Contains("Content: Hold the fire", Play.Do("tap Joystick", "stick 1 0", "wait 3"));
+        Assert.True(dummy.activeSelf);
+        Assert.Contains("HintFire", Play.Do("tap Next"));
         Assert.Equal(0f, Time.timeScale);
         Assert.Contains("HintSkill", Play.Do("stick 0 0", "press Shoot", "wait 2", "tap Next"));
         Assert.Contains("HintItem", Play.Do("tap Skill", "wait 3", "tap Next", "wait 5", "tap Next"));

@@ -22,7 +22,7 @@ public class MoreLevelJobTests
         return hp;
     }
 
-    // ---- Job 8: story point and guide arrow (level 1) -------------------------------------------
+    // ---- Story point and guide arrow (level 1) -------------------------------------------
 
     [Fact]
     public void StoryPointHoldsTimeForItsDialogueThenGoesAndTheArrowLeadsOn()
@@ -47,7 +47,7 @@ public class MoreLevelJobTests
         Assert.Empty(EngineHost.Exceptions);
     }
 
-    // ---- Job 8: the talkative boss (level 5's table row asks for both talks) --------------------
+    // ---- The talkative boss (level 5's table row asks for both talks) --------------------
 
     [Fact]
     public void BossTalksWhenItAppearsAndWhenItDiesWithTimeHeldMeanwhile()
@@ -67,7 +67,7 @@ public class MoreLevelJobTests
         Assert.Empty(EngineHost.Exceptions);
     }
 
-    // ---- Job 41: the boss's Shot skill --------------------------------------------------------
+    // ---- The boss's Shot skill --------------------------------------------------------
 
     [Fact]
     public void BossShotSkillFiresAtThePlayerForOneAndAHalfTimesTheBossDamage()
@@ -87,7 +87,7 @@ public class MoreLevelJobTests
         Assert.Empty(EngineHost.Exceptions);
     }
 
-    // ---- Job 39: the Bazooka's rocket blast ---------------------------------------------------
+    // ---- The Bazooka's rocket blast ---------------------------------------------------
 
     [Fact]
     public void RocketBlastHurtsEveryEnemyWithinItsRadiusAndNoneBeyond()
@@ -111,7 +111,7 @@ public class MoreLevelJobTests
         Assert.Empty(EngineHost.Exceptions);
     }
 
-    // ---- Job 51: pause and resume -------------------------------------------------------------
+    // ---- Pause and resume -------------------------------------------------------------
 
     [Fact]
     public void PauseStopsTimeAndTheWalkUntilResume()
@@ -132,7 +132,7 @@ public class MoreLevelJobTests
         Assert.Empty(EngineHost.Exceptions);
     }
 
-    // ---- Job 54: hazards (level 3's spike trap, level 4's secret) -----------------------------
+    // ---- Hazards (level 3's spike trap, level 4's secret) -----------------------------
 
     [Fact]
     public void SpikeTrapHurtsOnEachStepOntoItNotWhileStandingOnIt()
@@ -165,7 +165,7 @@ public class MoreLevelJobTests
         Assert.Empty(EngineHost.Exceptions);
     }
 
-    // ---- Job 50: double the run's coins by watching an ad -------------------------------------
+    // ---- Double the run's coins by watching an ad -------------------------------------
 
     [Fact]
     public void WinPanelOffersTheRunsCoinsAgainForAnAdAndSaysSoWithoutOne()

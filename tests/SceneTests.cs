@@ -23,6 +23,21 @@ internal static class Play
         return dir;
     }
 
+    /// <summary>A fresh save with the tutorial done, started as the host starts it: the Hall with its wallet counters.</summary>
+    public static string Hall(System.Action<string> before = null)
+    {
+        string dir = Boot(true);
+        before?.Invoke(dir);
+        HostInput.Start();
+        string hall = HostInput.Do("wait 5");
+        Assert.Equal("Hall", Scene);
+        ResourceInfo wallet = PlayerResources.Instance.Info;
+        Assert.Contains("Gold: " + wallet.Gold + "\n", hall);
+        Assert.Contains("Diamond: " + wallet.Diamond + "\n", hall);
+        Assert.Contains("Exp: " + wallet.Exp + "\n", hall);
+        return dir;
+    }
+
     /// <summary>Loads a level scene (the save as it is) and returns the player's health.</summary>
     public static PlayerHp Load(string scene)
     {
@@ -118,34 +133,6 @@ public class SceneTests
         Assert.Contains("Progress: 100%", Play.Do("wait 1.5"));
         Play.Do("wait 2");
         Assert.Equal("Hall", Play.Scene);
-        Assert.Empty(EngineHost.Exceptions);
-    }
-
-    [Fact]
-    public void StartAfterTheTutorialOpensTheHallWithTheWalletCounters()
-    {
-        Play.Boot(true);
-        HostInput.Start();
-        string hall = Play.Do("wait 3");
-        Assert.Equal("Hall", Play.Scene);
-        ResourceInfo wallet = PlayerResources.Instance.Info;
-        Assert.Contains("Gold: " + wallet.Gold + "\n", hall);
-        Assert.Contains("Diamond: " + wallet.Diamond + "\n", hall);
-        Assert.Contains("Exp: " + wallet.Exp + "\n", hall);
-        Assert.Empty(EngineHost.Exceptions);
-    }
-
-    [Fact]
-    public void TutorialWakesTheDummyWhenThePlayerWalksUp()
-    {
-        Play.Boot(false);
-        SceneManager.LoadScene("Tutorial");
-        Assert.Contains("HintMove", Play.Do("wait 0.5", "tap Next"));
-        GameObject dummy = Play.Named("Dummy");
-        Assert.False(dummy.activeSelf);
-        Assert.Contains("Content: Hold the fire", Play.Do("tap Joystick", "stick 1 0", "wait 3"));
-        Assert.True(dummy.activeSelf);
-        Assert.Equal(0f, Time.timeScale);
         Assert.Empty(EngineHost.Exceptions);
     }
 
