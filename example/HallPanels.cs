@@ -202,7 +202,8 @@ internal static partial class HallBuilder
 
     // ------------------------------------------------------------------------------------------
     // Daily gift: the seven days (GiftDay1..7 with amount Day1..7 and a "received" mark), today,
-    // the claim button; daily missions: six rows with their claim buttons and "claimed" marks.
+    // the claim button; daily missions: six rows with their claim buttons, "claimed" marks and rewards
+    // (granted through the daily gift).
     // ------------------------------------------------------------------------------------------
     private static DailyGiftManager GiftPanel()
     {
@@ -226,7 +227,7 @@ internal static partial class HallBuilder
         return ui;
     }
 
-    private static DailyMissionUI MissionPanel()
+    private static DailyMissionUI MissionPanel(DailyGiftManager gift)
     {
         var ui = Panel<DailyMissionUI>("DailyMissionPanel");
         var rows = new MissionRowUI[6];
@@ -238,7 +239,12 @@ internal static partial class HallBuilder
             claims[m] = Btn(rows[m].transform, "ClaimMission" + (m + 1), "Claim");
             claimed[m] = Hint(rows[m].transform, "Claimed" + (m + 1), "claimed");
         }
-        S(ui, "_rows", rows, "_claimButtons", claims, "_claimed", claimed);
+        S(ui, "_rows", rows, "_claimButtons", claims, "_claimed", claimed, "_dailyGift", gift, "_rewards", new[]
+        {
+            new RewardData { Type = RewardType.Gold, Amount = 200 }, new RewardData { Type = RewardType.Gold, Amount = 200 },
+            new RewardData { Type = RewardType.GoldTicket, Amount = 1 }, new RewardData { Type = RewardType.Item, Item = EItem.Potion, Amount = 1 },
+            new RewardData { Type = RewardType.Gold, Amount = 300 }, new RewardData { Type = RewardType.Diamond, Amount = 10 },
+        });
         Back(ui.transform, "MissionBack");
         return ui;
     }

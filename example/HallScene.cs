@@ -35,7 +35,7 @@ internal static partial class HallBuilder
         DailyGiftManager gift = GiftPanel();
         S(control, "_heroPanel", HeroPanel(), "_weaponPanel", WeaponPanel(inventory), "_levelPanel", map,
             "_gachaPanel", GachaPanel(), "_fusionPanel", FusionPanel(inventory), "_dailyGiftPanel", gift,
-            "_dailyMissionPanel", MissionPanel(), "_buttonClip", Scenes.Art<AudioClip>("Button"));
+            "_dailyMissionPanel", MissionPanel(gift), "_buttonClip", Scenes.Art<AudioClip>("Button"));
         Bundles(Btn(hud.transform, "BundleIcon", "Offers", control, nameof(PanelControlUI.OpenBundle)).gameObject);
         Popups(hourly, gift, map, inventory);
         Shop();

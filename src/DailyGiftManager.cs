@@ -106,7 +106,7 @@ public class DailyGiftManager : MonoBehaviour
         SaveLoad.SaveClass(SavePath, _time);
     }
 
-    private void Grant(RewardData reward)
+    public void Grant(RewardData reward)
     {
         switch (reward.Type)
         {

@@ -3,8 +3,8 @@ using UnityEngine.UI;
 
 /// <summary>
 /// The daily mission panel: one row per PlayerMissions mission with its progress. A finished
-/// mission can be claimed once, which marks it rewarded and saves; the missions hold no reward of
-/// their own.
+/// mission can be claimed once, which marks it rewarded, saves and grants the row's reward through
+/// the daily gift.
 /// </summary>
 public class DailyMissionUI : MonoBehaviour
 {
@@ -14,6 +14,10 @@ public class DailyMissionUI : MonoBehaviour
     private Button[] _claimButtons;
     [SerializeField]
     private GameObject[] _claimed;
+    [SerializeField]
+    private RewardData[] _rewards;
+    [SerializeField]
+    private DailyGiftManager _dailyGift;
 
     private PanelActive _panel;
 
@@ -46,6 +50,7 @@ public class DailyMissionUI : MonoBehaviour
         }
         mission.IsRewared = true;
         PlayerMissions.Instance.SaveData();
+        _dailyGift.Grant(_rewards[index]);
         Refresh();
     }
 

@@ -362,10 +362,15 @@ public class HallJobTests
         Assert.Contains("ClaimMission2", shown);
         Assert.DoesNotContain("ClaimMission1", shown);
 
-        Assert.Contains("Claimed2: claimed", Do("tap ClaimMission2"));
+        int gold = Wallet.Gold;
+        shown = Do("tap ClaimMission2");
+        Assert.Contains("Claimed2: claimed", shown);
+        Assert.Contains("RewardDesc: Gold x200", shown);
+        Assert.Equal(gold + 200, Wallet.Gold);
         Assert.True(PlayerMissions.Instance.Missions[1].IsRewared);
         Assert.True(SaveLoad.LoadClass<DailyMissionInfo>(Path.Combine(dir, "PlayerMissions.dat")).Missions[1].IsRewared);
         Refused("tap ClaimMission2");
+        Assert.Equal(gold + 200, Wallet.Gold);
         Assert.Empty(EngineHost.Exceptions);
     }
 
