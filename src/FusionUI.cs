@@ -136,9 +136,7 @@ public class FusionUI : MonoBehaviour
 
         _start.onClick.AddListener(() => StartFusion());
         _start.interactable = false;
-        // The loop stops one short of the array length, so the last slot UI gets no deselect
-        // button.
-        for (int i = 0; i < _slotUI.Length - 1; i++)
+        for (int i = 0; i < _slotUI.Length; i++)
         {
             int slotIndex = i;
             _slotUI[slotIndex].SetButton(() =>
@@ -238,6 +236,7 @@ public class FusionUI : MonoBehaviour
         _slots[0] = -1;
         _slots[1] = -1;
         _slots[2] = -1;
+        System.Array.Clear(_weapons, 0, _weapons.Length);
 
         DisplayRate();
 
@@ -410,14 +409,14 @@ public class FusionUI : MonoBehaviour
         _inventory.SetTick(index, true);
         CaculatingRate();
 
-        if (_currentSlot == 2)
+        if (_isFullSlot)
         {
             if (_tutorialSelect.activeSelf)
             {
                 _tutorialSelect.SetActive(false);
             }
-            // The fusion hint shows once the third slot is filled, unless that tutorial is already
-            // done.
+            // The fusion hint shows whenever all three slots are full, unless that tutorial is
+            // already done.
             _tutorialFusion.SetActive(PlayerPrefs.GetInt(TUTORIAL_FUSION, 0) == 0);
         }
     }

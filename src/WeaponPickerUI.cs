@@ -111,9 +111,7 @@ public class WeaponPickerUI : MonoBehaviour
     {
         _currentSlot = slot;
         _equip.SelectSlot(_currentSlot);
-        // Treats the slot number as a weapon index, so slot 0 views weapon 0 and slot 1 views
-        // weapon 1.
-        ViewWeapon(_currentSlot);
+        ViewWeapon(_player.Slots[_currentSlot]);
         // ViewWeapon returns early when the same index is already viewed, so this refreshes the
         // upgrade panel in that case.
         if (_viewingWeapon == _currentSlot)
@@ -141,8 +139,8 @@ public class WeaponPickerUI : MonoBehaviour
             _weaponName.text = _currentWeaponData.name;
             _passive.Init(_player.Infos[_viewingWeapon].Passives);
             SetUpgrade(_player.Infos[_viewingWeapon].Level, _viewingWeapon == _currentSlot);
-            // Equip is hidden for a weapon whose index equals either slot number.
-            _buttonEquip.gameObject.SetActive(_viewingWeapon != GetIndexSideSlot() && _viewingWeapon != _currentSlot);
+            // Equip is hidden for a weapon carried in either slot.
+            _buttonEquip.gameObject.SetActive(_viewingWeapon != _player.Slots[GetIndexSideSlot()] && _viewingWeapon != _player.Slots[_currentSlot]);
         }
     }
 
@@ -161,6 +159,7 @@ public class WeaponPickerUI : MonoBehaviour
     private void EquipWeapon()
     {
         _currentWeaponData = _inventory.EquipWeapon(_currentSlot, _viewingWeapon);
+        _viewingWeapon = _player.Slots[_currentSlot];
         _equip.Change(_currentSlot, _currentWeaponData);
         _buttonEquip.gameObject.SetActive(false);
         _upgrade.Init(_currentWeaponData, true);
