@@ -5,16 +5,13 @@ using Xunit;
 [Collection("Engine")]
 public class ArmsTests
 {
-    private static void Hall(params (string, ERare)[] weapons)
+    private static void Hall(params (string, ERare)[] weapons) => Play.Hall(_ =>
     {
-        Play.Boot(true);
         foreach (string tutorial in new[] { "Tutorial_Weapon", "Tutorial_Select", "Tutorial_Fusion" })
             PlayerPrefs.SetInt(tutorial, 1);
         foreach (var (name, rare) in weapons)
             PlayerWeapons.Instance.AddWeapon(name, rare);
-        HostInput.Start();
-        Play.Do("wait 5");
-    }
+    });
 
     private static string Cell(ERare rare) => "tap Cell" + (PlayerWeapons.Instance.Infos.FindIndex(w => w.Rarelity == rare) + 1);
 
