@@ -47,7 +47,7 @@ public static partial class Scenes
         Reg("Prefabs/Bullets/Slash", Timed(Shot("Slash", PlayerBulletLayer, 0.8f, typeof(SlashDmg)), 0.25f));
         Reg("Prefabs/Bullets/Boomerang", Shot("Boomerang", PlayerBulletLayer, 0.4f, typeof(BoomerangMove), typeof(BoomerangDmg)))
             .GetComponent<BoomerangMove>().Also(b => { b.maxRange = 5f; b.speed = 8f; });
-        Reg("Prefabs/Bullets/Beam", Prefab("Beam", typeof(BeamMove), typeof(EffectField))).GetComponent<EffectField>().radius = 1f;
+        Reg("Prefabs/Bullets/Beam", Prefab("Beam", typeof(BeamMove), typeof(BaseDealDmg))).GetComponent<BeamMove>().maxRange = 7f;
         Reg("Prefabs/Passives/Explosion", Area("Explosion", 2f, EnemyMask));
         Reg("Prefabs/Passives/Mine", Shot("Mine", PlayerBulletLayer, 0.5f, typeof(MineDmg)))
             .GetComponent<MineDmg>().Also(m => { m.radius = 2f; m.lifeTime = 10f; m.explosionObj = boom; m.layermask = EnemyMask; });

@@ -3,12 +3,14 @@ using UnityEngine;
 /// <summary>
 /// Beam held out from the player's attack point along the aim. It spends one ammo every
 /// currAtkRate seconds and ends on release, when ammo runs out, or when the hold stops.
-/// Damage comes from the BaseDealDmg on the beam prefab.
+/// Each ammo spent hurts the first thing the beam reaches along the aim within maxRange, with the
+/// damage bound to the BaseDealDmg on the beam prefab.
 /// </summary>
 public class BeamMove : MonoBehaviour
 {
     [HideInInspector]
     public PlayerAttack playerAtk;
+    public float maxRange;
 
     float nextAmmoTime;
     bool isReleased;
@@ -38,6 +40,12 @@ public class BeamMove : MonoBehaviour
             }
             playerAtk.DecreaseAmmo();
             nextAmmoTime = playerAtk.currAtkRate;
+            BaseDealDmg dealer = GetComponent<BaseDealDmg>();
+            RaycastHit2D hit = Physics2D.Raycast(transform.position, playerAtk.direction, maxRange, dealer.layermask);
+            if (hit && hit.collider.GetComponent<BaseHp>() != null)
+            {
+                hit.collider.GetComponent<BaseHp>().TakeDmg(dealer, true);
+            }
         }
     }
 

@@ -70,11 +70,10 @@ public class ChargeType : BaseGunType
     }
 
     /// <summary>
-    /// Fires on any release, even if the press never started a charge, so a quick tap shoots
-    /// uncharged.
+    /// Fires only if a press started the charge; a quick tap still shoots uncharged.
     /// </summary>
     public override void OnRelease()
     {
-        Attack();
+        if (isHold) Attack();
     }
 }

@@ -5,10 +5,15 @@ public class MeleeType : ShotType
 {
 
     /// <summary>
-    /// No reload or cooldown check here; OnPress and OnHold check the cooldown first.
+    /// No cooldown check here; OnPress and OnHold check it first.
     /// </summary>
     public override void Attack()
     {
+        if (playerAtk.IsNeedReload())
+        {
+            playerAtk.Reload();
+            return;
+        }
         var bullet = SpawnBullet(playerAtk.bulletPrefab);
         if (playerAtk.currGunData.GunType == EGunType.Gun && playerAtk.isDouble)
         {

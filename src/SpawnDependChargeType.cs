@@ -59,6 +59,6 @@ public class SpawnDependChargeType : ChargeType {
 
     public override void OnRelease()
     {
-        Attack();
+        if (isHold) Attack();
     }
 }
