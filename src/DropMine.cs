@@ -16,13 +16,9 @@ public class DropMine : BaseGunPassive
 
     }
 
-    /// <summary>
-    /// Starts a loop that is not stored in coroutine, so OnSwitchOut cannot stop it.
-    /// </summary>
     public override void Apply()
     {
         myAtk = owner.GetComponent<BaseAtk>();
-        owner.StartCoroutine(ActiveIE());
     }
 
     public override void OnStart()

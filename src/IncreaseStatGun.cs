@@ -37,11 +37,14 @@ public class IncreaseStatGun : BaseGunPassive
         {
             case EStat.HP:
                 owner.GetComponent<BaseHp>().maxHp += amount * multipler;
+                owner.GetComponent<PlayerHp>().ReloadHp();
                 break;
 
             case EStat.DMG:
                 // DMG, RELOADSPEED and AMMO are rounded; HP and SPEED use amount as it is.
                 weapon.BuffDamage += Mathf.RoundToInt(amount) * multipler;
+                var holder = owner.GetComponent<PlayerAttack>();
+                if (holder.currGunData == weapon) holder.originalDmg = weapon.TotalDamage;
                 break;
 
             case EStat.SPEED:

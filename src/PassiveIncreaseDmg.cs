@@ -19,8 +19,8 @@ public class PassiveIncreaseDmg : BasePassive
     public override void Apply()
     {
         BaseAtk myAtk = owner.GetComponent<BaseAtk>();
-        // Raises base damage by a percent, rounded: 50 damage with 15 gives 58.
-        myAtk.originalDmg += Mathf.RoundToInt(myAtk.originalDmg * increaseAmount / 100);
+        // Raises the percent bonus Binding puts on the weapon's damage: 50 damage with 15 gives 58.
+        myAtk.bonusPecentDmg += Mathf.RoundToInt(increaseAmount);
     }
 
     public override void OnStart()

@@ -33,6 +33,7 @@ public class PassiveWhenLowHealth : BaseGunPassive
                         if (hp.currHp <= 0)
                         {
                             Regen();
+                            hp.StartCoroutine(CooldownIE());
                             return false;
                         }
                         break;
@@ -41,14 +42,13 @@ public class PassiveWhenLowHealth : BaseGunPassive
                         if (hp.currHp < hp.maxHp * 30f / 100)
                         {
                             Dodge();
+                            hp.StartCoroutine(CooldownIE());
                             return false;
                         }
                         break;
                     default:
                         break;
                 }
-                // Cooldown starts only when the react did not fire; the early returns skip it.
-                hp.StartCoroutine(CooldownIE());
             }
 
         }

@@ -76,6 +76,11 @@ public class PlayerAttack : BaseAtk
             InitGunData(i, true);
             this.postEvent(EventID.TRACK_WEAPON, weaponDatas[i].Id);
         }
+        // Clips start full once every passive is applied; later switches keep each slot's ammo.
+        for (int i = 0; i < weaponDatas.Count; i++)
+        {
+            currAmmo[i] = weaponDatas[i].TotalAmmo;
+        }
         InitGunData(0, false);
     }
     public bool IsNeedReload()
@@ -161,9 +166,6 @@ public class PlayerAttack : BaseAtk
             // The attack type is cloned per weapon so its owner and state are not shared.
             weaponDatas[index].GunData.attackType = Instantiate(weaponDatas[index].GunData.attackType);
             weaponDatas[index].GunData.attackType.SetOwner(this);
-            // Ammo starts full only on initial setup; later switches keep each slot's remaining
-            // ammo.
-            currAmmo[index] = weaponDatas[index].TotalAmmo;
             for (int i = 0; i < weaponDatas[index].Passives.Count; i++)
             {
                 var passive = weaponDatas[index].Passives[i];

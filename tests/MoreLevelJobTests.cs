@@ -106,7 +106,7 @@ public class MoreLevelJobTests
         Play.Do("press Shoot");
         Play.Until(() => near[0].currHp < near[0].maxHp, 1f);
         Assert.Equal(2, PlayerInfo.instance.atk.GetCurrAmmo());
-        Assert.All(near, e => Assert.Equal(e.maxHp - 40f, e.currHp)); // the Bazooka's 40 each
+        Assert.All(near, e => Assert.Equal(e.maxHp - 44f, e.currHp)); // the Bazooka's 40 + 10% (Power) each
         Assert.Equal(far.maxHp, far.currHp);
         Assert.Empty(EngineHost.Exceptions);
     }
