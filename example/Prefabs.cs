@@ -262,9 +262,7 @@ public static partial class Scenes
         go.GetComponent<EnemyAI>().chaseState = Load<BaseState>("States/Boss Chase");
         var split = ScriptableObject.CreateInstance<SplitSkill>();
         split.name = "Split";
-        // The boss that comes back from a split is not counted by its room (jobs.md 41), so the
-        // split waits a minute: a boss killed before then wins the level.
-        split.cooldown = 60f;
+        split.cooldown = 12f;
         split.range = 3f;
         split.durationOfAnimation = 1f;
         var skills = go.GetComponent<AttachSkill>().listSkill;

@@ -104,8 +104,8 @@ public class PanelEndGame : MonoBehaviour
     }
 
     /// <summary>
-    /// Index -1 shows only the in-game panel. Every index except 2, including -1 and pause, calls
-    /// BindCollected and pays out the rewards again.
+    /// Index -1 shows only the in-game panel. Only the win and lose panels (0 and 1) call
+    /// BindCollected and pay out the rewards.
     /// </summary>
     public void ActivePanel(int panelIndex)
     {
@@ -130,10 +130,13 @@ public class PanelEndGame : MonoBehaviour
                 allPanel[i].SetActive(false);
             }
         }
-        // Panel 2 is the only one that skips the payout and the camera change.
+        // Panel 2 is the only one that skips the camera change.
         if (panelIndex != 2)
         {
             CameraFollow.instance.OffFocus(false);
+        }
+        if (panelIndex == 0 || panelIndex == 1)
+        {
             BindCollected();
         }
     }

@@ -14,6 +14,7 @@ public class SplitSkillManager : MonoBehaviour
     /// </summary>
     public static SplitSkillManager instance;
     private SplitSkill splitSkill;
+    private EnemyInfo bossInfo;
     bool merged = true;
     private void Awake()
     {
@@ -38,6 +39,7 @@ public class SplitSkillManager : MonoBehaviour
     public void SplitToPart(SplitSkill skill)
     {
         splitSkill = skill;
+        bossInfo = bossAtk.GetComponent<EnemyInfo>();
         // The boss is removed before its parts spawn. allSpawnPos needs at least numberOfSplit
         // entries.
         Destroy(bossAtk.gameObject);
@@ -75,6 +77,10 @@ public class SplitSkillManager : MonoBehaviour
     {
         var bossObj =  Instantiate(bossPrefab, transform.position, Quaternion.identity);
         bossAtk = bossObj.GetComponent<BossAtk>();
+        // The boss that comes back keeps the level, elite flag and room of the one that split.
+        var info = bossObj.GetComponent<EnemyInfo>();
+        info.InitLevelEnemy(bossInfo.currLevel, bossInfo.isEllite);
+        info.myRoom = bossInfo.myRoom;
         // Parts that were already destroyed are skipped by the null check.
         for (int i = 0; i < splitedEnemies.Count; i++)
         {
