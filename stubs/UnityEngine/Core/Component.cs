@@ -40,5 +40,8 @@ namespace UnityEngine
         }
 
         public bool isActiveAndEnabled => enabledFlag && go != null && go.Live;
+
+        /// <summary>Hook for stand-ins: called each time the behaviour is enabled (where a MonoBehaviour gets OnEnable).</summary>
+        internal virtual void OnEngineEnabled() { }
     }
 }

@@ -103,6 +103,7 @@ namespace UnityEngine
             if (c is Behaviour b && b.enabledFlag && !b.enableSent && c.go.liveActive && !c.destroyed)
             {
                 b.enableSent = true;
+                b.OnEngineEnabled();
                 if (c is MonoBehaviour) Send(c, "OnEnable");
             }
         }

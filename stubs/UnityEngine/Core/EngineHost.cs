@@ -17,7 +17,7 @@ namespace UnityEngine
         private static double fixedAccumulator;
         private static bool inStep;
 
-        /// <summary>Runs one frame: Start, FixedUpdate + physics, Update, coroutines, animation, tweens, pathing,
+        /// <summary>Runs one frame: Destroy asked between frames, Start, FixedUpdate + physics, Update, coroutines, animation, tweens, pathing,
         /// end-of-frame coroutines, deferred Destroy, then a requested scene load.</summary>
         public static void Step()
         {
@@ -25,6 +25,8 @@ namespace UnityEngine
             inStep = true;
             try
             {
+                // What a tap destroyed between frames is gone before this frame's physics step, as in Unity.
+                Engine.FlushDestroyed();
                 Time.frameCount++;
                 Time.unscaledDt = FrameTime;
                 Time.dt = FrameTime * Time.timeScale;

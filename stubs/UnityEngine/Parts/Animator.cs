@@ -91,9 +91,9 @@ namespace UnityEngine
             public bool fresh = true;   // set this frame, not yet consumed
         }
 
-        // Registry of animators that have work queued (Tick visits only these), and the animators live last frame.
+        // Registry of animators that have work queued (Tick visits only these), and the animators enabled since the last tick.
         private static readonly List<Animator> busy = new List<Animator>();
-        private static HashSet<Animator> wasLive = new HashSet<Animator>(ReferenceEqualityComparer.Instance);
+        private static readonly HashSet<Animator> enabledSinceTick = new HashSet<Animator>(ReferenceEqualityComparer.Instance);
 
         /// <summary>Unity hashes names with CRC32; so does this.</summary>
         public static int StringToHash(string name)
@@ -146,6 +146,9 @@ namespace UnityEngine
             if (busy.FindIndex(x => ReferenceEquals(x, this)) < 0) busy.Add(this);
         }
 
+        /// <summary>Unity restarts an Animator's default state each time it is enabled: its entry state plays from the next tick.</summary>
+        internal override void OnEngineEnabled() => enabledSinceTick.Add(this);
+
         internal override void OnEngineCloned(Func<Object, Object> remap)
         {
             base.OnEngineCloned(remap);
@@ -160,8 +163,8 @@ namespace UnityEngine
         {
             var live = new HashSet<Animator>(Object.LiveComponents<Animator>(), ReferenceEqualityComparer.Instance);
             foreach (var a in live)
-                if (!wasLive.Contains(a)) a.Fire(RuntimeAnimatorController.EntryState);
-            wasLive = live;
+                if (enabledSinceTick.Contains(a)) a.Fire(RuntimeAnimatorController.EntryState);
+            enabledSinceTick.Clear();
             foreach (var a in busy.ToArray())
             {
                 if (live.Contains(a) && a.isActiveAndEnabled)
