@@ -384,7 +384,7 @@ public static partial class Scenes
     private static void DamageNumbers()
     {
         GameObject go = Obj("DisplayDamageManager", null, typeof(EasyObjectPool), typeof(DisplayDamageManager));
-        go.GetComponent<EasyObjectPool>().poolInfo = new[]
+        go.GetComponent<EasyObjectPool>().allPoolInfo = new[]
         {
             new PoolInfo { poolName = DisplayDamageManager.POOL_DISPLAY_DMG_NAME, prefab = floatText, poolSize = 10 },
             new PoolInfo { poolName = DisplayDamageManager.POOL_DISPLAY_IMPACT_NAME, prefab = impact, poolSize = 10 },
