@@ -164,7 +164,7 @@ internal static partial class HallBuilder
             list[l] = new LevelNodeControlUI.LevelNode
             {
                 Button = node,
-                Stars = new[] { Scenes.Image(n, "Star1"), Scenes.Image(n, "Star2"), Scenes.Image(n, "Star3") },
+                Stars = new[] { Scenes.Shown(n, node.name + "Star1"), Scenes.Shown(n, node.name + "Star2"), Scenes.Shown(n, node.name + "Star3") },
                 Lock = Hint(n, "Lock", "locked"),
                 Select = Hint(n, "Selected", "selected"),
                 Current = Hint(n, "Current", "next"),

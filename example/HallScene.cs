@@ -250,7 +250,7 @@ internal static partial class HallBuilder
     private static StatBarUI Bar(Transform parent, string name)
     {
         var bar = Scenes.UI<StatBarUI>(parent, name + "Bar");
-        S(bar, "_value", Scenes.Text(bar.transform, name), "_fill", Scenes.Image(bar.transform, name + "Fill"), "_next", Scenes.Image(bar.transform, name + "Next"));
+        S(bar, "_value", Scenes.Text(bar.transform, name), "_fill", Scenes.Fill(bar.transform, name + "Fill"), "_next", Scenes.Fill(bar.transform, name + "Next"));
         return bar;
     }
 
@@ -279,7 +279,7 @@ internal static partial class HallBuilder
     {
         var row = Scenes.UI<MissionRowUI>(parent, name + "Row");
         Transform t = row.transform;
-        S(row, "_star", Scenes.Image(t, name + "Star"), "_desc", Scenes.Text(t, name), "_value", Scenes.Text(t, name + "Progress"),
+        S(row, "_star", Scenes.Shown(t, name + "Star"), "_desc", Scenes.Text(t, name), "_value", Scenes.Text(t, name + "Progress"),
             "_anim", row.gameObject.AddComponent<Animation>(), "_spriteData", Scenes.Load<SpriteData>("Config/Mission Star"));
         return row;
     }

@@ -9,7 +9,7 @@ using UnityEngine.UI;
 /// <summary>
 /// What the screen shows: walks the live objects (scene roots, kept-across-loads ones included) in
 /// hierarchy order and prints, grouped by the open panel they sit in, each visible Text with its
-/// object's name, sliders, filled bars and the buttons that can be tapped.
+/// object's name, sliders, filled bars, shown sprites and the buttons that can be tapped.
 /// </summary>
 public static class HostScreen
 {
@@ -85,6 +85,14 @@ public static class HostScreen
                 Image image = go.GetComponent<Image>();
                 if (image != null && image.enabled)
                     group.Lines.Add(go.name + ": " + Mathf.RoundToInt(image.fillAmount * 100f) + "%");
+            }
+            if (go.GetComponent<ShownSprite>() != null)
+            {
+                Image image = go.GetComponent<Image>();
+                SpriteRenderer renderer = go.GetComponent<SpriteRenderer>();
+                Sprite sprite = image != null ? (image.enabled ? image.sprite : null) : renderer.enabled ? renderer.sprite : null;
+                if (sprite != null)
+                    group.Lines.Add(go.name + ": " + sprite.name);
             }
         }
 
@@ -169,10 +177,19 @@ public static class HostScreen
         return false;
     }
 
-    /// <summary>True when go is active and no CanvasGroup from it up its parents lets raycasts through.</summary>
+    /// <summary>
+    /// True when go is active, lies under the tap catcher that shows (the dialogue box), if one
+    /// does, and no CanvasGroup from it up its parents lets raycasts through.
+    /// </summary>
     public static bool Receives(GameObject go)
     {
         if (!go.activeInHierarchy)
+            return false;
+        CatchesTaps catcher = Object.FindObjectOfType<CatchesTaps>();
+        Transform under = go.transform;
+        while (catcher != null && under != null && under != catcher.transform)
+            under = under.parent;
+        if (under == null)
             return false;
         for (Transform t = go.transform; t != null; t = t.parent)
         {
@@ -223,6 +240,22 @@ public static class HostScreen
 /// its fillAmount.
 /// </summary>
 public class FilledImage : MonoBehaviour
+{
+}
+
+/// <summary>
+/// Marks a full-screen Image that catches every tap but those on what lies under it while it
+/// shows (the dialogue box).
+/// </summary>
+public class CatchesTaps : MonoBehaviour
+{
+}
+
+/// <summary>
+/// Marks an Image or SpriteRenderer whose sprite the game swaps to show a result (a star on or
+/// off, the story arrow): the screen shows its sprite's name while it is drawn.
+/// </summary>
+public class ShownSprite : MonoBehaviour
 {
 }
 

@@ -151,8 +151,9 @@ public static partial class Scenes
         Obj("UseItemManager", null, typeof(UseItemManager));
         DamageNumbers();
         DialogueBox();
-        var arrow = Obj("StoryArrow", null, typeof(SpriteRenderer), typeof(ArrowToStory)).GetComponent<ArrowToStory>();
+        var arrow = Obj("StoryArrow", null, typeof(SpriteRenderer), typeof(ShownSprite), typeof(ArrowToStory)).GetComponent<ArrowToStory>();
         arrow.spRen = arrow.GetComponent<SpriteRenderer>();
+        arrow.spRen.sprite = Art<Sprite>("Story Arrow");
 
         // Ground: walls round the strip.
         float length = RoomWidth * rooms + 6f;
@@ -203,12 +204,14 @@ public static partial class Scenes
         var interact = Add<InteractBtn>(inGame.transform, "InteractBtn");
         interact.shootBtn = hud.shoot.gameObject;
         interact.interactBtn = Button(inGame.transform, "Interact", "Talk", interact, nameof(InteractBtn.OnBtnClick)).gameObject;
-        var tracker = Add<TrackerManager>(inGame.transform, "TrackerManager");
+        // The tracker sits outside the HUD, which a camera focus switches off (ending its countdown); its rows stay in the HUD.
+        var tracker = Add<TrackerManager>(null, "TrackerManager");
         for (int i = 0; i < 3; i++)
         {
-            var row = Add<TrackEntity>(tracker.transform, "Quest" + (i + 1));
+            var row = Add<TrackEntity>(inGame.transform, "Quest" + (i + 1));
             row.trackTxt = Text(row.transform, "QuestTxt");
-            row.starImg = Image(row.transform, "QuestStar");
+            row.starImg = Shown(row.transform, "QuestStar");
+            row.starImg.sprite = Art<Sprite>("Star Empty");
             tracker.trackEntities.Add(row);
         }
         if (quests)
@@ -241,7 +244,7 @@ public static partial class Scenes
         for (int i = 0; i < 3; i++)
         {
             var task = UI<TaskDisplay>(win.transform, "Task" + (i + 1));
-            task.starImg = Image(task.transform, "TaskStar");
+            task.starImg = Shown(task.transform, "TaskStar");
             task.trackTxt = Text(task.transform, "TaskTxt");
             end.allTask[i] = task;
         }
@@ -278,7 +281,7 @@ public static partial class Scenes
         for (int i = 0; i < 3; i++)
         {
             rows[i] = UI(panel.transform, "Mission" + (i + 1), typeof(Animation), typeof(MissionRowUI)).GetComponent<MissionRowUI>();
-            Set(rows[i], "_star", Image(rows[i].transform, "MissionStar"));
+            Set(rows[i], "_star", Shown(rows[i].transform, "MissionStar"));
             Set(rows[i], "_desc", Text(rows[i].transform, "MissionDesc"));
             Set(rows[i], "_value", Text(rows[i].transform, "MissionValue"));
             Set(rows[i], "_anim", rows[i].GetComponent<Animation>());

@@ -103,12 +103,12 @@ public static partial class Scenes
     /// The dialogue box every story scene holds (intro, Tutorial, Hall, levels): a Canvas
     /// "CanvasDialogue" with DialogueManager, a hidden "DialogueBox" holding one portrait per
     /// ETalker ("PortraitBanana", "PortraitNpcWeapon", each with a "TalkerName" Text), the line Text "Content" and
-    /// the "Next" button that goes to the next line.
+    /// the "Next" button that goes to the next line; while it shows, its full-screen image catches every other tap.
     /// </summary>
     public static void DialogueBox()
     {
         GameObject canvas = Canvas("CanvasDialogue");
-        GameObject box = UI(canvas.transform, "DialogueBox", typeof(Image));
+        GameObject box = UI(canvas.transform, "DialogueBox", typeof(Image), typeof(CatchesTaps));
         Button next = Button(box.transform, "Next");
         var talkers = new GameObject[2];
         talkers[(int)ETalker.Banana] = Portrait(box.transform, "PortraitBanana", "Banana");
@@ -223,6 +223,14 @@ public static partial class Scenes
     {
         Image image = UI(parent, name, typeof(Image)).GetComponent<Image>();
         image.sprite = Art<Sprite>(name);
+        return image;
+    }
+
+    /// <summary>An Image the screen shows by its sprite's name (ShownSprite marker): a star on or off.</summary>
+    public static Image Shown(Transform parent, string name)
+    {
+        Image image = Image(parent, name);
+        image.gameObject.AddComponent<ShownSprite>();
         return image;
     }
 
