@@ -61,7 +61,6 @@ public class LevelPickerUI : MonoBehaviour
             _panel.SetActive(false);
             return;
         }
-        // ShowZone resets _currentLevel to the playable level, which StarEffect then reads.
         ShowZone(_currentZone);
         StarEffect();
         // The tutorial markers show until Play stores 1 under this key.
@@ -83,14 +82,13 @@ public class LevelPickerUI : MonoBehaviour
         {
             return;
         }
-        int playableLevel = _player.GetPlayableLevel(_currentZone);
-        int totalStar = _player.ZoneInfos[_currentZone].LevelInfos[_currentLevel].TotalStars;
+        int totalStar = _player.ZoneInfos[_currentZone].LevelInfos[_player.CurrentLevel].TotalStars;
         int lastStar = _player.LastStar;
         if (totalStar - lastStar == 0)
         {
             return;
         }
-        _nodeControl.ShowReward(playableLevel, lastStar, totalStar);
+        _nodeControl.ShowReward(_player.CurrentLevel, lastStar, totalStar);
     }
 
     public void SetZone(int zone)
@@ -161,6 +159,7 @@ public class LevelPickerUI : MonoBehaviour
         _nodeControl.SetCurrentNode(_currentLevel);
         _chestBar.Init(_zoneInfo, MAXSTAR, OpenChest);
         ShowLevelInfo();
+        _playButton.SetActive(true);
         _panel.SetActive(true);
     }
 
