@@ -9,9 +9,8 @@ public class EngineJobTests
     [Fact]
     public void HallPlayerRebuiltAtAnObjectKeepsInteract()
     {
-        Play.Boot(true);
-        HostInput.Start();
-        Play.Do("wait 5", "walk -1 0", "tap Interact", "tap Next", "tap Next", "tap HeroBroccoli", "tap BuyHero", "tap ChooseHero");
+        Play.Hall();
+        Play.Do("walk -1 0", "tap Interact", "tap Next", "tap Next", "tap HeroBroccoli", "tap BuyHero", "tap ChooseHero");
         Assert.Contains("Interact \"Interact\"", Play.Do("tap HeroBack"));
         Assert.Contains("[HeroPanel]", Play.Do("wait 1", "tap Interact"));
         Assert.Empty(EngineHost.Exceptions);

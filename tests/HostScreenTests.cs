@@ -9,10 +9,9 @@ public class HostScreenTests
     [Fact]
     public void DialogueBoxLetsOnlyItsOwnButtonsBeTapped()
     {
-        Play.Boot(true);
-        HostInput.Start();
+        Play.Hall();
         int gold = PlayerResources.Instance.Info.Gold;
-        string shown = Play.Do("wait 5", "walk 1 0", "tap Interact");
+        string shown = Play.Do("walk 1 0", "tap Interact");
         Assert.Contains("Content: Equip and upgrade your weapons here.", shown);
         Assert.StartsWith("no button", HostInput.Do("tap UpgradeWeapon"));
         Assert.StartsWith("no button", HostInput.Do("tap WeaponBack"));

@@ -8,9 +8,8 @@ public class LevelPickerTests
     [Fact]
     public void ReopenedMapOffersPlayAndAFirstClearLightsThePlayedLevelsNewStars()
     {
-        Play.Boot(true);
-        HostInput.Start();
-        Assert.DoesNotContain("Play \"Play\"", Play.Do("wait 6", "walk 0 1", "tap Interact", "tap Level2"));
+        Play.Hall();
+        Assert.DoesNotContain("Play \"Play\"", Play.Do("wait 1", "walk 0 1", "tap Interact", "tap Level2"));
         Assert.Contains("Play \"Play\"", Play.Do("tap MapBack", "walk 0 -1", "walk 0 1", "tap Interact"));
 
         Play.Do("tap Play", "wait 6", "tap CloseQuest", "stick 1 0", "wait 0.5", "tap Next", "wait 1.5", "stick 0 0",
