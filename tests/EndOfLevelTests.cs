@@ -25,16 +25,9 @@ public class EndOfLevelTests
     [Fact]
     public void BossBackFromItsSplitCountsForItsRoomAndTheLevelIsWon()
     {
-        // Level 5 with shields in the bag: room 1 shot down, through the gate to the boss, past its talk.
-        Play.Boot(true);
+        // Level 5 with shields in the bag, past the boss's talk.
+        MoreLevelJobTests.IntoBossRoom();
         PlayerItems.Instance.AddItem(EItem.Shield, 6);
-        Play.Load("5");
-        Play.Do("tap CloseQuest", "stick 1 0", "wait 1", "stick 0 0", "press Shoot");
-        Play.Until(() => Object.FindObjectOfType<GateController>().GetComponent<Collider2D>().enabled == false, 20f);
-        Play.Do("release Shoot", "wait 6", "stick 1 0");
-        Play.Until(() => PlayerInfo.instance.transform.position.x > 18.5f, 3f);
-        Play.Do("stick 0 0");
-        Play.Until(() => HostScreen.Show().Contains("TalkerName"), 5f);
         Play.Do("tap Next");
         for (int i = 0; i < 6 && SplitSkillManager.instance.splitedEnemies.Count == 0; i++)
             Play.Do("tap Shield", "wait 6");

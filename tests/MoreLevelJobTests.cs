@@ -10,7 +10,7 @@ public class MoreLevelJobTests
 
     // Level 5: room 1's three enemies shot down, through the opened gate into room 2, where the
     // boss spawns and starts talking. Returns the player's health.
-    private static PlayerHp IntoBossRoom()
+    internal static PlayerHp IntoBossRoom()
     {
         PlayerHp hp = Play.Level("5");
         Play.Do("tap CloseQuest", "stick 1 0", "wait 1", "stick 0 0", "press Shoot");
