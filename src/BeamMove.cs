@@ -42,9 +42,10 @@ public class BeamMove : MonoBehaviour
             nextAmmoTime = playerAtk.currAtkRate;
             BaseDealDmg dealer = GetComponent<BaseDealDmg>();
             RaycastHit2D hit = Physics2D.Raycast(transform.position, playerAtk.direction, maxRange, dealer.layermask);
-            if (hit && hit.collider.GetComponent<BaseHp>() != null)
+            BaseHp target = hit ? hit.collider.GetComponent<BaseHp>() : null;
+            if (target != null)
             {
-                hit.collider.GetComponent<BaseHp>().TakeDmg(dealer, true);
+                target.TakeDmg(dealer, true);
             }
         }
     }

@@ -12,7 +12,8 @@ public class EndOfLevelTests
         Play.Level("1");
         PlayerResources wallet = PlayerResources.Instance;
         int gold = wallet.Info.Gold, exp = wallet.Info.Exp;
-        Play.Do("tap CloseQuest", "stick 1 0", "wait 0.5", "tap Next", "wait 1.5", "stick 0 0", "press Shoot", "wait 6", "release Shoot", "wait 3");
+        Play.Do(Play.IntoRoom);
+        Play.Do("press Shoot", "wait 6", "release Shoot", "wait 3");
         Assert.True(GamePlayManager.instance.expAquired > 0);
         Play.Do("tap Pause", "tap Resume");
         Assert.Equal(exp, wallet.Info.Exp);

@@ -7,9 +7,6 @@ using Xunit;
 [Collection("Engine")]
 public class LevelJobTests
 {
-    // Level 1: past the story point into room 1, where two melee enemies spawn; the stick let go.
-    private static readonly string[] IntoRoom = { "tap CloseQuest", "stick 1 0", "wait 0.5", "tap Next", "wait 1.5", "stick 0 0" };
-
     // ---- Hall → level 1 → win ----------------------------------------------
 
     [Fact]
@@ -21,7 +18,7 @@ public class LevelJobTests
         Assert.Equal("1", Play.Scene);
         int gold = PlayerResources.Instance.Info.Gold;
         Collider2D gate = Object.FindObjectOfType<GateController>().GetComponent<Collider2D>();
-        Play.Do(IntoRoom);
+        Play.Do(Play.IntoRoom);
         Play.Until(() => Play.All<EnemyHP>().Count() == 2, 1f);
         Assert.True(gate.enabled);
         Assert.Contains("QuestTxt: use skill 1/1 times", Play.Do("tap Skill"));
@@ -50,7 +47,7 @@ public class LevelJobTests
         Play.Level("1");
         int deaths = 0;
         PlayerInfo.instance.registerListener(EventID.ON_ENEMY_DIE, (sender, param) => deaths++);
-        Play.Do(IntoRoom);
+        Play.Do(Play.IntoRoom);
         Play.Until(() => Play.All<EnemyHP>().Count() == 2, 1f);
         EnemyHP[] enemies = Play.All<EnemyHP>().ToArray();
         Play.Do("press Shoot");
@@ -73,7 +70,7 @@ public class LevelJobTests
     public void EnemiesWearTheArmourDownBeforeHealthUntilThePlayerLosesAndReplays()
     {
         PlayerHp hp = Play.Level("1");
-        Play.Do(IntoRoom);
+        Play.Do(Play.IntoRoom);
         Play.Do("wait 1");
         Assert.InRange(hp.currArmor, 1, 29);
         Assert.Equal(120f, hp.currHp);
@@ -163,7 +160,7 @@ public class LevelJobTests
         Play.Boot(true);
         PlayerItems.Instance.AddItem(EItem.Freeze, 1);
         PlayerHp hp = Play.Load("1");
-        Play.Do(IntoRoom);
+        Play.Do(Play.IntoRoom);
         Play.Do("tap Freeze", "wait 1");
         Assert.Equal(0, PlayerItems.Instance.Infos[EItem.Freeze]);
         EnemyAI[] enemies = Play.All<EnemyAI>().ToArray();

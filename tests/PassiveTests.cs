@@ -6,9 +6,6 @@ using Xunit;
 [Collection("Engine")]
 public class PassiveTests
 {
-    // Past the story point into room 1, where two melee enemies spawn; the stick let go.
-    private static readonly string[] IntoRoom = { "tap CloseQuest", "stick 1 0", "wait 0.5", "tap Next", "wait 1.5", "stick 0 0" };
-
     // Gives the weapon carried in the slot one more passive, as a drawn weapon of that rarity has.
     private static void Add(int slot, ERare rare, string passive, int amount) =>
         PlayerWeapons.Instance.WeaponCarry[slot].Passives.AddRange(PlayerWeapons.Instance.GetPassives(new[] { new PassiveInfo(rare, passive, "", amount) }));
@@ -25,7 +22,7 @@ public class PassiveTests
         string start = Play.Do("tap CloseQuest");
         Assert.Contains("AmmoTxt: 14 / 14", start);
         Assert.Contains("HpTxt: 140 / 140", start);
-        Play.Do(IntoRoom.Skip(1).Append("press Shoot").ToArray());
+        Play.Do(Play.IntoRoom.Skip(1).Append("press Shoot").ToArray());
         UntilShown("Floating Text(Clone): -9\n", 3f); // the Galting gun's 8 + 10% (Banana's Power)
         Assert.Empty(EngineHost.Exceptions);
     }
@@ -36,7 +33,7 @@ public class PassiveTests
         Play.Boot(true);
         Add(0, ERare.EPIC, "Bloodlust", 4);
         Play.Load("1");
-        Play.Do(IntoRoom.Append("press Shoot").ToArray());
+        Play.Do(Play.IntoRoom.Append("press Shoot").ToArray());
         UntilShown("Floating Text(Clone): -11\n", 2f); // the Glock's 10 + 10%
         UntilShown("Floating Text(Clone): -15\n", 5f); // after a kill: (10 + 4) + 10%
         Assert.Empty(EngineHost.Exceptions);
@@ -65,7 +62,7 @@ public class PassiveTests
         Play.Boot(true);
         Add(0, ERare.LEGENDARY, "Second Wind", 20);
         Play.Load("1");
-        Play.Do(IntoRoom);
+        Play.Do(Play.IntoRoom);
         UntilShown("Floating Text(Clone): +20\n", 30f); // the first lethal hit under the two enemies
         Assert.Contains("[PanelLose]", Play.Do("wait 8")); // the next one falls within the 20 s cooldown
         Assert.Empty(EngineHost.Exceptions);

@@ -52,6 +52,9 @@ internal static class Play
         return Load(scene);
     }
 
+    /// <summary>Level 1: past the story point into room 1, where two melee enemies spawn; the stick let go.</summary>
+    public static readonly string[] IntoRoom = { "tap CloseQuest", "stick 1 0", "wait 0.5", "tap Next", "wait 1.5", "stick 0 0" };
+
     /// <summary>Runs typed lines ("walk X Y" = stick, 0.9 s, let go); the host must take each. Returns the last screen.</summary>
     public static string Do(params string[] lines)
     {
