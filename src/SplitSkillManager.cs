@@ -77,10 +77,11 @@ public class SplitSkillManager : MonoBehaviour
     {
         var bossObj =  Instantiate(bossPrefab, transform.position, Quaternion.identity);
         bossAtk = bossObj.GetComponent<BossAtk>();
-        // The boss that comes back keeps the level, elite flag and room of the one that split.
+        // The boss that comes back keeps the level, elite flag, room and death talk of the one that split.
         var info = bossObj.GetComponent<EnemyInfo>();
         info.InitLevelEnemy(bossInfo.currLevel, bossInfo.isEllite);
         info.myRoom = bossInfo.myRoom;
+        info.isTalkOnDie = bossInfo.isTalkOnDie;
         // Parts that were already destroyed are skipped by the null check.
         for (int i = 0; i < splitedEnemies.Count; i++)
         {
@@ -95,18 +96,14 @@ public class SplitSkillManager : MonoBehaviour
     }
 
     /// <summary>
-    /// This counts only while split. It lowers numberOfSplit itself, which also sets how many
-    /// MergePart calls a later merge waits for. The boss respawns when the count reaches 0.
+    /// This counts only while split. A killed part counts as merged, so the boss respawns once
+    /// this split's killed and merged parts reach numberOfSplit.
     /// </summary>
     public bool OnSplitDie()
     {
         if (!merged)
         {
-            numberOfSplit--;
-            if (numberOfSplit <= 0)
-            {
-                RespawnBoss();
-            }
+            MergePart();
         }
         return false;
     }

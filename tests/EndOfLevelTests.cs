@@ -30,14 +30,20 @@ public class EndOfLevelTests
         MoreLevelJobTests.IntoBossRoom();
         PlayerItems.Instance.AddItem(EItem.Shield, 6);
         Play.Do("tap Next");
-        for (int i = 0; i < 6 && SplitSkillManager.instance.splitedEnemies.Count == 0; i++)
-            Play.Do("tap Shield", "wait 6");
-        Assert.Equal(3, SplitSkillManager.instance.splitedEnemies.Count);
-        foreach (GameObject part in SplitSkillManager.instance.splitedEnemies.ToArray())
-            part.GetComponent<EnemyHP>().TakeDmgCalculate(100000, false);
-        Play.Do("wait 0.1");
-        EnemyInfo back = Play.All<EnemyInfo>().Single();
-        Assert.Equal(4, back.currLevel);
+        EnemyInfo back = null;
+        // The parts are shot down at the first split and again at the returned boss's next split.
+        for (int split = 0; split < 2; split++)
+        {
+            for (int i = 0; i < 6 && SplitSkillManager.instance.splitedEnemies.Count == 0; i++)
+                Play.Do("tap Shield", "wait 6");
+            Assert.Equal(3, SplitSkillManager.instance.splitedEnemies.Count);
+            foreach (GameObject part in SplitSkillManager.instance.splitedEnemies.ToArray())
+                part.GetComponent<EnemyHP>().TakeDmgCalculate(100000, false);
+            Play.Do("wait 0.1");
+            back = Play.All<EnemyInfo>().Single();
+            Assert.Equal(4, back.currLevel);
+            Assert.True(back.isTalkOnDie);
+        }
         back.GetComponent<EnemyHP>().TakeDmgCalculate(100000, false);
         string won = Play.Do("wait 6", "stick 0 1", "wait 0.1", "stick 1 0", "wait 3");
         Assert.Contains("[PanelWin]", won);
