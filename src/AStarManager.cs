@@ -201,9 +201,9 @@ public class AStarManager : MonoBehaviour {
                     if (ol.Contains(n) || n.gridType == EGridType.BLOCK) {
                         continue;
                     }
-                    // Cost and parent are set only when a cell is first discovered; a cheaper
-                    // route found later does not replace them.
-                    if (!cl.Contains(n)) {
+                    // Cost and parent are set when a cell is first discovered or a cheaper route
+                    // to it is found.
+                    if (!cl.Contains(n) || curr.costFromStart + 1 < n.costFromStart) {
                         currCost = curr.costFromStart;
                         // Every step costs 1, diagonals included, so costFromStart counts moves.
                         n.costFromStart = currCost + 1;
@@ -221,11 +221,12 @@ public class AStarManager : MonoBehaviour {
     }
 
     /// <summary>
-    /// g plus the Manhattan cell distance: cell (1,1) with g 2 against end (4,3) gives h 5 and f 7.
+    /// g plus the cell distance with diagonal steps: cell (1,1) with g 2 against end (4,3) gives h 3
+    /// and f 5.
     /// </summary>
     public int GetFCost(GridEntity curr, GridEntity end) {
         int gCost = curr.costFromStart;
-        int hCost = Mathf.Abs(curr.xIndex - end.xIndex) + Mathf.Abs(curr.yIndex - end.yIndex);
+        int hCost = Mathf.Max(Mathf.Abs(curr.xIndex - end.xIndex), Mathf.Abs(curr.yIndex - end.yIndex));
         return gCost + hCost;
     }
 

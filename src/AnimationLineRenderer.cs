@@ -12,11 +12,12 @@ public class AnimationLineRenderer : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Cycles the line through mats in order, one every secondPreFrame seconds, looping forever.
+	/// Cycles the line through mats in order, one every secondPreFrame seconds, looping forever;
+	/// with no mats there is nothing to cycle.
 	/// </summary>
 	IEnumerator Animate() {
 		line = GetComponent<LineRenderer>();
-		while (true) {
+		while (mats.Length > 0) {
 			for (int i = 0; i < mats.Length; i++) {
 				line.material = mats[i];
 				yield return new WaitForSeconds(secondPreFrame);

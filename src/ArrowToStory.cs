@@ -43,13 +43,13 @@ public class ArrowToStory : MonoBehaviour {
         if (isActive)
         {
             // The player may not exist yet at Start, so the lookup is retried while the arrow is
-            // active.
+            // active, and the arrow waits until it is found.
             if (player == null)
             {
                 player = GameObject.FindGameObjectWithTag("Player");
             }
 
-            if (currTarget != null)
+            if (currTarget != null && player != null)
             {
                 //get distance between story point and player if < 5m then display arrow display at story point else display above player head
                 if (Vector2.Distance(player.transform.position, currTarget.transform.position) < 5f)

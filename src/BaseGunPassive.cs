@@ -64,7 +64,7 @@ public abstract class BaseGunPassive : BasePassive
     {
         if (amount == 0)
         {
-            fakeAmount = Random.Range(minAmount, maxAmount);
+            fakeAmount = Random.Range(minAmount, maxAmount + 1);
             Debug.LogError(fakeAmount);
         }
         else

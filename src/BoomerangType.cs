@@ -49,9 +49,11 @@ public class BoomerangType : ShotType
                     , playerAtk.direction.x) * Mathf.Rad2Deg;
             Quaternion rotate =
                 Quaternion.AngleAxis(shotAngle - 270, Vector3.forward);
-            // Cloning the fired bullet copies its components and the damage already bound to it.
+            // Cloning the fired bullet copies its components and the damage already bound to it;
+            // the flight is set up again, since its target and slot are not copied.
             GameObject bullet2 = GameObject.Instantiate(bullet
                 , playerAtk.atkPoint.position, rotate);
+            bullet2.GetComponent<BoomerangMove>().SetUpBoomerang(playerAtk);
         }
         playerAtk.postEvent(EventID.ON_PLAYER_ATK, bullet);
     }

@@ -5,6 +5,7 @@ using System.Collections;
 public class BossChaseScript : ChaseState
 {
     public float endTime = 6;
+    Coroutine endCoroutine;
     public override void Facing(Vector2 vt)
     {
         base.Facing(vt);
@@ -13,8 +14,9 @@ public class BossChaseScript : ChaseState
     public override void StartState(BaseState fromState, object[] param)
     {
         base.StartState(fromState, param);
-        // Leaves chase after endTime seconds even if the target is still alive.
-        myAI.StartCoroutine(EndStateByTime());
+        // Leaves chase after endTime seconds even if the target is still alive; leaving earlier
+        // stops the timer.
+        endCoroutine = myAI.StartCoroutine(EndStateByTime());
     }
 
     IEnumerator EndStateByTime()
@@ -23,9 +25,10 @@ public class BossChaseScript : ChaseState
         myAI.ChangeState(nextState, null);
     }
 
-    public void StopState()
+    public override void StopState()
     {
         base.StopState();
+        myAI.StopCoroutine(endCoroutine);
     }
 
     public override void SwitchState(BaseState currState, BaseState nextState)

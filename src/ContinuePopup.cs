@@ -59,6 +59,8 @@ public class ContinuePopup : MonoBehaviour
 
     public void BtnYes()
     {
+        // The countdown stops while the ad plays; the ad's end revives or declines.
+        StopAllCoroutines();
         // BtnNo is passed as the second callback, so that path closes the offer like declining.
         AutoSingleton<Admob>.Instance.ShowReward(()=> {
             OnReward();

@@ -41,10 +41,11 @@ public class DisplayFloatingDmg : MonoBehaviour {
     } 
     
     /// <summary>
-    /// Sets no scale, so a reused object keeps the scale from its last display.
+    /// Resets the scale, which a reused object may keep from a crit.
     /// </summary>
     public void SetHealDisplay(int amount)
     {
+        transform.localScale = Vector3.one;
         txt.text = "+" + amount;
         txt.color = DisplayDamageManager.instance.healColor;      
     }
@@ -59,6 +60,7 @@ public class DisplayFloatingDmg : MonoBehaviour {
     /// </summary>
     public void DisplayResourceCollect(int amount, EResource res)
     {
+        transform.localScale = Vector3.one;
         switch (res)
         {
             case EResource.Gold:

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.Globalization;
 
 public class EnemyEntity
 {   
@@ -35,13 +36,13 @@ public class EnemyEntity
             RowEnemy entity = new RowEnemy();
             entity.idMonster = int.Parse(grid[i][0]);
             entity.name = grid[i][1];
-            entity.atkRange = float.Parse(grid[i][2]);
-            entity.baseHp = float.Parse(grid[i][3]);
-            entity.hpGainPerLevel = float.Parse(grid[i][4]);
+            entity.atkRange = float.Parse(grid[i][2], CultureInfo.InvariantCulture);
+            entity.baseHp = float.Parse(grid[i][3], CultureInfo.InvariantCulture);
+            entity.hpGainPerLevel = float.Parse(grid[i][4], CultureInfo.InvariantCulture);
             entity.baseDmg = int.Parse(grid[i][5]);
             entity.dmgPerlevel = int.Parse(grid[i][6]);
-            entity.speed = float.Parse(grid[i][7]);
-            entity.atkRate = float.Parse(grid[i][8]);
+            entity.speed = float.Parse(grid[i][7], CultureInfo.InvariantCulture);
+            entity.atkRate = float.Parse(grid[i][8], CultureInfo.InvariantCulture);
             entity.itemDrop = int.Parse(grid[i][9]);
             entity.itemDropRate = int.Parse(grid[i][10]);
             entity.expgain = int.Parse(grid[i][11]);

@@ -28,14 +28,16 @@ public class EnemyHP : BaseHp
         if(dealer.dmg != 0)
         {
             deleOnTakeDmg?.Invoke();
+            int dmg = dealer.dmg;
             if (!isBoss && dealer.isDeadlyDmg)
             {
-                // Deadly damage becomes 9999 on non-boss enemies and is written back into the
-                // dealer itself, so that dealer keeps this damage for later targets.
+                // Deadly damage becomes 9999 on non-boss enemies for this hit only; the dealer
+                // gets its own damage back for later targets.
                 dealer.dmg = 9999;
             }
             receiver.OnTakeDmg(dealer);
             base.TakeDmg(dealer, isTrigger);
+            dealer.dmg = dmg;
         }        
     }
 

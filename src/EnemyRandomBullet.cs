@@ -28,11 +28,11 @@ public class EnemyRandomBullet : MonoBehaviour
         int random = UnityEngine.Random.Range(0, 101);
         for (int i = 0; i < listThreshHold.Count; i++)
         {
-            // The first threshold above the roll stops the walk and resets the trigger to
-            // "Attack1", keeping the bullet chosen so far.
+            // The first threshold above the roll stops the walk, keeping the bullet chosen so far
+            // and its trigger; a roll below every threshold falls back to entry 0 with "Attack1".
             if (random < listThreshHold[i].threshHold)
             {
-                myAtk.attackStringTrigger = "Attack1";
+                myAtk.attackStringTrigger = i == 0 ? "Attack1" : listThreshHold[i - 1].animString;
                 break;
             }
             myAtk.attackStringTrigger = listThreshHold[i].animString;

@@ -116,10 +116,9 @@ public class GachaControlUI : MonoBehaviour
     }
 
     /// <summary>
-    /// Subscriptions are made in Start, which runs once, so after a disable and re-enable the
-    /// ticket counts no longer refresh.
+    /// Subscriptions are made in Start, which runs once, so they are released only at destroy.
     /// </summary>
-    private void OnDisable()
+    private void OnDestroy()
     {
         _resources.OnGoldTicketChanged -= RefreshGoldTicket;
         _resources.OnDiamondTicketChanged -= RefreshDiamondTicket;

@@ -6,17 +6,19 @@ public class GoldDrop : MonoBehaviour
     public int amount;
     float speed = 10;
     // Start is called before the first frame update
-    void Start()
+    System.Collections.IEnumerator Start()
     {
-        // Uncollected drops vanish after 30 seconds.
-        Destroy(gameObject, 30f);
+        // Uncollected drops vanish after 30 seconds; one already flying to its counter stays.
+        yield return new WaitForSeconds(30f);
+        if (itemObj == null) Destroy(gameObject);
     }
     /// <summary>
-    /// Any trigger contact starts the flight toward the matching on-screen counter; the popup is
-    /// shown then, but the amount counts only on arrival.
+    /// The first trigger contact starts the flight toward the matching on-screen counter; the popup
+    /// is shown then, but the amount counts only on arrival.
     /// </summary>
     private void OnTriggerEnter2D(Collider2D collision)
     {
+        if (itemObj != null) return;
         switch(resource)
         {
             case EResource.Gold:

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System;
+using System.Globalization;
 using Pathfinding.Drawing;
 using Spine.Unity;
 
@@ -39,13 +40,12 @@ public class GunEnetity {
             row.isRanged = int.Parse(data[i][3]) == 0 ? false : true;
             row.baseDmg = (int.Parse(data[i][4]));
             row.dmgPerlevel = (int.Parse(data[i][5]));
-            // float.Parse follows the device culture, so a comma-decimal locale reads "1.5"
-            // wrongly or throws.
-            row.baserReload = (float.Parse(data[i][6]));
-            row.reloadPerLevel = (float.Parse(data[i][7]));
+            // Decimals use a dot whatever the device culture.
+            row.baserReload = (float.Parse(data[i][6], CultureInfo.InvariantCulture));
+            row.reloadPerLevel = (float.Parse(data[i][7], CultureInfo.InvariantCulture));
             row.baseAmmo = (int.Parse(data[i][8]));
             row.ammoPerLevel = (int.Parse(data[i][9]));
-            row.atkRate = (float.Parse(data[i][10]));
+            row.atkRate = (float.Parse(data[i][10], CultureInfo.InvariantCulture));
             row.effectType = (int.Parse(data[i][11]));
             row.effectRate = (int.Parse(data[i][12]));
             row.effectStat = (int.Parse(data[i][13]));

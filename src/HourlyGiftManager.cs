@@ -146,11 +146,11 @@ public class HourlyGiftManager : MonoBehaviour
             _elapsedTime = _claimTime - DateTime.Now;
             _timeBuilder.Length = 0;
             _timeBuilder.Capacity = 16;
-            _timeBuilder.Append(_elapsedTime.Hours);
+            _timeBuilder.Append(_elapsedTime.Hours.ToString("00"));
             _timeBuilder.Append(':');
-            _timeBuilder.Append(_elapsedTime.Minutes);
+            _timeBuilder.Append(_elapsedTime.Minutes.ToString("00"));
             _timeBuilder.Append(':');
-            _timeBuilder.Append(_elapsedTime.Seconds);
+            _timeBuilder.Append(_elapsedTime.Seconds.ToString("00"));
 
             _countdown.text = _timeBuilder.ToString();
             yield return null;

@@ -19,13 +19,14 @@ public class LevelWave {
         return allMonsterSpawn;
     }
     /// <summary>
-    /// Not reset by Load, so loading twice adds counts to the old total.
+    /// Reset by Load, so loading again counts the table once.
     /// </summary>
     public int totalEnemyInLevel;
     public void Load(TextAsset csv)
     {
         // Parsing starts at row 1 to skip the header; each row needs 8 columns.
         allMonsterSpawn.Clear();
+        totalEnemyInLevel = 0;
         string[][] data = CsvParser2.Parse(csv.text);
 
         for (int i = 1; i < data.Length; i++)

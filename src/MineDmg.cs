@@ -7,6 +7,7 @@ public class MineDmg : BaseDealDmg
     public float radius;
     public float lifeTime;
     public GameObject explosionObj;
+    bool isExploded;
 
     /// <summary>
     /// Arms after 0.75 seconds so the mine cannot go off where it was dropped; it is destroyed
@@ -22,9 +23,11 @@ public class MineDmg : BaseDealDmg
     private void OnTriggerEnter2D(Collider2D other)
     {
         var otherLayer = other.gameObject.layer;
-        // True only when the other object's layer is a bit set in layermask.
-        if (layermask == (layermask | (1 << otherLayer)))
+        // True only when the other object's layer is a bit set in layermask; the mine goes off
+        // once, though several bodies may touch it in one step.
+        if (!isExploded && layermask == (layermask | (1 << otherLayer)))
         {
+            isExploded = true;
             GameObject explosion;
             if (explosionObj != null)
             {

@@ -36,8 +36,8 @@ public class ParabolMove : MonoBehaviour
             col.enabled = true;
         }
 
-        counter += Time.fixedDeltaTime;
-        speed += Time.fixedDeltaTime * speedUpOverTime;
+        counter += Time.deltaTime;
+        speed += Time.deltaTime * speedUpOverTime;
         Vector2 originDistance = aimPoint - originPoint;
         Vector2 distanceToAim = aimPoint - myVirtualPosition;
         // Progress is counter * speed / flight length; Vector2.Lerp clamps it at 1, so the ground

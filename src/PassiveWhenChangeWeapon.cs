@@ -5,9 +5,9 @@ public class PassiveWhenChangeWeapon : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        // The sender must be a PlayerAttack and the parameter a GunData, or the casts throw.
+        // The sender is the PlayerAttack and the parameter the WeaponData switched to.
         this.registerListener(EventID.ON_CHANGE_WEAPON, (sender, param) => {
-            OnChangeWeapon((GunData)param, (PlayerAttack)sender);
+            OnChangeWeapon(((WeaponData)param).GunData, (PlayerAttack)sender);
         });
     }
 

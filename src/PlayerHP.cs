@@ -266,6 +266,7 @@ public class PlayerHp : BaseHp
         CameraFollow.instance.OffFocus(true);
         isOnRevive = false;
         isDeath = false;
-        anim.updateMode = AnimatorUpdateMode.UnscaledTime;
+        // Back to scaled time, which the death set aside for its animation.
+        anim.updateMode = AnimatorUpdateMode.Normal;
     }
 }

@@ -47,6 +47,8 @@ public class PlayerMissions : AssetSingleton<PlayerMissions>
         // adding is checked.
         if (mission.Current < mission.Target)
             mission.Current += count;
+        else
+            return;
         // check all missions are completed then increase special one
         if (IsAllMissionCompleted())
         {

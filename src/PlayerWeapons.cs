@@ -80,10 +80,10 @@ public class PlayerWeapons : AssetSingleton<PlayerWeapons>
             _carry.Add(ScriptableObject.CreateInstance<WeaponData>());
             WeaponInfo info = _infos[_carryIndex[i]];
             string name = info.Name;
-            _carry[i] = Instantiate(Resources.Load<WeaponData>(Path.Combine(WEAPON_PATH, name)));
-            _carry[i].Level = info.Level;
-            _carry[i].Rarelity = info.Rarelity;
-            _carry[i].Passives = GetPassives(info.Passives);
+            _carry[_carry.Count - 1] = Instantiate(Resources.Load<WeaponData>(Path.Combine(WEAPON_PATH, name)));
+            _carry[_carry.Count - 1].Level = info.Level;
+            _carry[_carry.Count - 1].Rarelity = info.Rarelity;
+            _carry[_carry.Count - 1].Passives = GetPassives(info.Passives);
         }
         
         _gachaGold = new PlayerGacha(GOLD_PATH);

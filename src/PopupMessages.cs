@@ -12,6 +12,7 @@ public class PopupMessages : AutoSingleton<PopupMessages>
 
     private const string EXP_MESSAGES = "Not enough exp.";
     private const string MONEY_MESSAGES = "Not enough money. Buy more?";
+    private const string DIAMOND_MESSAGES = "Not enough diamond. Buy more?";
     private const string TICKET_MESSAGES = "Not enough ticket. Buy more.";
 
     protected override void Awake()
@@ -47,7 +48,7 @@ public class PopupMessages : AutoSingleton<PopupMessages>
 
     public void NotEnoughDiamond()
     {
-        Show(MONEY_MESSAGES, () =>
+        Show(DIAMOND_MESSAGES, () =>
         {
             ShopControlUI.Instance.ShowDiamondCanvas();
         }, () =>

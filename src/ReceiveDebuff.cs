@@ -396,13 +396,14 @@ public class ReceiveDebuff : MonoBehaviour
             case EEffectType.POISON:
                 break;
             case EEffectType.SLOW:
-                myMove.isSlow = true;
+                myMove.isSlow = false;
                 myMove.BonusSpeed(debuffInfo.effectValue);
                 break;
             case EEffectType.FREEZE:
                 break;
             case EEffectType.CONFUSE:
-                myMove.GetConfuse(false);
+                // A longer confuse from another source keeps the shared status, and movement, on.
+                myMove.GetConfuse(allInActiveStatus.Exists(x => x.effectType == EEffectType.CONFUSE && x.isOnStatus));
                 break;
             default:
                 break;
@@ -426,6 +427,8 @@ public class ReceiveDebuff : MonoBehaviour
                 return Preload.instance.effectStatusIcon.effectIce;
             case EEffectType.CONFUSE:
                 return Preload.instance.effectStatusIcon.effectConfuse;
+            case EEffectType.STUN:
+                return Preload.instance.effectStatusIcon.effectStun;
             default:
                 return Preload.instance.effectStatusIcon.effectBurn;
         }
@@ -440,7 +443,8 @@ public class ReceiveDebuff : MonoBehaviour
                     int rd = UnityEngine.Random.Range(1, 101);
                     if (rd <= debuff.effectRate)
                     {
-                        AddDebuff(dealer.idSource, debuff);
+                        // Each character keeps its own copy, since AddDebuff keeps and changes it.
+                        AddDebuff(dealer.idSource, new DebuffInfo { effectType = debuff.effectType, effectRate = debuff.effectRate, effectValue = debuff.effectValue, maxDuration = debuff.maxDuration });
                     }
                 }
     }

@@ -36,7 +36,7 @@ public class ScrollSnapUI : MonoBehaviour
         _scrollSnap.onDrag = PauseAutoSnap;
         _scrollSnap.onRelease.AddListener(OnRelease);
         _scrollSnap.onLerpComplete.AddListener(OnLerpComplete);
-        _currentNode = _scrollSnap.CurrentIndex;
+        _currentNode = _doubleIndex ? _scrollSnap.CurrentIndex % 2 : _scrollSnap.CurrentIndex;
         ActiveNode();
     }
 

@@ -51,8 +51,8 @@ public class SpawnOnReload : SpawnOnTakeDmg
     }
     public override string GetDescription()
     {
-        // Formats with coolDownTime from the base class, not with this class's cooldown field.
-        return string.Format(_description, coolDownTime);
+        // Formats with this class's cooldown, the one CooldownIE waits.
+        return string.Format(_description, cooldown);
     }
     public override void OnSwitchTo()
     {

@@ -132,16 +132,14 @@ public class TrackerManager : MonoBehaviour
             case EMissionLevel.Gold:
                 if (entity.missionInfo.IsClear)
                 {
-                    // Gold missions share secretCount and SecretTrack with Secret missions, so
-                    // both move one shared counter.
-                    secretCount = entity.missionInfo.Target;
+                    goldCount = entity.missionInfo.Target;
                     entity.isDone = true;
                     entity.gameObject.SetActive(false);
                 }
                 entity.trackTxt.text = "collect gold " + 0 + "/" + entity.missionInfo.Target;
                 EventDispatcherExtendsion.registerListener(this, EventID.ON_COLLECT_GOLD, (sender, param) =>
                 {
-                    SecretTrack(entity);
+                    GoldKill(entity);
                 });
                 break;
           
@@ -180,11 +178,11 @@ public class TrackerManager : MonoBehaviour
 
     void GoldKill(TrackEntity entity)
     {
-        if (skillCount < entity.missionInfo.Target)
+        if (goldCount < entity.missionInfo.Target)
         {
-            skillCount++;
-            entity.trackTxt.text = "collect gold " + GamePlayManager.instance.goldAquirred + "/" + entity.missionInfo.Target;
-            if (skillCount >= entity.missionInfo.Target)
+            goldCount++;
+            entity.trackTxt.text = "collect gold " + goldCount + "/" + entity.missionInfo.Target;
+            if (goldCount >= entity.missionInfo.Target)
             {
                 entity.starImg.sprite = Preload.instance.starFill;
                 entity.isDone = true;
@@ -243,7 +241,7 @@ public class TrackerManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Counts one event per call up to Target; secretCount is shared with Gold missions.
+    /// Counts one event per call up to Target.
     /// </summary>
     void SecretTrack(TrackEntity entity)
     {

@@ -22,6 +22,8 @@ public class TriggerStory : MonoBehaviour
 
     private void OnTriggerEnter2D(Collider2D collision)
     {
+        // Only an object tagged Player reaches the story point.
+        if (collision.gameObject.tag != "Player") return;
         if (isOnTriggerActive)
         {
             // Auto-start zones freeze play before the dialogue opens; the callback registered in
@@ -39,6 +41,7 @@ public class TriggerStory : MonoBehaviour
 
     private void OnTriggerExit2D(Collider2D collision)
     {
+        if (collision.gameObject.tag != "Player") return;
         // Auto-start zones never show the button, so there is nothing to hide or reset.
         if (isOnTriggerActive)
         {

@@ -239,7 +239,10 @@ public class CoreJobTests
         var preload = new GameObject("Preload").AddComponent<Preload>();
         preload.enemyPrefab = prefabs;
         preload.monsterData = Scenes.Table("Monsters.csv");
-        preload.LoadMonsterData();
+        var culture = System.Globalization.CultureInfo.CurrentCulture;
+        System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE"); // a phone whose decimals are commas
+        try { preload.LoadMonsterData(); }
+        finally { System.Globalization.CultureInfo.CurrentCulture = culture; }
 
         string[] rows = preload.monsterData.text.Split('\n').Select(r => r.Trim()).Skip(1).ToArray();
         for (int i = 0; i < prefabs.Length; i++)
@@ -310,6 +313,7 @@ public class CoreJobTests
         Assert.Equal(hp.maxHp / 2, hp.currHp);
         Assert.True(hp.isInvicible);
         Assert.Equal(1f, Time.timeScale);
+        Assert.Equal(AnimatorUpdateMode.Normal, hp.anim.updateMode); // the hero animates in game time again
         Assert.All(PanelEndGame.instance.allPanel, p => Assert.False(p.activeSelf));
         Assert.Empty(EngineHost.Exceptions);
     }

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Issue 18: the melee swing reloads, charge weapons fire only on a pressed release, the laser beam reaches along the aim.</summary>
+/// <summary>Issue 18: the melee swing reloads, charge weapons fire only on a pressed release, the laser beam reaches along the aim; twin-shot boomerangs both fly.</summary>
 [Collection("Engine")]
 public class FireModeTests
 {
@@ -37,6 +37,24 @@ public class FireModeTests
         Assert.Equal(full - 1, atk.GetCurrAmmo());
         Play.Do("tap Pause", "tap Resume", "wait 1");
         Assert.Equal(full - 1, atk.GetCurrAmmo());
+        Assert.Empty(EngineHost.Exceptions);
+    }
+
+    [Fact]
+    public void TwinShotBoomerangsBothFlyAlongTheAimAndRefillTheirOwnSlot()
+    {
+        Play.Boot(true);
+        PlayerHeroes.Instance.HeroData = PlayerHeroes.Instance.GetHeroData("Carrot");
+        Play.Carry("Boomerang", 1);
+        Play.Load("1");
+        PlayerAttack atk = PlayerInfo.instance.atk;
+        Play.Do("tap CloseQuest", "tap ChangeWeapon", "stick 1 0", "wait 0.04", "stick 0 0", "tap Skill", "press Shoot", "wait 0.8");
+        BoomerangMove[] thrown = Play.All<BoomerangMove>().ToArray();
+        Assert.Equal(2, thrown.Length);
+        Assert.All(thrown, b => Assert.InRange(b.transform.position.x, 6f, 6.2f)); // both out along the aim
+        Play.Do("release Shoot");
+        Play.Until(() => !Play.All<BoomerangMove>().Any(), 3f);
+        Assert.Equal(new[] { 12, 1 }, atk.currAmmo.Take(2));
         Assert.Empty(EngineHost.Exceptions);
     }
 

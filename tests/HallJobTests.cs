@@ -288,7 +288,7 @@ public class HallJobTests
         string shown = Do("tap HourlyGift");
         Assert.True(Wealth() > wealth);
         Assert.Matches(@"\[(ResourceReward|WeaponReward)\]", shown);
-        Assert.Contains("HourlyGift \"3:59:5", shown);
+        Assert.Contains("HourlyGift \"03:59:5", shown);
         using (var file = new BinaryReader(File.OpenRead(Path.Combine(dir, "HourlyGift.dat"))))
             Assert.InRange((DateTime.FromBinary(file.ReadInt64()) - DateTime.Now).TotalMinutes, 239, 240);
 

@@ -33,6 +33,8 @@ public class MoreLevelJobTests
         Assert.True(arrow.enabled);
         Assert.Equal(new Vector3(2f, 3f, 0f), arrow.transform.position); // within 5: above the story point
         Assert.True(Vector3.Distance(Vector3.down, arrow.transform.right) < 0.01f); // pointing down at it
+        Assert.DoesNotContain("TalkerName", Play.Do("stick 1 0", "wait 0.04", "stick 0 0", "press Shoot", "wait 0.3", "release Shoot")); // a shot through it starts no talk
+        Assert.NotNull(Object.FindObjectOfType<TriggerStory>());
         Assert.Contains("Content: " + Line("Story"), Play.Do("stick 1 0", "wait 0.5"));
         Assert.Equal(0f, Time.timeScale);
         Play.Do("tap Next");
@@ -132,7 +134,7 @@ public class MoreLevelJobTests
         Assert.Empty(EngineHost.Exceptions);
     }
 
-    // ---- Hazards (level 3's spike trap, level 4's secret) -----------------------------
+    // ---- Hazards and stage missions (level 3's spike trap, level 4's secret, level 2's gold) --
 
     [Fact]
     public void SpikeTrapHurtsOnEachStepOntoItNotWhileStandingOnIt()
@@ -149,19 +151,39 @@ public class MoreLevelJobTests
         Assert.Empty(EngineHost.Exceptions);
     }
 
+    // Zone 1's level with the given missions; returns the row of its third mission.
+    private static TrackEntity ThirdMissionRow(string mission, string level)
+    {
+        Play.Boot(true);
+        PlayerStages.Instance.Mission = Resources.Load<LevelData>("ZoneInfos/Zone 1/" + mission);
+        Play.Load(level);
+        return Object.FindObjectOfType<TrackerManager>().trackEntities[2];
+    }
+
     [Fact]
     public void SecretIsFoundByWalkingOntoItAndFillsTheSecretMission()
     {
-        Play.Boot(true);
-        PlayerStages.Instance.Mission = Resources.Load<LevelData>("ZoneInfos/Zone 1/Mission 4");
-        Play.Load("4");
-        TrackEntity row = Object.FindObjectOfType<TrackerManager>().trackEntities[2];
+        TrackEntity row = ThirdMissionRow("Mission 4", "4");
         Assert.Contains("QuestTxt: found 0/1 secret", Play.Do("tap CloseQuest", "wait 1"));
         Play.Do("stick 1 1", "wait 0.5", "stick 0 0");
         Assert.Null(Object.FindObjectOfType<SecretItem>());
         Assert.True(row.isDone);
         Assert.Contains("QuestTxt: found 1/1 secret", HostInput.Do("screen"));
         Assert.Equal(0, GamePlayManager.instance.goldAquirred);
+        Assert.Empty(EngineHost.Exceptions);
+    }
+
+    [Fact]
+    public void GoldMissionCountsEachGoldPickupOnItsOwnRow()
+    {
+        TrackEntity row = ThirdMissionRow("Mission 2", "2");
+        Assert.Contains("QuestTxt: collect gold 0/3", Play.Do("tap CloseQuest", "wait 1"));
+        GamePlayManager.instance.CollectGold(20);
+        Assert.Contains("QuestTxt: collect gold 1/3", HostInput.Do("screen"));
+        GamePlayManager.instance.CollectGold(20);
+        GamePlayManager.instance.CollectGold(20);
+        Assert.True(row.isDone);
+        Assert.Contains("QuestTxt: collect gold 3/3", HostInput.Do("screen"));
         Assert.Empty(EngineHost.Exceptions);
     }
 

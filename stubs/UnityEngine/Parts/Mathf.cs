@@ -18,6 +18,7 @@ namespace UnityEngine
         public static float Pow(float f, float p) => (float)Math.Pow(f, p);
         public static float Abs(float f) => Math.Abs(f);
         public static int Abs(int value) => Math.Abs(value);
+        public static int Max(int a, int b) => Math.Max(a, b);
 
         // Unity rounds half to even (Math.Round default).
         public static int RoundToInt(float f) => (int)Math.Round(f);
