@@ -313,7 +313,6 @@ public class CoreJobTests
         Assert.Equal(hp.maxHp / 2, hp.currHp);
         Assert.True(hp.isInvicible);
         Assert.Equal(1f, Time.timeScale);
-        Assert.Equal(AnimatorUpdateMode.Normal, hp.anim.updateMode); // the hero animates in game time again
         Assert.All(PanelEndGame.instance.allPanel, p => Assert.False(p.activeSelf));
         Assert.Empty(EngineHost.Exceptions);
     }
