@@ -30,8 +30,8 @@ public class BaseDealDmg : MonoBehaviour
     List<BaseAttachBullet> listEffect = new List<BaseAttachBullet>();
 
     /// <summary>
-    /// Each carrier gets its own copies of the debuffs, since ReceiveDebuff keeps and changes the
-    /// DebuffInfo it is handed. A null list means no debuffs.
+    /// Each carrier keeps its own list, so a weapon's later list changes miss bullets already
+    /// fired; ReceiveDebuff copies each debuff it takes. A null list means no debuffs.
     /// </summary>
     public void BindingBulletInfo(int dmg, LayerMask layermask, ECharacter from, List<DebuffInfo> listDebuff, GameObject source, bool isCrit, float scaleValue)
     {
@@ -42,21 +42,7 @@ public class BaseDealDmg : MonoBehaviour
         idSource = source != null ? source.GetInstanceID() : 0;
         this.isCrit = isCrit;
         this.scaleValue = scaleValue;
-        this.listDebuff = new List<DebuffInfo>();
-        if (listDebuff != null)
-        {
-            foreach (var debuff in listDebuff)
-            {
-                this.listDebuff.Add(new DebuffInfo
-                {
-                    effectType = debuff.effectType,
-                    effectRate = debuff.effectRate,
-                    effectValue = debuff.effectValue,
-                    maxDuration = debuff.maxDuration,
-                    currDuration = debuff.maxDuration
-                });
-            }
-        }
+        this.listDebuff = listDebuff != null ? new List<DebuffInfo>(listDebuff) : new List<DebuffInfo>();
     }
 
     /// <summary>

@@ -32,7 +32,7 @@ public class EnemyRandomBullet : MonoBehaviour
             // and its trigger; a roll below every threshold falls back to entry 0 with "Attack1".
             if (random < listThreshHold[i].threshHold)
             {
-                myAtk.attackStringTrigger = i == 0 ? "Attack1" : listThreshHold[i - 1].animString;
+                if (i == 0) myAtk.attackStringTrigger = "Attack1";
                 break;
             }
             myAtk.attackStringTrigger = listThreshHold[i].animString;
