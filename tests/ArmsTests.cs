@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Issue 15: the weapon rack and the fusion machine in the Hall the host builds, their tutorials done.</summary>
+/// <summary>The weapon rack and the fusion machine in the Hall the host builds, their tutorials done.</summary>
 [Collection("Engine")]
 public class ArmsTests
 {

@@ -12,7 +12,7 @@ using Xunit;
 [Collection("Engine")]
 public class CoreJobTests
 {
-    // ---- Issue 6: save singletons and the gacha --------------------------------------------
+    // ---- Save singletons and the gacha --------------------------------------------
 
     [Fact]
     public void FirstStartWritesEverySaveAndTheNextStartLoadsThem()
@@ -85,7 +85,7 @@ public class CoreJobTests
         Assert.Empty(EngineHost.Exceptions);
     }
 
-    // ---- Issue 4: the event bus ---------------------------------------------------------------
+    // ---- The event bus ---------------------------------------------------------------
 
     [Fact]
     public void EventBusReachesEveryLiveListenerWithThePayloadAndSkipsDestroyedOnes()
@@ -116,7 +116,7 @@ public class CoreJobTests
         Assert.Empty(EngineHost.Exceptions);
     }
 
-    // ---- Issue 9: slips on job paths ----------------------------------------------------------
+    // ---- Zones, kills, the split boss, tables and reminders -----------------------------------
 
     [Fact]
     public void ZoneTwoOpensOnceZoneOnesLastLevelHasItsFirstStar()
@@ -281,7 +281,7 @@ public class CoreJobTests
         Assert.Empty(EngineHost.Exceptions);
     }
 
-    // ---- Issue 7: store, ads, pool ------------------------------------------------------------
+    // ---- Store, ads, pool ------------------------------------------------------------
 
     [Fact]
     public void GoldPackIsDeclinedByTheStoreUntilPaidThenGrantedAndSaved()

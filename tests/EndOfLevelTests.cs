@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Issue 14: the end of a level pays the run once, and a boss back from its split can be counted.</summary>
+/// <summary>The end of a level pays the run once, and a boss back from its split can be counted.</summary>
 [Collection("Engine")]
 public class EndOfLevelTests
 {

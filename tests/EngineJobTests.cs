@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Issue 21: what a frame destroys or re-enables, as the game meets it through the host.</summary>
+/// <summary>What a frame destroys or re-enables, as the game meets it through the host.</summary>
 [Collection("Engine")]
 public class EngineJobTests
 {

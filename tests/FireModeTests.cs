@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Issue 18: the melee swing reloads, charge weapons fire only on a pressed release, the laser beam reaches along the aim; twin-shot boomerangs both fly.</summary>
+/// <summary>The melee swing reloads, charge weapons fire only on a pressed release, the laser beam reaches along the aim; twin-shot boomerangs both fly.</summary>
 [Collection("Engine")]
 public class FireModeTests
 {

@@ -39,7 +39,7 @@ public class HallJobTests
         Assert.Empty(EngineHost.Exceptions);
     }
 
-    // ---- Issue 11: a panel's first-visit dialogue runs to its end callback ---------------------------
+    // ---- A panel's first-visit dialogue runs to its end callback ---------------------------
 
     [Fact]
     public void FirstVisitDialogueGoesLineByLineAndItsEndShowsTheTutorial()

@@ -2,7 +2,7 @@ using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Issue 20: the host's screen and taps as the game's own UI gives them.</summary>
+/// <summary>The host's screen and taps as the game's own UI gives them.</summary>
 [Collection("Engine")]
 public class HostScreenTests
 {

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-/// <summary>Issue 5 and the level jobs, played in the level scenes the host builds.</summary>
+/// <summary>The level jobs, played in the level scenes the host builds.</summary>
 [Collection("Engine")]
 public class LevelJobTests
 {
@@ -39,7 +39,7 @@ public class LevelJobTests
         Assert.Empty(EngineHost.Exceptions);
     }
 
-    // ---- Issue 5: a player bullet kills an enemy, its drops reach the counters -----
+    // ---- A player bullet kills an enemy, its drops reach the counters -----
 
     [Fact]
     public void ShotEnemiesDieAndTheirExpFliesToTheCounter()
@@ -64,7 +64,7 @@ public class LevelJobTests
         Assert.Empty(EngineHost.Exceptions);
     }
 
-    // ---- Issue 5: enemies chase and hit, armour first; the loss and Replay -----------
+    // ---- Enemies chase and hit, armour first; the loss and Replay -----------
 
     [Fact]
     public void EnemiesWearTheArmourDownBeforeHealthUntilThePlayerLosesAndReplays()
@@ -88,7 +88,7 @@ public class LevelJobTests
         Assert.Empty(EngineHost.Exceptions);
     }
 
-    // ---- Issue 5: a lethal hit cancelled once by the hero passive ReviveOnDeath -----------------
+    // ---- A lethal hit cancelled once by the hero passive ReviveOnDeath -----------------
 
     [Fact]
     public void SecondLifeRevivesTheHeroOnceAtThirtyPercent()

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Issue 16: the zone map's Play button and its star effect, in the Hall the host builds.</summary>
+/// <summary>The zone map's Play button and its star effect, in the Hall the host builds.</summary>
 [Collection("Engine")]
 public class LevelPickerTests
 {

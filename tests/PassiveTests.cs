@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Issue 19: hero and weapon passives, played in level 1 as the host builds it.</summary>
+/// <summary>Hero and weapon passives, played in level 1 as the host builds it.</summary>
 [Collection("Engine")]
 public class PassiveTests
 {

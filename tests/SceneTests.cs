@@ -96,7 +96,7 @@ internal static class Play
         type.GetField(field, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, value);
 }
 
-/// <summary>Issue 8: each scene started through the host's own builder.</summary>
+/// <summary>Each scene started through the host's own builder.</summary>
 [Collection("Engine")]
 public class SceneTests
 {
