@@ -1,4 +1,3 @@
-using BuffProject;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
