@@ -9,7 +9,7 @@ public class ChargeType : BaseGunType
     /// <summary>
     /// Charge stops rising at 5 seconds, which caps the damage multiplier at 100 + 500 = 600.
     /// </summary>
-    protected float maxChargeTime = 5;
+    protected float maxChargeTime = Constant.maxChargeTime;
 
     protected bool isHold;
 

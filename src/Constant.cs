@@ -1,8 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Shared tuning values; the elite multipliers used in EnemyInfo and EnemyAI are written there as
-/// literals, not read from here.
+/// Shared tuning values.
 /// </summary>
 public class Constant {
     public const int slowAmount = 30;

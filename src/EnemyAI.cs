@@ -53,6 +53,6 @@ public class EnemyAI : BaseAI
         myHp.maxHp *= 2;
         myHp.currHp = myHp.maxHp;
         myHp.BindSlider();
-        gameObject.transform.localScale = Vector3.one * 1.5f;
+        gameObject.transform.localScale = Vector3.one * Constant.multipleScale;
     }
 }

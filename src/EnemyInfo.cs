@@ -69,10 +69,10 @@ public class EnemyInfo : MonoBehaviour {
         
         if (isEllite)
         {
-            transform.localScale = Vector3.one * 1.5f;
-            GetComponent<Pathfinding.RVO.RVOController>().radius *= 1.5f;
-            multipleHpEllite = 5;
-            multipleDmgEllite = 2;
+            transform.localScale = Vector3.one * Constant.multipleScale;
+            GetComponent<Pathfinding.RVO.RVOController>().radius *= Constant.multipleScale;
+            multipleHpEllite = Constant.multipleHp;
+            multipleDmgEllite = Constant.multipleAtk;
         }
         BaseAtk atk = GetComponent<BaseAtk>();
         atk.originalDmg = Mathf.RoundToInt((atk.originalDmg + (dmgPerlevel * level)) * multipleDmgEllite);
