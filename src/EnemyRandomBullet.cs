@@ -32,7 +32,7 @@ public class EnemyRandomBullet : MonoBehaviour
             // and its trigger; a roll below every threshold falls back to entry 0 with "Attack1".
             if (random < listThreshHold[i].threshHold)
             {
-                if (i == 0) myAtk.attackStringTrigger = "Attack1";
+                if (i == 0) myAtk.attackStringTrigger = BaseAtk.ATTACK_ANIM_STRING;
                 break;
             }
             myAtk.attackStringTrigger = listThreshHold[i].animString;
@@ -49,5 +49,5 @@ public class ThreshHoldBullet
 {
     public GameObject bullet;
     public int threshHold;
-    public string animString = "Attack1";
+    public string animString = BaseAtk.ATTACK_ANIM_STRING;
 }
