@@ -9,10 +9,10 @@ public class CollisionDmg : BaseDealDmg {
         // Layer bit test: damage is dealt only to layers included in layermask.
         if ((layermask & (1 << layer)) != 0)
         {
-            BaseHp br = other.gameObject.GetComponent<BaseHp>();
-            if (br != null)
+            BaseHp hp = other.gameObject.GetComponent<BaseHp>();
+            if (hp != null)
             {
-                br.TakeDmg(this, true);
+                hp.TakeDmg(this, true);
             }            
         }
     }

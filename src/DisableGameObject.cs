@@ -7,9 +7,9 @@ public class DisableGameObject : MonoBehaviour {
 	void Awake () 
     {
         // Every listed object is deactivated in Awake, before any Start runs.
-        foreach(var game in gameObjectNeedActive)
+        foreach(var go in gameObjectNeedActive)
         {
-            game.SetActive(false);
+            go.SetActive(false);
         }
 	}
 }

@@ -55,10 +55,10 @@ public class DisplayDamageManager : MonoBehaviour {
         }
     }
 
-    public void DisplayImpact(Vector3 postion)
+    public void DisplayImpact(Vector3 position)
     {
         // Impacts go back to the pool after 1 s of scaled time.
-        GameObject impact = EasyObjectPool.instance.GetObjectFromPool(POOL_DISPLAY_IMPACT_NAME, postion, Quaternion.identity);       
+        GameObject impact = EasyObjectPool.instance.GetObjectFromPool(POOL_DISPLAY_IMPACT_NAME, position, Quaternion.identity);       
         StartCoroutine(UnDisplayAfterTime(impact, 1f));
     }
 

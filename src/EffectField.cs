@@ -14,13 +14,13 @@ public class EffectField : BaseDealDmg
     {
         // Every second, damages each BaseHp in the circle on layermask for as long as this object
         // exists.
-        Collider2D[] listHitby = Physics2D.OverlapCircleAll(transform.position, radius, layermask);
-        foreach (var item in listHitby)
+        Collider2D[] hits = Physics2D.OverlapCircleAll(transform.position, radius, layermask);
+        foreach (var item in hits)
         {
-            BaseHp enemybr = item.gameObject.GetComponent<BaseHp>();
-            if (enemybr != null)
+            BaseHp hp = item.gameObject.GetComponent<BaseHp>();
+            if (hp != null)
             {
-                enemybr.TakeDmg(this, true);
+                hp.TakeDmg(this, true);
             }
         }
     }

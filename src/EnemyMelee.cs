@@ -21,8 +21,8 @@ public class EnemyMelee : BaseAtk
     public void DoAttack()
     {
         Vector3 diff = currTarget.transform.position - transform.position;
-        float magni = diff.magnitude;
-        Vector3 dir = diff / magni;       
+        float distance = diff.magnitude;
+        Vector3 dir = diff / distance;       
         ExtDebug.DrawBoxCastBox(transform.position, new Vector3(2, 2, 0), Quaternion.identity, dir, atkRadius, Color.green, 10f);
     }
 }

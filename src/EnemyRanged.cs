@@ -46,16 +46,16 @@ public class EnemyRanged : BaseAtk
 
         //rotate the sprite
 
-        float angel = Mathf.Atan2(dir.y, dir.x) * Mathf.Rad2Deg;
+        float angle = Mathf.Atan2(dir.y, dir.x) * Mathf.Rad2Deg;
 
-        Quaternion rotation = Quaternion.AngleAxis(angel, Vector3.forward);
+        Quaternion rotation = Quaternion.AngleAxis(angle, Vector3.forward);
 
-        GameObject tmpBullet = Instantiate(bulletPrefab, atkPoint.transform.position, rotation);
+        GameObject bullet = Instantiate(bulletPrefab, atkPoint.transform.position, rotation);
 
-        BindDmgToBullet(tmpBullet, myInfo.listDebuff, 100f);
+        BindDmgToBullet(bullet, myInfo.listDebuff, 100f);
 
 
-        ParabolMove parabol = tmpBullet.GetComponent<ParabolMove>();
+        ParabolMove parabol = bullet.GetComponent<ParabolMove>();
 
         // Only arcing bullets need an explicit landing point; others move on their own.
         if(parabol != null)

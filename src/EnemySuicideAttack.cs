@@ -41,9 +41,9 @@ public class EnemySuicideAttack : BaseAtk
     }
     public void DoExplosion()
     {
-        GameObject tmpBullet = Instantiate(bulletPrefab, transform.position, Quaternion.identity);
+        GameObject bullet = Instantiate(bulletPrefab, transform.position, Quaternion.identity);
 
-        BindDmgToBullet(tmpBullet, listDebuff, 100f);
+        BindDmgToBullet(bullet, listDebuff, 100f);
 
         // Explosion kills the attacker by dealing a very large amount of damage to itself.
         GetComponent<BaseHp>().TakeDmgCalculate(9999, false);
