@@ -24,8 +24,7 @@ public class ChargeType : BaseGunType
         var bullet = SpawnBullet(playerAtk.bulletPrefab);
         // Size grows with charge: 2 seconds gives 1 + 2 * 0.5 = 2 times scale.
         bullet.transform.localScale = (1+chargeTime*0.5f) * Vector3.one;
-        List<DebuffInfo> listDebuff = new List<DebuffInfo>();
-        listDebuff = playerAtk.currGunData.GunData.listDebuff;
+        List<DebuffInfo> listDebuff = playerAtk.currGunData.GunData.listDebuff;
         // Binds damage again with the charge multiplier, e.g. 3 seconds gives 400, in place of the
         // plain 100 from SpawnBullet.
         playerAtk.BindDmgToBullet(bullet, listDebuff,100 + 100 * chargeTime);

@@ -12,8 +12,7 @@ public class DisplayFloatingDmg : MonoBehaviour {
     public void SetDmgDisplay(int dmg, bool isCrit, ECharacter victim)
 	{
         Color color = DisplayDamageManager.instance.takeDmgColor;
-        string prefix = string.Empty;
-        prefix = "-";
+        string prefix = "-";
         switch (victim)
         {
             case ECharacter.ENEMY:
@@ -35,8 +34,7 @@ public class DisplayFloatingDmg : MonoBehaviour {
             // Pooled objects are reused, so scale must be reset after a crit.
             transform.localScale = Vector3.one;
         }
-        string str = prefix + dmg.ToString() + extend;
-        txt.text = str;       
+        txt.text = prefix + dmg.ToString() + extend;       
         txt.color = color;
     } 
     

@@ -51,8 +51,7 @@ public class DropMine : BaseGunPassive
             prevousDropPostion = owner.transform.position;
             yield return new WaitForSeconds(coolDownTime);
             yield return new WaitUntil(() => Vector2.Distance(owner.transform.position, prevousDropPostion) > spacing);
-            var currRot = owner.transform.rotation;
-            var mine = Instantiate(minePrefab, owner.transform.position, currRot);
+            var mine = Instantiate(minePrefab, owner.transform.position, owner.transform.rotation);
             List<DebuffInfo> listDebuff = new List<DebuffInfo>();
             // Mines carry the attack's damage with no debuffs.
             myAtk.BindDmgToBullet(mine, listDebuff, 100);

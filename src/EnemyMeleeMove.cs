@@ -7,8 +7,7 @@ public class EnemyMeleeMove : BaseMove
         base.Awake();
         // Spreads speeds by up to half a unit either way so melee enemies in a group don't move in
         // lockstep.
-        float randomSpeed = Random.Range(-0.5f, 0.5f);
-        originalSpeed += randomSpeed;
+        originalSpeed += Random.Range(-0.5f, 0.5f);
     } 
 
     private void Start()

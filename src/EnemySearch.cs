@@ -8,7 +8,7 @@ public class EnemySearch : BaseSearch
     /// </summary>
     public override BaseHp Search()
     {
-        Collider2D[] searchResult = Physics2D.OverlapCircleAll(transform.position, searchRange,(int)layer);
+        Collider2D[] searchResult = Physics2D.OverlapCircleAll(transform.position, searchRange,layer);
         
         if(searchResult.Length > 0)
         {
