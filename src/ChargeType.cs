@@ -9,7 +9,7 @@ public class ChargeType : BaseGunType
     /// <summary>
     /// Charge stops rising at 5 seconds, which caps the damage multiplier at 100 + 500 = 600.
     /// </summary>
-    protected float maxChargeTime = 5;
+    protected float maxChargeTime = Constant.maxChargeTime;
 
     protected bool isHold;
 
@@ -24,8 +24,7 @@ public class ChargeType : BaseGunType
         var bullet = SpawnBullet(playerAtk.bulletPrefab);
         // Size grows with charge: 2 seconds gives 1 + 2 * 0.5 = 2 times scale.
         bullet.transform.localScale = (1+chargeTime*0.5f) * Vector3.one;
-        List<DebuffInfo> listDebuff = new List<DebuffInfo>();
-        listDebuff = playerAtk.currGunData.GunData.listDebuff;
+        List<DebuffInfo> listDebuff = playerAtk.currGunData.GunData.listDebuff;
         // Binds damage again with the charge multiplier, e.g. 3 seconds gives 400, in place of the
         // plain 100 from SpawnBullet.
         playerAtk.BindDmgToBullet(bullet, listDebuff,100 + 100 * chargeTime);
