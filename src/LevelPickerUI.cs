@@ -7,7 +7,7 @@ using UnityEngine;
 /// </summary>
 public class LevelPickerUI : MonoBehaviour
 {
-    private const string TUTORIA_MAP = "Tutorial_Map";
+    private const string TUTORIAL_MAP = "Tutorial_Map";
     private const string ZONE_PATH = "ZoneInfos";
     private const string NULL = "Null";
     private const string ZONE = "Zone ";
@@ -64,7 +64,7 @@ public class LevelPickerUI : MonoBehaviour
         ShowZone(_currentZone);
         StarEffect();
         // The tutorial markers show until Play stores 1 under this key.
-        if (PlayerPrefs.GetInt(TUTORIA_MAP) < 1)
+        if (PlayerPrefs.GetInt(TUTORIAL_MAP) < 1)
         {
             _tutorialNode.SetActive(true);
             _tutorialPlay.SetActive(true);
@@ -104,11 +104,11 @@ public class LevelPickerUI : MonoBehaviour
             return;
         }
         _loading = true;
-        if (PlayerPrefs.GetInt(TUTORIA_MAP) < 1)
+        if (PlayerPrefs.GetInt(TUTORIAL_MAP) < 1)
         {
             _tutorialNode.SetActive(false);
             _tutorialPlay.SetActive(false);
-            PlayerPrefs.SetInt(TUTORIA_MAP, 1);
+            PlayerPrefs.SetInt(TUTORIAL_MAP, 1);
             this.postEvent(EventID.ON_COMPLETE_TUTORIAL_HALL);
         }
         _player.IsMissionComplete = false;   
@@ -127,15 +127,15 @@ public class LevelPickerUI : MonoBehaviour
         // Scene names are numbered with five levels per zone, starting at 1. For example, zone 1,
         // level 2 gives scene "8".
         LoadingBetweenScenes.LoadScene((_currentZone * 5 + _currentLevel + 1).ToString());
-        var data = PlayerWeapons.Instance.WeaponCarry;
-        for (int i = 0; i < data.Count; i++)
+        var weapons = PlayerWeapons.Instance.WeaponCarry;
+        for (int i = 0; i < weapons.Count; i++)
         {
             // Empty weapon slots hold an entry named "Null" and are not reported.
-            if (data[i].name.Equals(NULL))
+            if (weapons[i].name.Equals(NULL))
             {
                 continue;
             }
-            Analytics.Instance.WeaponCarry(data[i].name);
+            Analytics.Instance.WeaponCarry(weapons[i].name);
         }
         Analytics.Instance.StagePlay(_currentZone + 1, _currentLevel + 1);
     }
