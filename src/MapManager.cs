@@ -46,10 +46,10 @@ public class MapManager : MonoBehaviour
             for (int j = 1; j <= totalWave; j++)
             {
                 List<RowSpawn> wave = new List<RowSpawn>();
-                WaveSpawn ws = new WaveSpawn();
+                WaveSpawn waveSpawn = new WaveSpawn();
                 wave = rowSpawns.FindAll(y => y.wave == j.ToString());
-                ws.allMonsterInWave = wave;
-                roomSpawn.allWave.Add(ws);
+                waveSpawn.allMonsterInWave = wave;
+                roomSpawn.allWave.Add(waveSpawn);
             }
             this.roomSpawns.Add(roomSpawn);
         }
@@ -73,13 +73,13 @@ public class MapManager : MonoBehaviour
             room.gate.SetActive(true);
 
         }
-        StartCoroutine(SpawnFirstWay(room));
+        StartCoroutine(SpawnFirstWave(room));
     }
 
     /// <summary>
     /// Waits half a second so the room can close before wave 0 appears.
     /// </summary>
-    IEnumerator SpawnFirstWay(RoomManager room)
+    IEnumerator SpawnFirstWave(RoomManager room)
     {
         yield return new WaitForSeconds(0.5f);
         room.SpawnOneWave(0);
