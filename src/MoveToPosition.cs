@@ -25,8 +25,8 @@ public class MoveToPosition : BaseDealDmg
         {
             // The spawned object and all its children take this projectile's damage, layers,
             // debuffs and crit, so the hit keeps the stats of the shot.
-            GameObject _onReachSpawn = Instantiate(onReachSpawn, this.transform.position, Quaternion.identity);
-            var deals = _onReachSpawn.GetComponentsInChildren<BaseDealDmg>();
+            GameObject spawned = Instantiate(onReachSpawn, this.transform.position, Quaternion.identity);
+            var deals = spawned.GetComponentsInChildren<BaseDealDmg>();
             foreach (var item in deals)
             {
                 item.BindingBulletInfo(dmg, layermask, from, listDebuff, source, isCrit, scaleValue);
@@ -44,8 +44,7 @@ public class MoveToPosition : BaseDealDmg
         float dist = diff.magnitude;
         Vector3 dir = diff / dist;
         float rot = Mathf.Atan2(dir.y, dir.x) * Mathf.Rad2Deg;
-        Quaternion ro = Quaternion.AngleAxis(rot, Vector3.forward);
-        transform.rotation = ro;
+        transform.rotation = Quaternion.AngleAxis(rot, Vector3.forward);
     }
 
 }

@@ -27,11 +27,10 @@ public class ParabolMove : MonoBehaviour
 	
     void Update()
     {
-        Vector3 aniVec = transform.position;
-        float temp1 = Mathf.Abs(aniVec.x - aimPoint.x);
+        float distanceX = Mathf.Abs(transform.position.x - aimPoint.x);
         // The collider stays off in flight and turns on within 0.2 units of the aim x; nothing
         // here turns it off again.
-        if (temp1 < 0.2f) //0.2f: prevent trigger enemy true
+        if (distanceX < 0.2f) //0.2f: prevent trigger enemy true
         {
             col.enabled = true;
         }

@@ -274,10 +274,10 @@ public class PlayerAttack : BaseAtk
             }
             else
             {
-                var temp = currTarget.transform.position - transform.position;
-                float magnitude = temp.magnitude;
+                var toTarget = currTarget.transform.position - transform.position;
+                float magnitude = toTarget.magnitude;
                 // Unit direction toward the target.
-                direction = temp / magnitude;
+                direction = toTarget / magnitude;
                 RotateGun();
             }
         }
@@ -322,8 +322,7 @@ public class PlayerAttack : BaseAtk
         {
             float angle = Mathf.Atan2(direction.y, direction.x) * Mathf.Rad2Deg;
             // Minus 90 because the gun sprite points along local up rather than right.
-            Quaternion rotation = Quaternion.AngleAxis(angle - 90, Vector3.forward);
-            gun.transform.rotation = rotation;
+            gun.transform.rotation = Quaternion.AngleAxis(angle - 90, Vector3.forward);
         }
     }
     public void OnHold()
