@@ -13,7 +13,7 @@ public class MultiKeyDictionary<T1, T2, T3> : Dictionary<T1, Dictionary<T2, T3>>
             if (!ContainsKey(key))
                 Add(key, new Dictionary<T2, T3>());
             Dictionary<T2, T3> res;
-            (this as Dictionary<T1, Dictionary<T2, T3>>).TryGetValue(key, out res);
+            TryGetValue(key, out res);
             return res;
         }
     }
@@ -24,7 +24,7 @@ public class MultiKeyDictionary<T1, T2, T3> : Dictionary<T1, Dictionary<T2, T3>>
     public bool ContainsKey(T1 key1, T2 key2)
     {
         Dictionary<T2, T3> res;
-        (this as Dictionary<T1, Dictionary<T2, T3>>).TryGetValue(key1, out res);
+        TryGetValue(key1, out res);
         if (res == null) return false;
         return res.ContainsKey(key2);
     }
