@@ -28,10 +28,9 @@ public class MineDmg : BaseDealDmg
         if (!isExploded && layermask == (layermask | (1 << otherLayer)))
         {
             isExploded = true;
-            GameObject explosion;
             if (explosionObj != null)
             {
-                explosion = Instantiate(explosionObj, this.transform.position, Quaternion.identity);
+                Instantiate(explosionObj, this.transform.position, Quaternion.identity);
             }
 
             // Damages every BaseHp inside the radius, not only the object that touched the mine.

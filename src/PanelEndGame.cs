@@ -58,9 +58,8 @@ public class PanelEndGame : MonoBehaviour
         for (int i = 0; i < allTask.Length; i++)
         {
             bool isDone = trackManager.trackEntities[i].isDone;
-            var activeScene = SceneManager.GetActiveScene();
             // In the Tutorial scene every star is filled but no mission is saved.
-            if (activeScene.name == "Tutorial") isDone = true;
+            if (SceneManager.GetActiveScene().name == "Tutorial") isDone = true;
 
             allTask[i].starImg.sprite = (isDone == true) ? Preload.instance.starFill : Preload.instance.starNotFill;
             allTask[i].trackTxt.text = trackManager.trackEntities[i].trackTxt.text;
