@@ -32,12 +32,12 @@ public class LoadingBetweenScenes : MonoBehaviour
         SceneManager.LoadScene(_loadingSceneIndex);
     }
 
-    public static void LoadScene(string levelNum)
+    public static void LoadScene(string sceneName)
     {
         if (_isLoaded)
             return;
         _isLoaded = true;
-        _sceneToLoad = levelNum;
+        _sceneToLoad = sceneName;
         Application.backgroundLoadingPriority = ThreadPriority.High;
         SceneManager.LoadScene(_loadingSceneIndex);
     }

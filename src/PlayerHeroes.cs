@@ -100,9 +100,9 @@ public class PlayerHeroes : AssetSingleton<PlayerHeroes>
         return _infos[_currentHero].Level;
     }
 
-    public HeroData GetHeroData(string dataWeaponName)
+    public HeroData GetHeroData(string heroName)
     {
         return Resources.LoadAll<HeroData>("Heroes")
-            .First(x => x.HeroName.Equals(dataWeaponName));
+            .First(x => x.HeroName.Equals(heroName));
     }
 }
