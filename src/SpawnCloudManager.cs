@@ -19,11 +19,11 @@ public class SpawnCloudManager : MonoBehaviour
         {
             // The prefab and the wait are both picked before waiting; the int Random.Range
             // excludes the upper bound.
-            int t = Random.Range(0, cloudPrefabs.Length);
+            int prefabIndex = Random.Range(0, cloudPrefabs.Length);
             float nextTimeSpawn = Random.Range(minTime, maxTime);
             yield return new WaitForSeconds(nextTimeSpawn);
-            Vector2 vt = GetRandomPosFromEdge();
-            GameObject cloud = Instantiate(cloudPrefabs[t], vt, Quaternion.identity);
+            Vector2 spawnPos = GetRandomPosFromEdge();
+            GameObject cloud = Instantiate(cloudPrefabs[prefabIndex], spawnPos, Quaternion.identity);
             // GetRandomPosFromEdge sets nextDirection, so it must run before this assignment.
             cloud.GetComponent<CloudMove>().direction = nextDirection;
         }

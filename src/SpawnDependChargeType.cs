@@ -13,12 +13,12 @@ public class SpawnDependChargeType : ChargeType {
     public override void Attack()
     {
         playerAtk.currWeaponAnimator.SetBool("Fire", true);
-        int myId = -1;
+        int tierIndex = -1;
         for (int i=0; i < allThreshHold.Length; i++)
         {
             if (chargeTime >= allThreshHold[i])
             {
-                myId = i;
+                tierIndex = i;
             }
             else
             {
@@ -27,10 +27,10 @@ public class SpawnDependChargeType : ChargeType {
         }
         // With no threshold reached no extra bullet spawns, yet base.Attack still fires the normal
         // charged shot.
-        if (myId != -1)
+        if (tierIndex != -1)
         {
             // The tier bullet gets damage 100 + 100 * chargeTime, e.g. 250 at 1.5 seconds.
-            GameObject bulletMain = (SpawnBullet(allSpawnBullet[myId], 100 + 100 * chargeTime));
+            GameObject bulletMain = (SpawnBullet(allSpawnBullet[tierIndex], 100 + 100 * chargeTime));
         }
         base.Attack();
         chargeTime = 0;

@@ -10,8 +10,8 @@ public class SpawnImpactOnDestroy :MonoBehaviour
         // spawnPos.
         if (specialImpactPrefab != null)
         {
-            var imp = Instantiate(specialImpactPrefab, spawnPos.transform.position, Quaternion.identity);
-            Destroy(imp, 2f);
+            var impact = Instantiate(specialImpactPrefab, spawnPos.transform.position, Quaternion.identity);
+            Destroy(impact, 2f);
         }
         else
         {

@@ -29,9 +29,9 @@ public class SpawnMultipleByCharge : ChargeType {
                 // The first bullet goes straight; the rest alternate sides with a random 5 to 44
                 // degree offset.
                 if (i == 0) multi = 0;
-                int numberRan = UnityEngine.Random.Range(5, 45) * multi;
+                int angleOffset = UnityEngine.Random.Range(5, 45) * multi;
                 Quaternion rotate =
-                Quaternion.AngleAxis(shotAngle - 90 + numberRan, Vector3.forward);
+                Quaternion.AngleAxis(shotAngle - 90 + angleOffset, Vector3.forward);
                GameObject bulletMain = GameObject.Instantiate(playerAtk.bulletPrefab
                     , playerAtk.atkPoint.position, rotate);
                 // No multiplier is passed, so each bullet gets the default 100 whatever the

@@ -23,16 +23,16 @@ public class SpawnOnDirectionSkill : EnemySkill
 
         // Count is rounded down. Example: maxDistance 5, spacing 2 gives 2 spawns, at 0 and 2
         // units; the first lies on the boss itself.
-        int number = Mathf.FloorToInt(maxDistance / spacing);
+        int spawnCount = Mathf.FloorToInt(maxDistance / spacing);
 
-        for(int i = 0; i < number; i++)
+        for(int i = 0; i < spawnCount; i++)
         {
             Vector3 newSpot = atk.transform.position + (dir.normalized * i * spacing);
             GameObject spawnObj = Instantiate(spawnOnSkill, newSpot, Quaternion.identity);
 
             BaseDealDmg[] dealers = spawnObj.GetComponentsInChildren<BaseDealDmg>();
 
-            foreach(BaseDealDmg _dealer in dealers)
+            foreach(BaseDealDmg dealer in dealers)
             {
                 // Binds the whole spawned object once per dealer found, so the number of dealers
                 // sets how many times binding repeats.
