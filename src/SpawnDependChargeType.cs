@@ -30,7 +30,7 @@ public class SpawnDependChargeType : ChargeType {
         if (tierIndex != -1)
         {
             // The tier bullet gets damage 100 + 100 * chargeTime, e.g. 250 at 1.5 seconds.
-            GameObject bulletMain = (SpawnBullet(allSpawnBullet[tierIndex], 100 + 100 * chargeTime));
+            SpawnBullet(allSpawnBullet[tierIndex], 100 + 100 * chargeTime);
         }
         base.Attack();
         chargeTime = 0;

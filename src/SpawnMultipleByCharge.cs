@@ -19,8 +19,7 @@ public class SpawnMultipleByCharge : ChargeType {
             playerAtk.currWeaponAnimator.SetBool("Fire", true);
             float shotAngle = Mathf.Atan2(playerAtk.direction.y
         , playerAtk.direction.x) * Mathf.Rad2Deg;
-            List<DebuffInfo> listDebuff = new List<DebuffInfo>();
-            listDebuff = playerAtk.currGunData.GunData.listDebuff;
+            List<DebuffInfo> listDebuff = playerAtk.currGunData.GunData.listDebuff;
             // Count is 1 below full charge and 1 + 8 = 9 at 5 seconds, since the floor gives 0
             // below 5 seconds.
             for (int i = 0; i < 1 + Mathf.FloorToInt(chargeTime / maxChargeTime) * maxObjectSpawn; i++)

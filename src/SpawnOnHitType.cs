@@ -38,7 +38,7 @@ public class SpawnOnHitType : ShotType {
         Quaternion rotate =
             Quaternion.AngleAxis(angle - 90, Vector3.forward);
         // SpawnBullet works out its own rotation, so the angle above is not used.
-        GameObject spawnOnProc = SpawnBullet(spawnOnProcPrefab);
+        SpawnBullet(spawnOnProcPrefab);
         
     }
 

@@ -16,6 +16,6 @@ public class SplitBullet : MonoBehaviour
         // After waitTime one spawnPrefab appears with this object's position and rotation; this
         // object itself stays.
         yield return new WaitForSeconds(waitTime);
-        var spawnObj = Instantiate(spawnPrefab, transform.position, transform.rotation);
+        Instantiate(spawnPrefab, transform.position, transform.rotation);
     }
 }
