@@ -27,7 +27,7 @@ public class Tutorial : MonoBehaviour
             _buttons[i].SetActive(false);
         }
 
-		Show(1);
+		Show((int)TutorialSetp.Walk);
     }
 
     public void SetActiveCanvasGamePlay(bool isActive)

@@ -30,7 +30,7 @@ public class TutorialByHp : MonoBehaviour
             {
                 CameraFollow.instance.OffFocus(true);
                 Time.timeScale = 1;
-                Tutorial.Instance.Show(2);
+                Tutorial.Instance.Show((int)TutorialSetp.Fire);
             });
         }, true, 2f);
     }
@@ -50,7 +50,7 @@ public class TutorialByHp : MonoBehaviour
             DialogueManager.Instance.Show(dialogDatas[1]);
             DialogueManager.Instance.RegisterOnEnd(() =>
             {
-                Tutorial.Instance.Show(3);
+                Tutorial.Instance.Show((int)TutorialSetp.Skill);
             });
 
             currStep++;
@@ -88,7 +88,7 @@ public class TutorialByHp : MonoBehaviour
             DialogueManager.Instance.Show(dialogDatas[3]);
             DialogueManager.Instance.RegisterOnEnd(() =>
             {
-                Tutorial.Instance.Show(5);
+                Tutorial.Instance.Show((int)TutorialSetp.Swap);
             });
 
             currStep++;
@@ -104,7 +104,7 @@ public class TutorialByHp : MonoBehaviour
         if (!doneTutotialItem)
         {
             CameraFollow.instance.OffTutorial();
-            Tutorial.Instance.Show(4);
+            Tutorial.Instance.Show((int)TutorialSetp.Consume);
             doneTutotialItem = true;
         }
     }
