@@ -55,7 +55,7 @@ public class TrackerManager : MonoBehaviour
                 entity.trackTxt.text = "use skill " + skillCount + "/" + entity.missionInfo.Target + " time";
                 EventDispatcherExtendsion.registerListener(this, EventID.ON_CHARACTER_SKILL, (sender, param) =>
                 {
-                    TrackKill(entity);
+                    SkillTrack(entity);
                 });
                 break;
             case EMissionLevel.Break_Obstacle:
@@ -139,7 +139,7 @@ public class TrackerManager : MonoBehaviour
                 entity.trackTxt.text = "collect gold " + 0 + "/" + entity.missionInfo.Target;
                 EventDispatcherExtendsion.registerListener(this, EventID.ON_COLLECT_GOLD, (sender, param) =>
                 {
-                    GoldKill(entity);
+                    GoldTrack(entity);
                 });
                 break;
           
@@ -161,7 +161,7 @@ public class TrackerManager : MonoBehaviour
     /// Counts one skill use per event and stops at Target. With Target 3 the text goes 1/3, 2/3,
     /// 3/3, and then the star fills.
     /// </summary>
-    void TrackKill(TrackEntity entity)
+    void SkillTrack(TrackEntity entity)
     {
         if (skillCount < entity.missionInfo.Target)
         {
@@ -176,7 +176,7 @@ public class TrackerManager : MonoBehaviour
 
     }
 
-    void GoldKill(TrackEntity entity)
+    void GoldTrack(TrackEntity entity)
     {
         if (goldCount < entity.missionInfo.Target)
         {
