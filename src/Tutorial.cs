@@ -16,8 +16,8 @@ public class Tutorial : MonoBehaviour
 
     private void Start()
     {
-        int first = PlayerPrefs.GetInt("Tutorial");
-        if (first == 1)
+        int complete = PlayerPrefs.GetInt("Tutorial");
+        if (complete == 1)
         {
             return;
         }
