@@ -4,10 +4,10 @@ using UnityEngine;
 public class SplitChase : BossChaseScript
 {
     /// <summary>
-    /// _param is ignored; the target is always looked up by the Player tag, and base.StartState is
+    /// param is ignored; the target is always looked up by the Player tag, and base.StartState is
     /// not called.
     /// </summary>
-    public override void StartState(BaseState fromState, object[] _param)
+    public override void StartState(BaseState fromState, object[] param)
     {
         target = GameObject.FindGameObjectWithTag("Player").GetComponent<BaseHp>();
         myAI.currState = this;

@@ -60,7 +60,7 @@ public class TutorialByHp : MonoBehaviour
         if (myHp.currHp / myHp.maxHp < 0.6f && currStep == 4)
         {
             var player = GameObject.FindGameObjectWithTag("Player");
-            List<GameObject> listObj = new List<GameObject>() { player };
+            List<GameObject> listHighlightObj = new List<GameObject>() { player };
             DialogueManager.Instance.Show(dialogDatas[2]);
             Time.timeScale = 0;
             CanvasGamePlay.instance.gameObject.SetActive(false);
@@ -68,7 +68,7 @@ public class TutorialByHp : MonoBehaviour
             DialogueManager.Instance.RegisterOnEnd(() =>
             {
                 CanvasGamePlay.instance.gameObject.SetActive(false);
-                CameraFollow.instance.Tutorial(gameObject, listObj, () =>
+                CameraFollow.instance.Tutorial(gameObject, listHighlightObj, () =>
                 {
                     CameraFollow.instance.isFocus = false;
                     Time.timeScale = 1;
