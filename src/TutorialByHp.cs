@@ -30,7 +30,7 @@ public class TutorialByHp : MonoBehaviour
             {
                 CameraFollow.instance.OffFocus(true);
                 Time.timeScale = 1;
-                Tutorial.Instance.Show(2);
+                Tutorial.Instance.Show((int)TutorialSetp.Fire);
             });
         }, true, 2f);
     }
@@ -50,7 +50,7 @@ public class TutorialByHp : MonoBehaviour
             DialogueManager.Instance.Show(dialogDatas[1]);
             DialogueManager.Instance.RegisterOnEnd(() =>
             {
-                Tutorial.Instance.Show(3);
+                Tutorial.Instance.Show((int)TutorialSetp.Skill);
             });
 
             currStep++;
@@ -60,7 +60,7 @@ public class TutorialByHp : MonoBehaviour
         if (myHp.currHp / myHp.maxHp < 0.6f && currStep == 4)
         {
             var player = GameObject.FindGameObjectWithTag("Player");
-            List<GameObject> listObj = new List<GameObject>() { player };
+            List<GameObject> listHighlightObj = new List<GameObject>() { player };
             DialogueManager.Instance.Show(dialogDatas[2]);
             Time.timeScale = 0;
             CanvasGamePlay.instance.gameObject.SetActive(false);
@@ -68,7 +68,7 @@ public class TutorialByHp : MonoBehaviour
             DialogueManager.Instance.RegisterOnEnd(() =>
             {
                 CanvasGamePlay.instance.gameObject.SetActive(false);
-                CameraFollow.instance.Tutorial(gameObject, listObj, () =>
+                CameraFollow.instance.Tutorial(gameObject, listHighlightObj, () =>
                 {
                     CameraFollow.instance.isFocus = false;
                     Time.timeScale = 1;
@@ -88,7 +88,7 @@ public class TutorialByHp : MonoBehaviour
             DialogueManager.Instance.Show(dialogDatas[3]);
             DialogueManager.Instance.RegisterOnEnd(() =>
             {
-                Tutorial.Instance.Show(5);
+                Tutorial.Instance.Show((int)TutorialSetp.Swap);
             });
 
             currStep++;
@@ -104,7 +104,7 @@ public class TutorialByHp : MonoBehaviour
         if (!doneTutotialItem)
         {
             CameraFollow.instance.OffTutorial();
-            Tutorial.Instance.Show(4);
+            Tutorial.Instance.Show((int)TutorialSetp.Consume);
             doneTutotialItem = true;
         }
     }
