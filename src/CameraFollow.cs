@@ -156,16 +156,15 @@ public class CameraFollow : MonoBehaviour
     /// </summary>
     private void ChangeLayer(GameObject target)
     {
-        var str = focusMask.sortingLayerName;
+        var maskLayer = focusMask.sortingLayerName;
         Renderer[] renderers = target.GetComponentsInChildren<Renderer>();       
-        foreach (var iten in renderers)
+        foreach (var renderer in renderers)
         {           
-            string tmp = iten.sortingLayerName;
-            if (!listMeshRenderer.ContainsKey(iten))
+            if (!listMeshRenderer.ContainsKey(renderer))
             {
-                listMeshRenderer.Add(iten, tmp);
+                listMeshRenderer.Add(renderer, renderer.sortingLayerName);
             }                
-            iten.sortingLayerName = str;
+            renderer.sortingLayerName = maskLayer;
         }
     }
 
@@ -173,13 +172,13 @@ public class CameraFollow : MonoBehaviour
     {       
         // Renderers may have been destroyed while focused; null and failing entries are skipped so
         // the rest still restore.
-        foreach (var iten in listMeshRenderer)
+        foreach (var entry in listMeshRenderer)
         {
             try
             {
-                if (iten.Key != null)
+                if (entry.Key != null)
                 {
-                    iten.Key.sortingLayerName = iten.Value;
+                    entry.Key.sortingLayerName = entry.Value;
                 }              
             }
             catch (System.Exception)
