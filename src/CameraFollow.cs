@@ -54,16 +54,16 @@ public class CameraFollow : MonoBehaviour
 
         if (target)
 		{
-            float tmpX = target.position.x + m_XOffset;
-            float tmpY = target.position.y + m_YOffset;
+            float camX = target.position.x + m_XOffset;
+            float camY = target.position.y + m_YOffset;
 
             // Eases a fraction of the gap each frame and clamps to the minPos/maxPos box. With
             // m_DampTime 10 at 60 fps the step is about 0.0017, a slow drift.
-            tmpX = Mathf.Clamp(Mathf.Lerp(transform.position.x, tmpX, (1f / m_DampTime) * Time.deltaTime), minPos.position.x, maxPos.position.x);      
-		    tmpY = Mathf.Clamp(Mathf.Lerp(transform.position.y, tmpY, (1f / m_DampTime) * Time.deltaTime), minPos.position.y, maxPos.position.y);          
+            camX = Mathf.Clamp(Mathf.Lerp(transform.position.x, camX, (1f / m_DampTime) * Time.deltaTime), minPos.position.x, maxPos.position.x);      
+		    camY = Mathf.Clamp(Mathf.Lerp(transform.position.y, camY, (1f / m_DampTime) * Time.deltaTime), minPos.position.y, maxPos.position.y);          
 
             // Z is fixed at -100 so the camera always sits in front of the 2D scene.
-            transform.position = new Vector3(tmpX, tmpY, -100f);
+            transform.position = new Vector3(camX, camY, -100f);
 		}
     }
 
@@ -128,11 +128,11 @@ public class CameraFollow : MonoBehaviour
             focusMask.enabled = false;
         }
         
-        Vector3 vt = target.transform.position;
+        Vector3 focusPos = target.transform.position;
        
         // Keeps the camera's own depth so the tween moves it only in X and Y.
-        vt.z = transform.position.z;
-        transform.DOMove(vt, time).OnComplete(() =>
+        focusPos.z = transform.position.z;
+        transform.DOMove(focusPos, time).OnComplete(() =>
         {
             if (act != null)
             {
