@@ -166,8 +166,8 @@ public class AStarManager : MonoBehaviour {
     /// nearest unblocked cells.
     /// </summary>
     public List<Vector2> FindPath(Vector2 currPos, Vector2 finishPos) {
-        HashSet<GridEntity> ol = new HashSet<GridEntity>();
-        HashSet<GridEntity> cl = new HashSet<GridEntity>();
+        HashSet<GridEntity> closedSet = new HashSet<GridEntity>();
+        HashSet<GridEntity> openSet = new HashSet<GridEntity>();
         // With an empty grid or no unblocked cell, FindNearest returns null and the next line
         // throws.
         GridEntity start = FindNearest(currPos);
@@ -181,16 +181,15 @@ public class AStarManager : MonoBehaviour {
         start.fCost = GetFCost(start, finish);
         List<Vector2> path = new List<Vector2>();
         
-        cl.Clear();
-        ol.Clear();
+        openSet.Clear();
+        closedSet.Clear();
 
-        cl.Add(start);
-        // cl holds cells waiting to be expanded and ol holds expanded ones. Each round takes the
-        // lowest fCost from cl.
-        while (cl.Count > 0) {
-            curr = GetLowestCost(cl);
-            cl.Remove(curr);
-            ol.Add(curr);
+        openSet.Add(start);
+        // Each round expands the cell with the lowest fCost in openSet and moves it to closedSet.
+        while (openSet.Count > 0) {
+            curr = GetLowestCost(openSet);
+            openSet.Remove(curr);
+            closedSet.Add(curr);
             if (curr == finish) {
                 path = (GetFinalPath(curr, finishPos));
                 return path;
@@ -198,18 +197,18 @@ public class AStarManager : MonoBehaviour {
             else {
                 SetNeighBour(curr);
                 foreach (var n in curr.allNeibour) {
-                    if (ol.Contains(n) || n.gridType == EGridType.BLOCK) {
+                    if (closedSet.Contains(n) || n.gridType == EGridType.BLOCK) {
                         continue;
                     }
                     // Cost and parent are set when a cell is first discovered or a cheaper route
                     // to it is found.
-                    if (!cl.Contains(n) || curr.costFromStart + 1 < n.costFromStart) {
+                    if (!openSet.Contains(n) || curr.costFromStart + 1 < n.costFromStart) {
                         currCost = curr.costFromStart;
                         // Every step costs 1, diagonals included, so costFromStart counts moves.
                         n.costFromStart = currCost + 1;
                         n.parrent = curr;
                         n.fCost = GetFCost(n, finish);
-                        cl.Add(n);
+                        openSet.Add(n);
                     }
                 }
             }
