@@ -177,9 +177,7 @@ public class AStarManager : MonoBehaviour {
         start.parrent = null;
         start.costFromStart = 0;
         GridEntity curr = null;
-        int currCost = 0;
         start.fCost = GetFCost(start, finish);
-        List<Vector2> path = new List<Vector2>();
         
         openSet.Clear();
         closedSet.Clear();
@@ -191,8 +189,7 @@ public class AStarManager : MonoBehaviour {
             openSet.Remove(curr);
             closedSet.Add(curr);
             if (curr == finish) {
-                path = (GetFinalPath(curr, finishPos));
-                return path;
+                return GetFinalPath(curr, finishPos);
             }
             else {
                 SetNeighBour(curr);
@@ -203,9 +200,8 @@ public class AStarManager : MonoBehaviour {
                     // Cost and parent are set when a cell is first discovered or a cheaper route
                     // to it is found.
                     if (!openSet.Contains(n) || curr.costFromStart + 1 < n.costFromStart) {
-                        currCost = curr.costFromStart;
                         // Every step costs 1, diagonals included, so costFromStart counts moves.
-                        n.costFromStart = currCost + 1;
+                        n.costFromStart = curr.costFromStart + 1;
                         n.parrent = curr;
                         n.fCost = GetFCost(n, finish);
                         openSet.Add(n);
@@ -215,8 +211,7 @@ public class AStarManager : MonoBehaviour {
         }
         // If finish is never reached, the path runs to the last expanded cell and still ends at
         // finishPos.
-        path = (GetFinalPath(curr, finishPos));
-        return path;
+        return GetFinalPath(curr, finishPos);
     }
 
     /// <summary>
@@ -313,10 +308,8 @@ public class AStarManager : MonoBehaviour {
     /// </summary>
     public List<Vector2> GetFinalPath(GridEntity end, Vector2 endPos) {
         GridEntity curr = end;
-        GridEntity endCenter = new GridEntity();
-        endCenter.worldPos = endPos;
         List<Vector2> path = new List<Vector2>();
-        path.Add(endCenter.worldPos);
+        path.Add(endPos);
         while (curr.parrent != null) {
             path.Add(curr.worldPos);
             curr = curr.parrent;
