@@ -23,8 +23,7 @@ public class AOEDmg : BaseDealDmg
     /// </summary>
     void Start()
     {
-        Vector3 oriScale = transform.localScale;
-        transform.localScale = oriScale * radius;
+        transform.localScale *= radius;
         Explosion();
     }
 }

@@ -16,7 +16,7 @@ public class BoomerangDmg : BulletDmg {
         // Only objects on layers set in layermask take damage.
         if ((layermask.value & (1 << otherLayer)) != 0)
         {
-            BaseHp otherHp = (BaseHp)other.gameObject.GetComponent<BaseHp>();
+            BaseHp otherHp = other.gameObject.GetComponent<BaseHp>();
             if (otherHp != null)
             {
                 // Each target is hit once per leg; BoomerangMove clears this list at the turn so
