@@ -21,8 +21,8 @@ public class AOEBullet : BulletDmg
             if (layermask == (layermask | (1 << otherLayer)))
             {
                 isExplosion = true;
-                var p = Instantiate(spawnOnHitPrefab, transform.position, Quaternion.identity);
-                p.transform.localScale = Vector3.one * radius;
+                var blast = Instantiate(spawnOnHitPrefab, transform.position, Quaternion.identity);
+                blast.transform.localScale = Vector3.one * radius;
                 Explosion();
                 Destroy(gameObject);
             }
@@ -32,9 +32,9 @@ public class AOEBullet : BulletDmg
     public void Explosion()
     {
         Collider2D[] allObjInRadius = Physics2D.OverlapCircleAll(transform.position, radius, layermask);
-        foreach (var obj in allObjInRadius)
+        foreach (var collider in allObjInRadius)
         {
-            BaseHp hp = obj.gameObject.GetComponent<BaseHp>();
+            BaseHp hp = collider.gameObject.GetComponent<BaseHp>();
             if (hp != null)
             {
                 hp.TakeDmg(this, true);

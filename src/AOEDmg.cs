@@ -7,9 +7,9 @@ public class AOEDmg : BaseDealDmg
     public void Explosion()
     {
         Collider2D[] allObjInRadius = Physics2D.OverlapCircleAll(transform.position, radius, layermask);
-        foreach (var obj in allObjInRadius)
+        foreach (var collider in allObjInRadius)
         {
-            BaseHp hp = obj.gameObject.GetComponent<BaseHp>();
+            BaseHp hp = collider.gameObject.GetComponent<BaseHp>();
             if (hp != null)
             {
                 hp.TakeDmg(this, true);

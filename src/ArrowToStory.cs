@@ -66,9 +66,9 @@ public class ArrowToStory : MonoBehaviour {
                 }
 
                 // calculate rotation angle
-                var arrowPos = currTarget.transform.position - transform.position;
-                float length = arrowPos.magnitude;
-                var normalized = arrowPos / length;
+                var toTarget = currTarget.transform.position - transform.position;
+                float length = toTarget.magnitude;
+                var normalized = toTarget / length;
 
                 // Heading in degrees about the Z axis; a target straight above gives 90, straight
                 // left 180.

@@ -102,11 +102,11 @@ public class BaseHp : BaseCharacter
             return;
         }
         isDead = true;
-        foreach (var obj in spawnOnDestroyList)
+        foreach (var drop in spawnOnDestroyList)
         {
-            if (obj != null)
+            if (drop != null)
             {
-                Instantiate(obj, transform.position, Quaternion.identity);
+                Instantiate(drop, transform.position, Quaternion.identity);
             }
         }
         Destroy(gameObject);
