@@ -7,7 +7,7 @@ public class AttachSkill : BaseCharacter
     public List<EnemySkill> listSkill = new List<EnemySkill>();
     private List<EnemySkill> skillQueue = new List<EnemySkill>();
 
-    private GameObject targetHp;
+    private GameObject target;
 
     private BaseAtk myAtk;
     private EnemyAI ai;
@@ -16,7 +16,7 @@ public class AttachSkill : BaseCharacter
         myAtk = GetComponent<BaseAtk>();
         ai = GetComponent<EnemyAI>();
         // Captured once here, then refreshed in Update only while it is null.
-        targetHp = ai.currTarget;
+        target = ai.currTarget;
         for (int i = 0; i < listSkill.Count; i++)
         {
             // Each skill is replaced by its own copy, so cooldown changes stay with this enemy and
@@ -43,11 +43,11 @@ public class AttachSkill : BaseCharacter
             {
                 listSkill[i].currCooldown -= Time.deltaTime;
             }
-            if (targetHp != null)
+            if (target != null)
             {
                 // The first ready skill in list order that is in range wins. The break means later
                 // skills do not tick down this frame.
-                if (CountDistance(transform.position, targetHp.transform.position) <= listSkill[i].range)
+                if (CountDistance(transform.position, target.transform.position) <= listSkill[i].range)
                 {
                     if (listSkill[i].currCooldown <= 0)
                     {
@@ -62,7 +62,7 @@ public class AttachSkill : BaseCharacter
             }
             else
             {
-                targetHp = ai.currTarget;
+                target = ai.currTarget;
             }
         }
     }
