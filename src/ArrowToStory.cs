@@ -73,8 +73,7 @@ public class ArrowToStory : MonoBehaviour {
                 // Heading in degrees about the Z axis; a target straight above gives 90, straight
                 // left 180.
                 float angle = Mathf.Atan2(normalized.y, normalized.x) * Mathf.Rad2Deg;
-                Quaternion rotation = Quaternion.AngleAxis(angle, Vector3.forward);
-                transform.rotation = rotation;
+                transform.rotation = Quaternion.AngleAxis(angle, Vector3.forward);
             }
             
         }

@@ -32,11 +32,7 @@ public abstract class BaseGunType : ScriptableObject
         GameObject bullet = GameObject.Instantiate(spawnObj
             , playerAtk.atkPoint.position, rotate);
 
-        List<DebuffInfo> listDebuff = new List<DebuffInfo>();
-        // The new list is replaced at once by the gun's own debuff list, so the bullet gets that
-        // shared list.
-        listDebuff =  playerAtk.currGunData.GunData.listDebuff;
-        playerAtk.BindDmgToBullet(bullet,listDebuff, multiple);
+        playerAtk.BindDmgToBullet(bullet, playerAtk.currGunData.GunData.listDebuff, multiple);
 
         AutoSingleton<SoundManager>.Instance.Play(playerAtk.currGunData.GunData.shotClip);
         return bullet;
