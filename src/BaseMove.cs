@@ -123,8 +123,8 @@ public class BaseMove : BaseCharacter
         {
             scale = Mathf.Abs(transform.localScale.x);
         }
-        Vector3 s = transform.localScale;
-        transform.localScale = new Vector3(isRight ? scale : -scale, s.y, s.z);
+        Vector3 localScale = transform.localScale;
+        transform.localScale = new Vector3(isRight ? scale : -scale, localScale.y, localScale.z);
     }
 
     /// <summary>

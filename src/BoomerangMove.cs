@@ -8,12 +8,12 @@ public class BoomerangMove : MonoBehaviour
     private Vector3 destinyPos;
     private bool isReachMaxRange;
 
-    private int index;
+    private int weaponIndex;
 
     public void SetUpBoomerang(PlayerAttack atk)
     {
         myAtk = atk;
-        index = atk.currSelectedWeapon;
+        weaponIndex = atk.currSelectedWeapon;
         // The outbound target lies maxRange along the attack direction from the spawn point.
         destinyPos = transform.position + (Vector3)myAtk.direction * maxRange;
 
@@ -35,7 +35,7 @@ public class BoomerangMove : MonoBehaviour
             {
                 EventDispatcherExtendsion.postEvent(this, EventID.ON_BULLET_RETURN);
                 // Refills the slot captured at setup, not whichever weapon is now selected.
-                myAtk.currAmmo[index] = 1;
+                myAtk.currAmmo[weaponIndex] = 1;
                 myAtk.DisplayAmmo();
                 Destroy(gameObject);
                 return;
