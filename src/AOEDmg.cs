@@ -7,9 +7,9 @@ public class AOEDmg : BaseDealDmg
     public void Explosion()
     {
         Collider2D[] allObjInRadius = Physics2D.OverlapCircleAll(transform.position, radius, layermask);
-        foreach (var obj in allObjInRadius)
+        foreach (var collider in allObjInRadius)
         {
-            BaseHp hp = obj.gameObject.GetComponent<BaseHp>();
+            BaseHp hp = collider.gameObject.GetComponent<BaseHp>();
             if (hp != null)
             {
                 hp.TakeDmg(this, true);
@@ -23,8 +23,7 @@ public class AOEDmg : BaseDealDmg
     /// </summary>
     void Start()
     {
-        Vector3 oriScale = transform.localScale;
-        transform.localScale = oriScale * radius;
+        transform.localScale *= radius;
         Explosion();
     }
 }

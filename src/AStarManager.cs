@@ -166,8 +166,8 @@ public class AStarManager : MonoBehaviour {
     /// nearest unblocked cells.
     /// </summary>
     public List<Vector2> FindPath(Vector2 currPos, Vector2 finishPos) {
-        HashSet<GridEntity> ol = new HashSet<GridEntity>();
-        HashSet<GridEntity> cl = new HashSet<GridEntity>();
+        HashSet<GridEntity> closedSet = new HashSet<GridEntity>();
+        HashSet<GridEntity> openSet = new HashSet<GridEntity>();
         // With an empty grid or no unblocked cell, FindNearest returns null and the next line
         // throws.
         GridEntity start = FindNearest(currPos);
@@ -177,47 +177,41 @@ public class AStarManager : MonoBehaviour {
         start.parrent = null;
         start.costFromStart = 0;
         GridEntity curr = null;
-        int currCost = 0;
         start.fCost = GetFCost(start, finish);
-        List<Vector2> path = new List<Vector2>();
         
-        cl.Clear();
-        ol.Clear();
+        openSet.Clear();
+        closedSet.Clear();
 
-        cl.Add(start);
-        // cl holds cells waiting to be expanded and ol holds expanded ones. Each round takes the
-        // lowest fCost from cl.
-        while (cl.Count > 0) {
-            curr = GetLowestCost(cl);
-            cl.Remove(curr);
-            ol.Add(curr);
+        openSet.Add(start);
+        // Each round expands the cell with the lowest fCost in openSet and moves it to closedSet.
+        while (openSet.Count > 0) {
+            curr = GetLowestCost(openSet);
+            openSet.Remove(curr);
+            closedSet.Add(curr);
             if (curr == finish) {
-                path = (GetFinalPath(curr, finishPos));
-                return path;
+                return GetFinalPath(curr, finishPos);
             }
             else {
                 SetNeighBour(curr);
                 foreach (var n in curr.allNeibour) {
-                    if (ol.Contains(n) || n.gridType == EGridType.BLOCK) {
+                    if (closedSet.Contains(n) || n.gridType == EGridType.BLOCK) {
                         continue;
                     }
                     // Cost and parent are set when a cell is first discovered or a cheaper route
                     // to it is found.
-                    if (!cl.Contains(n) || curr.costFromStart + 1 < n.costFromStart) {
-                        currCost = curr.costFromStart;
+                    if (!openSet.Contains(n) || curr.costFromStart + 1 < n.costFromStart) {
                         // Every step costs 1, diagonals included, so costFromStart counts moves.
-                        n.costFromStart = currCost + 1;
+                        n.costFromStart = curr.costFromStart + 1;
                         n.parrent = curr;
                         n.fCost = GetFCost(n, finish);
-                        cl.Add(n);
+                        openSet.Add(n);
                     }
                 }
             }
         }
         // If finish is never reached, the path runs to the last expanded cell and still ends at
         // finishPos.
-        path = (GetFinalPath(curr, finishPos));
-        return path;
+        return GetFinalPath(curr, finishPos);
     }
 
     /// <summary>
@@ -314,10 +308,8 @@ public class AStarManager : MonoBehaviour {
     /// </summary>
     public List<Vector2> GetFinalPath(GridEntity end, Vector2 endPos) {
         GridEntity curr = end;
-        GridEntity endCenter = new GridEntity();
-        endCenter.worldPos = endPos;
         List<Vector2> path = new List<Vector2>();
-        path.Add(endCenter.worldPos);
+        path.Add(endPos);
         while (curr.parrent != null) {
             path.Add(curr.worldPos);
             curr = curr.parrent;
