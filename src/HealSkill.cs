@@ -15,8 +15,7 @@ public class HealSkill : SkillSO
             AutoSingleton<SoundManager>.Instance.Play(castSkillAudio);
         }
         // The heal is a share of maxHp: maxHp 200 and healAmountPercent 25 heal 50.
-        var param = myHp.maxHp / 100f * healAmountPercent;
-        myHp.Heal(param);
+        myHp.Heal(myHp.maxHp / 100f * healAmountPercent);
     }
 
     public override void OnStart()
