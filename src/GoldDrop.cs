@@ -2,7 +2,7 @@ using UnityEngine;
 public class GoldDrop : MonoBehaviour
 {
     public EResource resource;
-    Transform itemObj;
+    Transform flyTarget;
     public int amount;
     float speed = 10;
     // Start is called before the first frame update
@@ -10,7 +10,7 @@ public class GoldDrop : MonoBehaviour
     {
         // Uncollected drops vanish after 30 seconds; one already flying to its counter stays.
         yield return new WaitForSeconds(30f);
-        if (itemObj == null) Destroy(gameObject);
+        if (flyTarget == null) Destroy(gameObject);
     }
     /// <summary>
     /// The first trigger contact starts the flight toward the matching on-screen counter; the popup
@@ -18,16 +18,16 @@ public class GoldDrop : MonoBehaviour
     /// </summary>
     private void OnTriggerEnter2D(Collider2D collision)
     {
-        if (itemObj != null) return;
+        if (flyTarget != null) return;
         switch(resource)
         {
             case EResource.Gold:
-                itemObj = CanvasGamePlay.instance.goldDisplayPos.GetComponent<RectTransform>();
+                flyTarget = CanvasGamePlay.instance.goldDisplayPos.GetComponent<RectTransform>();
                 DisplayDamageManager.instance.DisplayResourceCollect(amount, resource, transform.position);
 
                 break;
             case EResource.Exp:
-                itemObj = CanvasGamePlay.instance.expDisplayPos.GetComponent<RectTransform>();
+                flyTarget = CanvasGamePlay.instance.expDisplayPos.GetComponent<RectTransform>();
                 DisplayDamageManager.instance.DisplayResourceCollect(amount, resource, transform.position);
                 break;
         }
@@ -35,12 +35,12 @@ public class GoldDrop : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if (itemObj != null)
+        if (flyTarget != null)
         {
             
             // The counter is a UI element, so its screen position is turned into world space every
             // frame as the camera moves.
-            Vector2 target = Camera.main.ScreenToWorldPoint(itemObj.position);
+            Vector2 target = Camera.main.ScreenToWorldPoint(flyTarget.position);
             float step = speed * Time.deltaTime;
 
             transform.position = Vector3.MoveTowards(transform.position, target, step);

@@ -3,7 +3,7 @@ using UnityEngine;
 public class ItemDrop : MonoBehaviour {
 
     public EItem item;
-    Transform itemObj;
+    Transform flyTarget;
     float speed = 15f;
 
     /// <summary>
@@ -11,11 +11,11 @@ public class ItemDrop : MonoBehaviour {
     /// </summary>
     private void OnTriggerEnter2D(Collider2D collision)
     {
-        foreach (var i in CanvasGamePlay.instance.useBtnGroup)
+        foreach (var button in CanvasGamePlay.instance.useBtnGroup)
         {
-            if (i.myItem == item)
+            if (button.myItem == item)
             {
-                itemObj = i.GetComponent<RectTransform>();
+                flyTarget = button.GetComponent<RectTransform>();
                 break;
             }
         }
@@ -23,15 +23,15 @@ public class ItemDrop : MonoBehaviour {
 
     void Update ()
     {
-        if (itemObj != null)
+        if (flyTarget != null)
         {
             // The button sits in screen space, so it is turned to world each frame to follow
             // camera moves.
-            Vector2 testPos =Camera.main.ScreenToWorldPoint(itemObj.position);
+            Vector2 target =Camera.main.ScreenToWorldPoint(flyTarget.position);
             float step = speed * Time.deltaTime;
-            transform.position = Vector3.MoveTowards(transform.position,testPos, step);
+            transform.position = Vector3.MoveTowards(transform.position,target, step);
             // Within 0.1 units the item is added once, events go out, and the drop goes away.
-            if (Vector2.Distance(transform.position, testPos) <= 0.1f)
+            if (Vector2.Distance(transform.position, target) <= 0.1f)
             {
                 AssetSingleton<PlayerItems>.Instance.AddItem(item, 1);
                 this.postEvent(EventID.UPDATE_ITEM_QUATITY);
