@@ -37,9 +37,9 @@ public class HeatSeekerMove : MonoBehaviour
             point2Target = (Vector2)transform.position - (Vector2)target.transform.position;
             point2Target.Normalize();
 
-            float value = Vector3.Cross(point2Target, transform.right).z;
+            float turn = Vector3.Cross(point2Target, transform.right).z;
             // Turn speed grows with the angle error and tends toward zero when aligned.
-            rb.angularVelocity = rotatingSpeed * value;
+            rb.angularVelocity = rotatingSpeed * turn;
 
             rb.velocity = transform.right * speed;
         }

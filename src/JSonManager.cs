@@ -31,11 +31,11 @@ public static class JSonManager
         }
     }
 
-    public static string ToJson<T>(List<T> array, bool prettyPrint = false)
+    public static string ToJson<T>(List<T> list, bool prettyPrint = false)
     {
         Wrapper<T> wrapper = new Wrapper<T>();
         // The caller's list is stored as is, not copied.
-        wrapper.Items = array;
+        wrapper.Items = list;
 
         return UnityEngine.JsonUtility.ToJson(wrapper, prettyPrint);
     }
