@@ -33,26 +33,26 @@ public class GunEnetity {
         for (int i = 1; i < data.Length; i++)
         {
             RowGun row = new RowGun();
-            row.idGun = (int.Parse(data[i][0]));
-            row.name =(data[i][1]);
-            row.rare = (int.Parse(data[i][2]));
+            row.idGun = int.Parse(data[i][0]);
+            row.name = data[i][1];
+            row.rare = int.Parse(data[i][2]);
             // Any number other than 0 counts as ranged.
             row.isRanged = int.Parse(data[i][3]) == 0 ? false : true;
-            row.baseDmg = (int.Parse(data[i][4]));
-            row.dmgPerlevel = (int.Parse(data[i][5]));
+            row.baseDmg = int.Parse(data[i][4]);
+            row.dmgPerlevel = int.Parse(data[i][5]);
             // Decimals use a dot whatever the device culture.
-            row.baserReload = (float.Parse(data[i][6], CultureInfo.InvariantCulture));
-            row.reloadPerLevel = (float.Parse(data[i][7], CultureInfo.InvariantCulture));
-            row.baseAmmo = (int.Parse(data[i][8]));
-            row.ammoPerLevel = (int.Parse(data[i][9]));
-            row.atkRate = (float.Parse(data[i][10], CultureInfo.InvariantCulture));
-            row.effectType = (int.Parse(data[i][11]));
-            row.effectRate = (int.Parse(data[i][12]));
-            row.effectStat = (int.Parse(data[i][13]));
-            row.description = (data[i][14]);
+            row.baserReload = float.Parse(data[i][6], CultureInfo.InvariantCulture);
+            row.reloadPerLevel = float.Parse(data[i][7], CultureInfo.InvariantCulture);
+            row.baseAmmo = int.Parse(data[i][8]);
+            row.ammoPerLevel = int.Parse(data[i][9]);
+            row.atkRate = float.Parse(data[i][10], CultureInfo.InvariantCulture);
+            row.effectType = int.Parse(data[i][11]);
+            row.effectRate = int.Parse(data[i][12]);
+            row.effectStat = int.Parse(data[i][13]);
+            row.description = data[i][14];
             // The number is cast without checking, so an unknown value gives an enum value with no
             // name.
-            row.gunType = (EGunType)(int.Parse(data[i][15]));
+            row.gunType = (EGunType)int.Parse(data[i][15]);
             rowList.Add(row);
         }
         isLoaded = true;
