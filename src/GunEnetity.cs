@@ -41,7 +41,7 @@ public class GunEnetity {
             row.baseDmg = int.Parse(data[i][4]);
             row.dmgPerlevel = int.Parse(data[i][5]);
             // Decimals use a dot whatever the device culture.
-            row.baserReload = float.Parse(data[i][6], CultureInfo.InvariantCulture);
+            row.baseReload = float.Parse(data[i][6], CultureInfo.InvariantCulture);
             row.reloadPerLevel = float.Parse(data[i][7], CultureInfo.InvariantCulture);
             row.baseAmmo = int.Parse(data[i][8]);
             row.ammoPerLevel = int.Parse(data[i][9]);
@@ -85,7 +85,7 @@ public class RowGun
     public string description;
     public int baseDmg;
     public int dmgPerlevel;
-    public float baserReload;
+    public float baseReload;
     public float reloadPerLevel;
     public int baseAmmo;
     public int ammoPerLevel;
