@@ -64,9 +64,9 @@ public class ReceiveDebuff : MonoBehaviour
 
     void InitStatus(EEffectType type)
     {
-        var s = new InActiveStatus();
-        s.effectType = type;
-        allInActiveStatus.Add(s);
+        var status = new InActiveStatus();
+        status.effectType = type;
+        allInActiveStatus.Add(status);
     }
 
     void Start()
@@ -84,12 +84,12 @@ public class ReceiveDebuff : MonoBehaviour
     }
     public void AddDirectDebuff(int idSource, EEffectType effType, float duration, float value)
     {
-        DebuffInfo d = new DebuffInfo();
-        d.effectType = effType;
-        d.maxDuration = duration;
-        d.currDuration = duration;
-        d.effectValue = value;
-        AddDebuff(idSource, d);
+        DebuffInfo debuff = new DebuffInfo();
+        debuff.effectType = effType;
+        debuff.maxDuration = duration;
+        debuff.currDuration = duration;
+        debuff.effectValue = value;
+        AddDebuff(idSource, debuff);
     }
 
     IEnumerator UpdateAllEffect()
@@ -136,19 +136,19 @@ public class ReceiveDebuff : MonoBehaviour
         AddInActiveStatus(info);
         // reduceTimeEffect is a percentage: a 4-second effect with 25 gives 4 - 1 = 3 seconds.
         float dur = info.maxDuration - (info.maxDuration * reduceTimeEffect / 100);
-        string k = idSource + "And" + info.effectType;
-        if (allEffects.ContainsKey(k))
+        string key = idSource + "And" + info.effectType;
+        if (allEffects.ContainsKey(key))
         {
             // A repeated hit from the same source only resets the timer; the effect is not started
             // again.
-            allEffects[k].currDuration = dur;
-            allEffects[k].statusIcon.ResetCountDown(dur);
+            allEffects[key].currDuration = dur;
+            allEffects[key].statusIcon.ResetCountDown(dur);
         }
         else
         {
             info.statusIcon = AddStatusIcon(ChooseIconByEffect(info.effectType), dur).GetComponent<EffectStatus>();
-            allEffects.Add(k, info);
-            allEffects[k].currDuration = dur;
+            allEffects.Add(key, info);
+            allEffects[key].currDuration = dur;
             StartDebuff(info);
             // The visual attachments are added only on the first application, never on a refresh.
             AddDebuffDependency(info, dur);
