@@ -71,8 +71,7 @@ public class ReceiveDebuff : MonoBehaviour
 
     void Start()
     {
-        GameObject g = Instantiate(Preload.instance.contentStatusPrefab, transform);
-        contentStatusTf = g.transform;
+        contentStatusTf = Instantiate(Preload.instance.contentStatusPrefab, transform).transform;
         StartCoroutine(UpdateAllEffect());
     }
 
@@ -440,8 +439,7 @@ public class ReceiveDebuff : MonoBehaviour
                 {
                     // Range(1, 101) returns 1 through 100 inclusive, so effectRate is a percent
                     // chance.
-                    int rd = UnityEngine.Random.Range(1, 101);
-                    if (rd <= debuff.effectRate)
+                    if (UnityEngine.Random.Range(1, 101) <= debuff.effectRate)
                     {
                         // Each character keeps its own copy, since AddDebuff keeps and changes it.
                         AddDebuff(dealer.idSource, new DebuffInfo { effectType = debuff.effectType, effectRate = debuff.effectRate, effectValue = debuff.effectValue, maxDuration = debuff.maxDuration });
