@@ -61,10 +61,10 @@ public class PlayerWeapons : AssetSingleton<PlayerWeapons>
                             break;
                     }
 
-                    var obj = Resources.Load<BaseGunPassive>(Path.Combine(path, passives[j].Name));
-                    obj.Init();
-                    passives[j].Percent = obj.GetAmount();
-                    passives[j].Decs = obj.GetDescription();
+                    var passive = Resources.Load<BaseGunPassive>(Path.Combine(path, passives[j].Name));
+                    passive.Init();
+                    passives[j].Percent = passive.GetAmount();
+                    passives[j].Decs = passive.GetDescription();
                 }
             }
             
@@ -109,26 +109,26 @@ public class PlayerWeapons : AssetSingleton<PlayerWeapons>
 
     public void SortInfos()
     {
-        int newCount = _carry.Count;
-        int count = _infos.Count - newCount;
-        _infos.Sort(newCount, count, _compare);
+        int start = _carry.Count;
+        int count = _infos.Count - start;
+        _infos.Sort(start, count, _compare);
 
         if (OnSortNewWeapon != null)
         {
-            OnSortNewWeapon(newCount, count);
+            OnSortNewWeapon(start, count);
         }
     }
     
     public WeaponData GetWeaponData(WeaponInfo info)
     {
-        var obj = Instantiate(Resources.Load<WeaponData>(Path.Combine(WEAPON_PATH, info.Name)));
-        obj.name = obj.name.Remove(obj.name.Length - 7);
-        obj.Rarelity = info.Rarelity;
-        obj.Level = info.Level;
-        obj.isNew = info.IsNew;
-        obj.Passives = GetPassives(info.Passives);
+        var weaponData = Instantiate(Resources.Load<WeaponData>(Path.Combine(WEAPON_PATH, info.Name)));
+        weaponData.name = weaponData.name.Remove(weaponData.name.Length - 7);
+        weaponData.Rarelity = info.Rarelity;
+        weaponData.Level = info.Level;
+        weaponData.isNew = info.IsNew;
+        weaponData.Passives = GetPassives(info.Passives);
 
-        return obj;
+        return weaponData;
     }
 
     public List<BaseGunPassive> GetPassives(int inventoryIndex)
@@ -174,26 +174,26 @@ public class PlayerWeapons : AssetSingleton<PlayerWeapons>
             weaponData.Passives[0].GetAmount()));
         }
         var rareFlags = GetRareFlag(rarelity);
-        BaseGunPassive obj;
+        BaseGunPassive passive;
         if ((rareFlags & ERareFlags.RARE) == ERareFlags.RARE)
         {
-            obj = _rares[Random.Range(0, _rares.Length)];
-            obj.Init();
-            passives.Add(new PassiveInfo(ERare.RARE, obj.name, obj.GetDescription(), obj.GetAmount()));
+            passive = _rares[Random.Range(0, _rares.Length)];
+            passive.Init();
+            passives.Add(new PassiveInfo(ERare.RARE, passive.name, passive.GetDescription(), passive.GetAmount()));
 		}
 
         if ((rareFlags & ERareFlags.EPIC) == ERareFlags.EPIC)
         {
-            obj = _epics[Random.Range(0, _epics.Length)];
-            obj.Init();
-            passives.Add(new PassiveInfo(ERare.EPIC, obj.name, obj.GetDescription(), obj.GetAmount()));
+            passive = _epics[Random.Range(0, _epics.Length)];
+            passive.Init();
+            passives.Add(new PassiveInfo(ERare.EPIC, passive.name, passive.GetDescription(), passive.GetAmount()));
         }
 
         if ((rareFlags & ERareFlags.LEGEND) == ERareFlags.LEGEND)
         {
-            obj = _legends[Random.Range(0, _legends.Length)];
-            obj.Init();
-            passives.Add(new PassiveInfo(ERare.LEGENDARY, obj.name, obj.GetDescription(), obj.GetAmount()));
+            passive = _legends[Random.Range(0, _legends.Length)];
+            passive.Init();
+            passives.Add(new PassiveInfo(ERare.LEGENDARY, passive.name, passive.GetDescription(), passive.GetAmount()));
         }
 
         weaponInfo.Rarelity = rarelity;
