@@ -79,8 +79,7 @@ public class PlayerWeapons : AssetSingleton<PlayerWeapons>
             
             _carry.Add(ScriptableObject.CreateInstance<WeaponData>());
             WeaponInfo info = _infos[_carryIndex[i]];
-            string name = info.Name;
-            _carry[_carry.Count - 1] = Instantiate(Resources.Load<WeaponData>(Path.Combine(WEAPON_PATH, name)));
+            _carry[_carry.Count - 1] = Instantiate(Resources.Load<WeaponData>(Path.Combine(WEAPON_PATH, info.Name)));
             _carry[_carry.Count - 1].Level = info.Level;
             _carry[_carry.Count - 1].Rarelity = info.Rarelity;
             _carry[_carry.Count - 1].Passives = GetPassives(info.Passives);
@@ -133,8 +132,7 @@ public class PlayerWeapons : AssetSingleton<PlayerWeapons>
 
     public List<BaseGunPassive> GetPassives(int inventoryIndex)
     {
-        var info = _infos[inventoryIndex].Passives;
-        return GetPassives(info);
+        return GetPassives(_infos[inventoryIndex].Passives);
     }
     
     public List<BaseGunPassive> GetPassives(PassiveInfo[] info)

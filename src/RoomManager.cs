@@ -158,8 +158,7 @@ public class RoomManager : MonoBehaviour
                     info.isTalkOnDie = w.isTalkOnDie.Equals("1") ? true : false;
                     info.myRoom = this;
 
-                    float rdTime = Random.Range(0.5f, 1f);
-                    yield return new WaitForSeconds(rdTime);
+                    yield return new WaitForSeconds(Random.Range(0.5f, 1f));
                 }
             }
         }
