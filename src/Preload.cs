@@ -109,13 +109,13 @@ public class Preload : MonoBehaviour
         // order, and the table needs at least as many rows as there are prefabs.
         for (int i = 0; i < enemyPrefab.Length; i++)
         {
-            GameObject g = enemyPrefab[i];
-            g.GetComponent<BaseMove>().originalSpeed = listEnemies[i].speed;
-            g.GetComponent<BaseHp>().maxHp = listEnemies[i].baseHp;
-            g.GetComponent<BaseAtk>().originalDmg = listEnemies[i].baseDmg;
-            g.GetComponent<BaseAtk>().originalAtkRate = listEnemies[i].atkRate;
-            g.GetComponent<BaseAtk>().atkRange = listEnemies[i].atkRange;
-            var enInfo = g.GetComponent<EnemyInfo>();
+            GameObject prefab = enemyPrefab[i];
+            prefab.GetComponent<BaseMove>().originalSpeed = listEnemies[i].speed;
+            prefab.GetComponent<BaseHp>().maxHp = listEnemies[i].baseHp;
+            prefab.GetComponent<BaseAtk>().originalDmg = listEnemies[i].baseDmg;
+            prefab.GetComponent<BaseAtk>().originalAtkRate = listEnemies[i].atkRate;
+            prefab.GetComponent<BaseAtk>().atkRange = listEnemies[i].atkRange;
+            var enInfo = prefab.GetComponent<EnemyInfo>();
             // The id is the prefab index, which matches the idMonster used when a room spawns
             // enemies.
             enInfo.id = i;

@@ -118,9 +118,9 @@ public class RoomManager : MonoBehaviour
     {
         foreach (var w in waveData)
         {
-            int quatity = int.Parse(w.quantity);
+            int quantity = int.Parse(w.quantity);
             {
-                for (int i = 0; i < quatity; i++)
+                for (int i = 0; i < quantity; i++)
                 {
                     int rdSpawnPos = Random.Range(0, spawnPosGroup.Length);
                     bool isBlocked = true;
@@ -132,8 +132,8 @@ public class RoomManager : MonoBehaviour
                         float x = Random.Range(spawnPosGroup[rdSpawnPos].tf[0].transform.position.x, spawnPosGroup[rdSpawnPos].tf[1].transform.position.x);
                         float y = Random.Range(spawnPosGroup[rdSpawnPos].tf[0].transform.position.y, spawnPosGroup[rdSpawnPos].tf[1].transform.position.y);
                         spawnSpot = new Vector3(x, y, 0);
-                        var pos = AstarPath.active.GetNearest(spawnSpot);
-                        if (pos.node.Walkable)
+                        var nearest = AstarPath.active.GetNearest(spawnSpot);
+                        if (nearest.node.Walkable)
                         {
                             isBlocked = false;
                         }
@@ -170,12 +170,12 @@ public class RoomManager : MonoBehaviour
     /// </summary>
     public void SpawnOneWave(int wave)
     {
-        var i = spawnData.allWave[wave].allMonsterInWave;
-        foreach (var w in i)
+        var waveData = spawnData.allWave[wave].allMonsterInWave;
+        foreach (var w in waveData)
         {
             totalEnemyInWave += int.Parse(w.quantity);
         }
-        StartCoroutine(SpawnOneWaveIE(i));
+        StartCoroutine(SpawnOneWaveIE(waveData));
     }
 
     public void OnPlayerEnter()

@@ -17,10 +17,10 @@ public class ShotSkill : EnemySkill
 
         //rotate the sprite
 
-        float angel = Mathf.Atan2(dir.y, dir.x) * Mathf.Rad2Deg;
+        float angle = Mathf.Atan2(dir.y, dir.x) * Mathf.Rad2Deg;
 
         // Subtracting 90 degrees suits a prefab drawn pointing up rather than right.
-        Quaternion rotation = Quaternion.AngleAxis(angel - 90, Vector3.forward);
+        Quaternion rotation = Quaternion.AngleAxis(angle - 90, Vector3.forward);
 
         GameObject skill = Instantiate(spawnOnSkill, atk.atkPoint.position, rotation);
 
