@@ -7,7 +7,7 @@ public class PlayerSearch : BaseSearch
 {
     public override BaseHp Search()
     {
-        Collider2D[] hitColls = Physics2D.OverlapCircleAll(transform.position, searchRange, (int)layer);
+        Collider2D[] hitColls = Physics2D.OverlapCircleAll(transform.position, searchRange, layer);
         if (hitColls.Length > 0)
         {
             foreach (Collider2D i in hitColls)
