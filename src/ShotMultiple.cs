@@ -59,7 +59,7 @@ public class ShotMultiple : BaseGunType {
                         , playerAtk.direction.x) * Mathf.Rad2Deg;
                 Quaternion rotate =
                     Quaternion.AngleAxis(shotAngle - 270, Vector3.forward);
-                GameObject bullet2 = GameObject.Instantiate(bullet
+                GameObject.Instantiate(bullet
                     , playerAtk.atkPoint.position, rotate);
             }
 

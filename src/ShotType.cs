@@ -34,7 +34,7 @@ public class ShotType : BaseGunType {
                         , playerAtk.direction.x) * Mathf.Rad2Deg;
                 Quaternion rotate =
                     Quaternion.AngleAxis(shotAngle - 270, Vector3.forward);
-                GameObject bullet2 = GameObject.Instantiate(bullet
+                GameObject.Instantiate(bullet
                     , playerAtk.atkPoint.position, rotate);
             }
 
