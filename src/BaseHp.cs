@@ -32,7 +32,7 @@ public class BaseHp : BaseCharacter
     /// <summary>
     /// Set by subclasses once their death has been handled.
     /// </summary>
-    protected bool mv;
+    protected bool isDeathHandled;
 
     bool isDead;
     float invincibleTime;

@@ -79,10 +79,10 @@ public class EnemyHP : BaseHp
     public override void Death()
     {
         base.Death();
-        // mv makes the death rewards run once even if Death is called again.
-        if (!mv)
+        // isDeathHandled makes the death rewards run once even if Death is called again.
+        if (!isDeathHandled)
         {     
-            mv = true;
+            isDeathHandled = true;
             if(deleOnTakeLethalDmg!= null)
             {
                 deleOnTakeLethalDmg();
