@@ -50,7 +50,7 @@ public class PlayerAttack : BaseAtk
         var temp = AssetSingleton<PlayerWeapons>.Instance.WeaponCarry;
         yield return new WaitForSeconds(0.3f);
         UpdateWeapon();
-        powerSlider.maxValue = 5;
+        powerSlider.maxValue = Constant.maxChargeTime;
         powerSlider.gameObject.SetActive(false);
         reloadSlider.gameObject.SetActive(false);
     }

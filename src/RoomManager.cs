@@ -145,7 +145,7 @@ public class RoomManager : MonoBehaviour
                     
                     GameObject smoke = Instantiate(Preload.instance.smokeSpawnPrefab, spawnSpot, Quaternion.identity);
 
-                    smoke.transform.localScale = Vector3.one * (isEllite ? 1.5f: 1);
+                    smoke.transform.localScale = Vector3.one * (isEllite ? Constant.multipleScale: 1);
 
                     // The smoke plays briefly before the enemy appears at the same spot.
                     yield return new WaitForSeconds(0.2f);

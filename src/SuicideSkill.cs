@@ -73,7 +73,7 @@ public class SuicideSkill : EnemySkill
     void CallAttackAnimation()
     {
         AutoSingleton<SoundManager>.Instance.Play(explosionClip);
-        myAI.myAtk.anim.SetTrigger("Attack1");
+        myAI.myAtk.anim.SetTrigger(BaseAtk.ATTACK_ANIM_STRING);
         myAI.myAtk.canAttack = false;
     }
 
