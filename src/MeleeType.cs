@@ -22,7 +22,7 @@ public class MeleeType : ShotType
                     , playerAtk.direction.x) * Mathf.Rad2Deg;
             Quaternion rotate =
                 Quaternion.AngleAxis(shotAngle - 270, Vector3.forward);
-            GameObject bullet2 = GameObject.Instantiate(bullet
+            GameObject.Instantiate(bullet
                 , playerAtk.atkPoint.position, rotate);
         }
         // Ammo is spent whatever isMelee says, unlike ShotType.
