@@ -32,9 +32,9 @@ public class BaseState : ScriptableObject
         myAI.ChangeState(nextState);
     }
 
-    public virtual void Facing(Vector2 vt)
+    public virtual void Facing(Vector2 targetPos)
     {
-        float dx = vt.x - myAI.transform.position.x;
+        float dx = targetPos.x - myAI.transform.position.x;
         if (dx > 0)
         {
             myAI.myMove.Facing(true);

@@ -6,9 +6,9 @@ public class BossChaseScript : ChaseState
 {
     public float endTime = 6;
     Coroutine endCoroutine;
-    public override void Facing(Vector2 vt)
+    public override void Facing(Vector2 targetPos)
     {
-        base.Facing(vt);
+        base.Facing(targetPos);
     }
 
     public override void StartState(BaseState fromState, object[] param)

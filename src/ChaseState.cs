@@ -16,10 +16,10 @@ public class ChaseState : BaseState
         myAI.myMove.CanMove(true);
     }
 
-    public override void Facing(Vector2 vt)
+    public override void Facing(Vector2 targetPos)
 	{
-        base.Facing(vt);
-        Vector3 diff = vt - (Vector2)myAI.transform.position;
+        base.Facing(targetPos);
+        Vector3 diff = targetPos - (Vector2)myAI.transform.position;
         float angle = Mathf.Atan2(diff.y, diff.x) * Mathf.Rad2Deg;         
    
     }

@@ -11,24 +11,24 @@ public class DeployMove : MonoBehaviour {
 	// Use this for initialization
 	void Start ()
     {
-        Vector3 vt = transform.position;
+        Vector3 landingPos = transform.position;
         // Reads the quaternion's z part, not an angle; a positive value makes the offset go to the
         // left.
         if (transform.rotation.z > 0)
         {
-            vt.x -= offSetX;
+            landingPos.x -= offSetX;
         }
         else
         {
-            vt.x += offSetX;
+            landingPos.x += offSetX;
         }
         transform.rotation = Quaternion.identity;
-        vt.y += offSetY;
+        landingPos.y += offSetY;
         // One hop of height 1 over 0.5 s. The follow-up prefab spawns at the landing point.
-        transform.DOJump(vt, 1f, 1, 0.5f).SetEase(Ease.Linear).OnComplete(() => {
+        transform.DOJump(landingPos, 1f, 1, 0.5f).SetEase(Ease.Linear).OnComplete(() => {
             if (spawnAfterDeployPrefab != null)
             {               
-               Instantiate(spawnAfterDeployPrefab, vt, Quaternion.identity);
+               Instantiate(spawnAfterDeployPrefab, landingPos, Quaternion.identity);
             }
         });
     }

@@ -24,17 +24,17 @@ public class DropSkill : EnemySkill
         {
             // Each drop starts straight above the target's position at that moment, at the top
             // edge of the camera view, and aims at that spot.
-            Vector2 vt = myAI.currTarget.transform.position;
+            Vector2 dropStart = myAI.currTarget.transform.position;
             Vector2 topScreen = Camera.main.ViewportToWorldPoint(Vector3.one);
-            vt.y = topScreen.y;
+            dropStart.y = topScreen.y;
 
-            Vector3 dir = myAI.currTarget.transform.position - (Vector3)vt;
+            Vector3 dir = myAI.currTarget.transform.position - (Vector3)dropStart;
 
             float angle = Mathf.Atan2(dir.y, dir.x) * Mathf.Rad2Deg;
 
             Quaternion rotate = Quaternion.AngleAxis(angle, Vector3.forward);
 
-            GameObject skill = Instantiate(spawnOnSkill, vt, rotate);
+            GameObject skill = Instantiate(spawnOnSkill, dropStart, rotate);
 
             atk.BindDmgToBullet(skill, debuffList, percentDmg);
 

@@ -61,9 +61,9 @@ public class EnemyMeleeMove : BaseMove
     }
 
 
-    public override void MoveTo(Vector2 vt)
+    public override void MoveTo(Vector2 position)
     {
-        base.MoveTo(vt);
+        base.MoveTo(position);
     }
     public override void MoveByList()
     {

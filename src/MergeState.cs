@@ -43,8 +43,8 @@ public class MergeState : BaseState
 
     }
 
-    public override void Facing(Vector2 vt)
+    public override void Facing(Vector2 targetPos)
     {
-        base.Facing(vt);
+        base.Facing(targetPos);
     }
 }

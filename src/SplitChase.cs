@@ -14,9 +14,9 @@ public class SplitChase : BossChaseScript
         myAI.myMove.CanMove(true);
     }
 
-    public override void Facing(Vector2 vt)
+    public override void Facing(Vector2 targetPos)
     {
-        base.Facing(vt);
+        base.Facing(targetPos);
     }
     public override void SwitchState(BaseState currState, BaseState nextState)
     {
