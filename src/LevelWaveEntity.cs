@@ -32,16 +32,16 @@ public class LevelWave {
         for (int i = 1; i < data.Length; i++)
         {
             RowSpawn row = new RowSpawn();
-            row.room = (data[i][0]);
-            row.wave =(data[i][1]);
-            row.idMonster = (data[i][2]);
-            row.quantity = (data[i][3]);
+            row.room = data[i][0];
+            row.wave = data[i][1];
+            row.idMonster = data[i][2];
+            row.quantity = data[i][3];
             // Quantity must be a whole number or Load throws part way through and stays unloaded.
             totalEnemyInLevel += int.Parse(row.quantity);
-            row.level = (data[i][4]);
-            row.isEllite = (data[i][5]);
-            row.isTalkOnSpawn = (data[i][6]);
-            row.isTalkOnDie = (data[i][7]);
+            row.level = data[i][4];
+            row.isEllite = data[i][5];
+            row.isTalkOnSpawn = data[i][6];
+            row.isTalkOnDie = data[i][7];
             allMonsterSpawn.Add(row);
 
         }
