@@ -11,10 +11,10 @@ public class ShotMultiple : BaseGunType {
     public int numberOfBullet = 3;
     public float delayBetweenBullet = 0.5f;
 
-    System.Collections.IEnumerator AttackCou;
+    System.Collections.IEnumerator attackRoutine;
 
     /// <summary>
-    /// Only one burst may run at a time; AttackCou stays set until the burst ends.
+    /// Only one burst may run at a time; attackRoutine stays set until the burst ends.
     /// </summary>
     public override void Attack()
     {
@@ -26,11 +26,11 @@ public class ShotMultiple : BaseGunType {
         if (playerAtk.reAtkTime <= 0)
         {
             
-            if(AttackCou!=null)
+            if(attackRoutine!=null)
             return;
 
-            AttackCou = AttackIE();
-            playerAtk.StartCoroutine(AttackCou);
+            attackRoutine = AttackIE();
+            playerAtk.StartCoroutine(attackRoutine);
         }
     }
 
@@ -76,7 +76,7 @@ public class ShotMultiple : BaseGunType {
         // runs.
         playerAtk.reAtkTime = playerAtk.currAtkRate;
         // Cleared last so Attack accepts the next burst.
-        AttackCou = null;
+        attackRoutine = null;
     }
 
     public override void OnHold()
